@@ -1,0 +1,101 @@
+using torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces;
+using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConfiguration.ElementWrapper
+{
+    /// <summary>
+    /// Viewmodel Wrapper for <see cref="IRteExclusiveAreaImplementation"/>.
+    /// </summary>
+    public class ExclusiveAreasWrapper : ElementWrapperBase<IRteExclusiveAreaImplementation>
+    {
+        private readonly Dictionary<string, string> resourcesDictionary = new Dictionary<string, string>();
+
+        /// <summary>
+        /// Constructor for <see cref="ExclusiveAreasWrapper"/>
+        /// </summary>
+        public ExclusiveAreasWrapper()
+        {
+            // The empty entry lets the user clear the resource; keys are resource paths and values
+            // are display short names, and a duplicate path would make Add throw.
+            this.resourcesDictionary.Add(string.Empty, string.Empty);
+
+            var possibleOsResources = RteConfigurationViewModel.GetPossibleOsResources();
+            foreach (var osResource in possibleOsResources)
+            {
+                this.resourcesDictionary.Add(osResource, RteConfigurationViewModel.GetShortNameFromArPath(osResource));
+            }
+        }
+
+        public string ExclusiveArea => RteConfigurationViewModel.GetShortNameFromArPath(this.ExclusiveAreaPath);
+
+        public string ExclusiveAreaPath => this.Element.RteExclusiveAreaRef;
+
+        public EnumRteExclusiveAreaImplMechanism ProtectionType
+        {
+            get => this.Element.RteExclusiveAreaImplMechanism;
+            set
+            {
+                this.Element.RteExclusiveAreaImplMechanism = value;
+                this.OnPropertyChanged(nameof(ProtectionType));
+            }
+        }
+
+        public IEnumerable<EnumRteExclusiveAreaImplMechanism> ProtectionTypes
+        {
+            get
+            {
+                var enumType = typeof(EnumRteExclusiveAreaImplMechanism);
+                // Offers every enum value as a protection choice, in declaration order.
+                return Enum.GetValues(enumType).Cast<EnumRteExclusiveAreaImplMechanism>().ToList();
+            }
+        }
+
+        public bool CanBeOmitted
+        {
+            get => this.Element.RteCanBeOmitted;
+            set
+            {
+                this.Element.RteCanBeOmitted = value;
+                this.OnPropertyChanged(nameof(CanBeOmitted));
+            }
+        }
+
+        /// <summary>
+        /// The names of the Resources
+        /// </summary>
+        public string Resource
+        {
+            get
+            {
+                // A null reference shows no resource instead of being passed to the short-name
+                // helper.
+                if (this.Element.RteExclusiveAreaOsResourceRef != null)
+                {
+                    return RteConfigurationViewModel.GetShortNameFromArPath(this.Element.RteExclusiveAreaOsResourceRef);
+                }
+
+                return null;
+            }
+            set
+            {
+                // The choice is matched by short name; if short names repeat, the last matching
+                // path wins, and an unknown name leaves the reference unchanged.
+                foreach (var keyValuePair in
+                         this.resourcesDictionary.Where(keyValuePair => keyValuePair.Value.Equals(value)))
+                {
+                    this.Element.RteExclusiveAreaOsResourceRef = keyValuePair.Key;
+                }
+
+                this.OnPropertyChanged(nameof(Resource));
+                this.OnPropertyChanged(nameof(ResourcePath));
+            }
+        }
+
+        public string ResourcePath => this.Element.RteExclusiveAreaOsResourceRef;
+
+        public IEnumerable<string> Resources => this.resourcesDictionary.Values;
+    }
+}
