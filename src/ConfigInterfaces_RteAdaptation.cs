@@ -56,6 +56,19 @@ namespace torneTec.SystemDesk.Components.RteGenerationController
 
     [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.10.0.10")]
     [DefinitionRef("/torneTec_Sim/Dap")]
+    public interface IDap : IDap_DapContext
+    {
+    }
+
+    [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.10.0.10")]
+    [DefinitionRef("/torneTec_Sim/Os")]
+    [RefinedDefinitionRef("/AUTOSAR/EcucDefs/Os")]
+    public interface IOs : IOs_OsAlarm, IOs_OsAppMode, IOs_OsCounter, IOs_OsEvent, IOs_OsOS, IOs_OsResource, IOs_OsTask
+    {
+    }
+
+    [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.10.0.10")]
+    [DefinitionRef("/torneTec_Sim/Dap")]
     public interface IDap_DapContext : IModule
     {
         IContainers<IDapContext> DapContext { get; }

@@ -7,6 +7,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController
 {
     [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.10.0.10")]
     [DefinitionRef("/torneTec_Sim/Sab")]
+    public interface ISab : ISab_SabDataTypeConfiguration, ISab_SabStateManagement
+    {
+    }
+
+    [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.10.0.10")]
+    [DefinitionRef("/torneTec_Sim/Sab")]
     public interface ISab_SabDataTypeConfiguration : IModule
     {
         IContainers<ISabDataTypeConfiguration> SabDataTypeConfiguration { get; }

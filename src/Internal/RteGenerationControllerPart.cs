@@ -34,11 +34,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
     using System.IO;
     using System.Linq;
     using System.Windows.Input;
-    using Common.RTECodeGeneratorBase.ExportedTypes;
-    using Common.RTECodeGeneratorBase.ExportedTypes.CodeView;
-    using Common.RTECodeGeneratorBase.ExportedTypes.Messages;
-    using Common.RTECodeGeneratorBase.ExportedTypes.RteView;
-    using Common.RTECodeGeneratorBase.Internal.CodeViewToCCode;
+    using torneTec.Common.RTECodeGeneratorBase.ExportedTypes;
+    using torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView;
+    using torneTec.Common.RTECodeGeneratorBase.ExportedTypes.Messages;
+    using torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView;
+    using torneTec.Common.RTECodeGeneratorBase.Internal.CodeViewToCCode;
     using Exceptions;
     using ComponentFoundation;
     using IEcuConfiguration = torneTec.SystemDesk.DomainModel.EntityFoundation.Core.IEcuConfiguration;
@@ -727,15 +727,15 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
                 // refers to.
                 GenerateContractHeaderDescription(Path.Combine(outputDirectory, ContractHeaderDescriptionFilename), rteModuleConfiguration.EcucDefEdition.Value);
             }
-            catch (Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions.RteViewInternalException ex)
+            catch (torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions.RteViewInternalException ex)
             {
                 rawMessage = RteGenerationControllerMessages.CommonErrorMessage(ex.Message);
             }
-            catch (Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions.RteViewException ex)
+            catch (torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions.RteViewException ex)
             {
                 // A feature that is not supported is shown with the TL message rather than the raw
                 // exception text.
-                if (ex is Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions.RteFeatureNotSupportedException)
+                if (ex is torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions.RteFeatureNotSupportedException)
                 {
                                             rawMessage = RteGenerationControllerMessages.TLExceptionErrorMessage();
                 }
@@ -744,11 +744,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
                     rawMessage = RteGenerationControllerMessages.CommonErrorMessage(ex.Message);
                 }
             }
-            catch (Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Exceptions.TlViewException)
+            catch (torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Exceptions.TlViewException)
             {
                 rawMessage = RteGenerationControllerMessages.TLExceptionErrorMessage();
             }
-            catch (Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Exceptions.TlViewInternalException)
+            catch (torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Exceptions.TlViewInternalException)
             {
                 rawMessage = RteGenerationControllerMessages.TlViewInternalErrorMessage();
             }

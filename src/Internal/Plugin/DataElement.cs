@@ -1,4 +1,5 @@
 using torneTec.SystemDesk.BSWPluginBase;
+using torneTec.SystemDesk.BSWPluginBase.RteInterventionHelper;
 using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.AsamHdo.BaseTypes;
 using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.AsamHdo.ComputationMethod;
 using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.CommonStructure.ImplementationDataTypes;

@@ -18,6 +18,7 @@ using MinimalRte = torneTec.SystemDesk.Components.RteGenerationController.Intern
 using AutosarRte = torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin.Autosar.IRte;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.SystemTemplate;
 using torneTec.SystemDesk.DomainModel.EntityFoundation;
+using Module = torneTec.CmnEcuConfigBaseServices.Module;
 
 namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 {

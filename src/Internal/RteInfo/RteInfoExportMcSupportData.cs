@@ -11,6 +11,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
     using torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.DataDictionary;
     using VariableDescriptionServicesComponentAccess;
     using torneTec.SystemDesk.BSWPluginBase;
+    using torneTec.SystemDesk.BSWPluginBase.DataTypeHelper;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswImplementation;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.FlatMap;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes;
@@ -679,7 +680,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         /// wrapper becomes the top-level entry; the callers build each later one as a sub element
         /// of the one before it.
         /// </summary>
-        private static IEnumerable<SubElementWrapper<T>> EnumerateSubElements<T>(DDA2LVariableID ddVar) where T : RteDataElementBase
+        private IEnumerable<SubElementWrapper<T>> EnumerateSubElements<T>(DDA2LVariableID ddVar) where T : RteDataElementBase
         {
             foreach (var subElement in GetElementHierarchy(ddVar.RteVariable))
             {

@@ -187,11 +187,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         /// An event counts as a wait point only if it is one of the three event kinds below and has
         /// a WaitPoint. Any other event kind is routed to the event-to-task mappings instead.
         /// </summary>
-        private bool IsWaitPointEvent(Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteViewEvent rteViewEvent)
+        private bool IsWaitPointEvent(torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteViewEvent rteViewEvent)
         {
-            var dataReceivedEvent = rteViewEvent as Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteDataReceivedEvent;
-            var serverCallReturnsEvent = rteViewEvent as Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteAsynchronousServerCallReturnsEvent;
-            var dataSendCompletedEvent = rteViewEvent as Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteDataSendCompletedEvent;
+            var dataReceivedEvent = rteViewEvent as torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteDataReceivedEvent;
+            var serverCallReturnsEvent = rteViewEvent as torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteAsynchronousServerCallReturnsEvent;
+            var dataSendCompletedEvent = rteViewEvent as torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteDataSendCompletedEvent;
 
             return (dataReceivedEvent != null && dataReceivedEvent.WaitPoint != null)
                 || (serverCallReturnsEvent != null && serverCallReturnsEvent.WaitPoint != null)
@@ -337,9 +337,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                 osEvent.Description = ddEvent.Description;
             }
 
-            foreach (Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteViewEvent rteViewEvent in ddEvent.RelatedRteEvent)
+            foreach (torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteViewEvent rteViewEvent in ddEvent.RelatedRteEvent)
             {
-                Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteSwc rteSwc = null;
+                torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteSwc rteSwc = null;
                 if (rteViewEvent != null)
                 {
                     rteSwc = rteViewEvent.Swc;
@@ -402,7 +402,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     else
                     {
                         // get BSW instance
-                        IRteBswModuleInstance bswModuleInstance = GetBswInstanceMappings(rteConfig, rteSwc as Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteBasicSwc);
+                        IRteBswModuleInstance bswModuleInstance = GetBswInstanceMappings(rteConfig, rteSwc as torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteBasicSwc);
                         if (bswModuleInstance != null)
                         {
                             foreach (IRteBswEventToTaskMapping mapping in bswModuleInstance.RteBswEventToTaskMapping)
@@ -852,7 +852,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             }
         }
 
-        private torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteSwComponentInstance GetComponentInstance(IRte rteConfig, Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteSwc rteSwc)
+        private torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteSwComponentInstance GetComponentInstance(IRte rteConfig, torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteSwc rteSwc)
         {
             IRteSwComponentInstance ret;
             // The cache is built once, on first use, and is keyed by the referenced SWC instance
@@ -874,7 +874,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             return ret;
         }
 
-        private torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteBswModuleInstance GetBswInstanceMappings(IRte rteConfig, Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteBasicSwc bswSwc)
+        private torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteBswModuleInstance GetBswInstanceMappings(IRte rteConfig, torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteBasicSwc bswSwc)
         {
             if (rteConfig == null || bswSwc == null)
             {

@@ -10,6 +10,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
     /// </summary>
     [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.5.0.5.VS14")]
     [DefinitionRef("/AUTOSAR/EcucDefs/Rte")]
+    public interface IRte : IRte_RteBswModuleInstance, IRte_RteSwComponentInstance, IRte_RteSwComponentType
+    {
+    }
+
+    [GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.5.0.5.VS14")]
+    [DefinitionRef("/AUTOSAR/EcucDefs/Rte")]
     public partial interface IRte_RteBswModuleInstance : IModule
     {
         /// <summary namespace = "torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin.Autosar">

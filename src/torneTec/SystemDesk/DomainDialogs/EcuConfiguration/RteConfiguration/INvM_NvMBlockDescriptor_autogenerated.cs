@@ -36,4 +36,11 @@ namespace torneTec.SystemDesk.DomainDialogs.EcuConfiguration.RteConfiguration
 		IContainers<INvMBlockDescriptor> NvMBlockDescriptor { get; }
 
 	}	// INvM_NvMBlockDescriptor
+
+	[global::System.CodeDom.Compiler.GeneratedCode("torneTec.CmnEcuConfigBaseServices", "3.4.0.11")]
+	[DefinitionRef(@"/AUTOSAR/EcucDefs/NvM")]
+	public interface INvM
+		: INvM_NvMBlockDescriptor
+	{
+	}	// INvM
 } // namespace torneTec.SystemDesk.DomainDialogs.EcuConfiguration.RteConfiguration
