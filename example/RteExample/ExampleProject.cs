@@ -3,6 +3,7 @@ namespace RteExample
     using System.IO;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavior;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCDescriptionTemplate;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
@@ -15,7 +16,7 @@ namespace RteExample
     using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
     /// <summary>
-    /// A small ECU project in the host: two application SWCs in a root composition, an ECU configuration whose
+    /// A small ECU project in the host: two application SWCs in a root composition (the monitor with an NvBlock need), an ECU configuration whose
     /// value collection holds the Rte and Os module configurations, and the platform's TargetConfig.xml.
     /// </summary>
     public class ExampleProject
@@ -38,7 +39,9 @@ namespace RteExample
             var composition = new CompositionSwComponentType("EcuComposition");
             components.Elements.Add(composition);
             composition.Components.Add(new SwComponentPrototype("Controller", AddApplicationSwc(components, "ControllerType", "Step")));
-            composition.Components.Add(new SwComponentPrototype("Monitor", AddApplicationSwc(components, "MonitorType", "Check")));
+            var monitor = AddApplicationSwc(components, "MonitorType", "Check");
+            composition.Components.Add(new SwComponentPrototype("Monitor", monitor));
+            AddNvBlockNeed(monitor.InternalBehaviors[0], "NvMonitorState", "MonitorState", "MonitorStateDefault");
 
             var system = new ArSystem("EcuExtract");
             AddPackage(Root, "Systems").Elements.Add(system);
@@ -104,6 +107,20 @@ namespace RteExample
             behavior.ExclusiveAreas.Add(new ExclusiveArea("EA_" + name));
             behavior.ImplicitInterRunnableVariables.Add(new VariableDataPrototype("Irv_" + runnableName));
             return type;
+        }
+
+        /// <summary>Adds an NvBlock need: a service dependency whose RAM block is a variable and whose default value is a parameter.</summary>
+        private static void AddNvBlockNeed(ISwcInternalBehavior behavior, string name, string ramBlock, string defaultValue)
+        {
+            var dependency = new SwcServiceDependency(name);
+            behavior.ServiceDependencys.Add(dependency);
+            dependency.ServiceNeeds.Value = new NvBlockNeeds(name);
+            var ram = dependency.AssignedDatas.AddNew();
+            ram.Role.Value = "ramBlock";
+            ram.UsedDataElement.SetNew().LocalVariableRef.Value = new VariableDataPrototype(ramBlock);
+            var rom = dependency.AssignedDatas.AddNew();
+            rom.Role.Value = "defaultValue";
+            rom.UsedParameterElement.SetNew().LocalParameterRef.Value = new ParameterDataPrototype(defaultValue);
         }
 
         private static EcucModuleConfigurationValues CreateOs()

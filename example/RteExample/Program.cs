@@ -6,12 +6,16 @@ namespace RteExample
     using System.Linq;
     using torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces;
     using torneTec.SystemDesk.BSWPluginBase.PluginInterface;
+    using torneTec.SystemDesk.Components;
     using torneTec.SystemDesk.Components.AutomationFacade;
     using torneTec.SystemDesk.Components.RteGenerationController;
     using torneTec.SystemDesk.Core;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCDescriptionTemplate;
     using IEcucModuleConfigurationValues = torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.PortInterface;
+    using torneTec.SystemDesk.Libraries.EcuConfigurationServices.ImportExport;
 
     /// <summary>
     /// Does the host's part: builds a small ECU project, creates the component, calls the part method named by the
@@ -28,6 +32,7 @@ namespace RteExample
             }
 
             var project = new ExampleProject(ExampleProject.TargetConfigPath);
+            ((ProjectManager)ProjectManagerComponentAccess.ProjectManager).ActiveProject = project.Project;
             string outputFolder = args.Length > 1 && args[1] != "call" ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "RteExampleOutput");
             var input = new BswPluginInput
             {
@@ -80,20 +85,61 @@ namespace RteExample
                     Console.WriteLine("Result: " + controller.UpdateTornetecRteConfiguration(project.ValueCollection, project.Rte, project.RootComposition, null));
                     break;
                 case "GenerateRteComponent":
-                    Console.WriteLine("Result: " + (callForm
-                        ? controller.GenerateRteComponent(project.ValueCollection, project.Rte, input.GetModule<IRte_RteIntervention>())
-                        : controller.GenerateRteComponent(input).Modules.FirstOrDefault()));
+                    var rte = AddInterventionServices(new ExampleInterventions(project, input.GetModule<IRte>()));
+                    var result = callForm ? controller.GenerateRteComponent(project.ValueCollection, project.Rte, rte) : controller.GenerateRteComponent(input).Modules.FirstOrDefault();
+                    Console.WriteLine("Result: " + result);
+                    EntityExport.Export(project.Rte, result);
+                    PrintRteComponent(project);
                     break;
                 case "UpdateTestPointConfiguration":
-                    points = input.GetModule<IRte>().RteIntervention?.RteInterventionPoint ?? points;
+                    points = new ExampleInterventions(project, input.GetModule<IRte>()).Rte.RteIntervention.RteInterventionPoint;
                     controller.UpdateTestPointConfiguration(project.Rte, ref points);
-                    Console.WriteLine("Intervention points: " + string.Join(", ", points.Select(p => p.GetName())));
+                    Console.WriteLine("Intervention points: " + string.Join(", ", points.Select(p => p.GetName() + " (" + p.RteInterventionPointKind + ")")));
                     break;
                 case "CheckTestPointCompatibility":
-                    points = input.GetModule<IRte>().RteIntervention?.RteInterventionPoint ?? points;
+                    points = new ExampleInterventions(project, input.GetModule<IRte>()).Rte.RteIntervention.RteInterventionPoint;
                     Console.WriteLine("Compatible: " + controller.CheckTestPointCompatibility(project.Rte, ref points));
+                    Console.WriteLine("Intervention points: " + string.Join(", ", points.Select(p => p.GetName() + " (" + p.RteInterventionPointKind + ")")));
                     break;
                 default: throw new ArgumentException("unknown part method " + method);
+            }
+        }
+
+        // The user's intervention services: IvsSpeed on the Controller's send point with an enable, an input and an output port;
+        // IvsCall on the Monitor's server call argument and IvsOs on an OS point, each with an output port.
+        private static IRte AddInterventionServices(ExampleInterventions interventions)
+        {
+            var intervention = interventions.Rte.RteIntervention;
+            intervention.RteInterventionEnabled = true;
+            var enable = intervention.RteInterventionServiceEnable.AddNew("IvEnable");
+            interventions.AddPoint("IvOs", EnumRteInterventionPointKind.Os);
+            foreach (var (name, point) in new[] { ("IvsSpeed", "IvSendSpeed"), ("IvsCall", "IvCall"), ("IvsOs", "IvOs") })
+            {
+                var service = intervention.RteInterventionService.AddNew(name);
+                service.RteInterventionPointRef.Add(intervention.RteInterventionPoint.GetContainerByName(point).ToString());
+                service.RteInterventionServiceOutput.NullableChoiceRteInterventionServiceOutput = EnumRteInterventionServiceOutput.RteValueAccessPoint;
+            }
+
+            intervention.RteInterventionService[0].RteInterventionServiceEnableRef = enable.ToString();
+            intervention.RteInterventionService[0].RteInterventionServiceInput.NullableChoiceRteInterventionServiceInput = EnumRteInterventionServiceInput.RteValueAccessPoint;
+            return interventions.Rte;
+        }
+
+        // The RTE's own component: its ports with interface and typed data elements, its runnables with their accesses.
+        private static void PrintRteComponent(ExampleProject project)
+        {
+            var behavior = project.Rte.ModuleDescriptionRef.Value?.SwcBswMappingRef.Value?.SwcBehaviorRef.Value;
+            Console.WriteLine("Rte component " + behavior?.Owner + ":");
+            foreach (var port in (behavior?.Owner as ISwComponentType)?.Ports ?? Enumerable.Empty<IPortPrototype>())
+            {
+                var portInterface = ((port as IRPortPrototype)?.RequiredInterfaceTref.Value ?? (port as IPPortPrototype)?.ProvidedInterfaceTref.Value) as ISenderReceiverInterface;
+                Console.WriteLine("  " + port.GetType().Name + " " + port.ShortName.Value + ": " + portInterface?.ShortName.Value + " "
+                    + string.Join(", ", portInterface?.DataElements.Select(e => e.ShortName.Value + " : " + e.TypeTref.Value?.ShortName.Value) ?? new string[0]));
+            }
+
+            foreach (var runnable in behavior?.Runnables.ToList() ?? new List<torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.IRunnableEntity>())
+            {
+                Console.WriteLine("  runnable " + runnable.ShortName.Value + " (" + runnable.Symbol.Value + "): " + runnable.DataReceivePointByArguments.Count + " receive, " + runnable.DataSendPoints.Count + " send point(s)");
             }
         }
 

@@ -443,7 +443,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
             }
             else if (string.Equals(linkType, "url", StringComparison.InvariantCulture))
             {
-                linkString = "<url>" + linkObject + "<url>";
+                linkString = "<url>" + linkObject + "</url>";
             }
 
             return linkString;

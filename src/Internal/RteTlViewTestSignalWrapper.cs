@@ -126,9 +126,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         /// <param name="enableSignal">Intervention enable signal.</param>
         public RteTlViewTestSignalWrapper(IProjectManager projectManager, IRte rteConfig, IDap dapConfig, IRteInterventionService testService, IRteInterventionServiceEnable enableSignal)
         {
-            // The source object is looked up before the null check, so a null enableSignal throws
-            // here instead of reaching the early return.
-            this.entity = projectManager.ActiveProject.GetObject((enableSignal as torneTec.CmnEcuConfigBaseServices.ContainerBase).SourceGuid);
+            // A null enableSignal looks up Guid.Empty and gives an empty wrapper.
+            this.entity = projectManager.ActiveProject.GetObject((enableSignal as torneTec.CmnEcuConfigBaseServices.ContainerBase)?.SourceGuid ?? System.Guid.Empty);
             if (enableSignal == null)
             {
                 return;

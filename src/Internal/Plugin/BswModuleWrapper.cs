@@ -272,7 +272,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
         }
 
         /// <summary>
-        /// Reuses a connection found by name first, or else one whose provided client/server entry
+        /// Reuses a connection found by name first, or else one whose required client/server entry
         /// reference equals clientEntryRef. A reused connection is renamed to name, so a later call
         /// with the same name finds it directly. The Minimal variant is not handled, so a call on
         /// it changes nothing.
@@ -284,8 +284,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 IRteBswRequiredClientServerConnection connection =
                     iRteBswModuleInstance.RteBswRequiredClientServerConnection.GetContainerByName(name) ??
                     iRteBswModuleInstance.RteBswRequiredClientServerConnection.FirstOrDefault(
-                        c => !string.IsNullOrWhiteSpace(c.RteBswProvidedClientServerEntryRef) &&
-                             c.RteBswProvidedClientServerEntryRef.Equals(clientEntryRef));
+                        c => !string.IsNullOrWhiteSpace(c.RteBswRequiredClientServerEntryRef) &&
+                             c.RteBswRequiredClientServerEntryRef.Equals(clientEntryRef));
                 if (connection == null)
                 {
                     connection = iRteBswModuleInstance.RteBswRequiredClientServerConnection.AddNew(name);
@@ -304,8 +304,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 Autosar.IRteBswRequiredClientServerConnection connection =
                     autosarRteBswModuleInstance.RteBswRequiredClientServerConnection.GetContainerByName(name) ??
                     autosarRteBswModuleInstance.RteBswRequiredClientServerConnection.FirstOrDefault(
-                        c => !string.IsNullOrWhiteSpace(c.RteBswProvidedClientServerEntryRef) &&
-                             c.RteBswProvidedClientServerEntryRef.Equals(clientEntryRef));
+                        c => !string.IsNullOrWhiteSpace(c.RteBswRequiredClientServerEntryRef) &&
+                             c.RteBswRequiredClientServerEntryRef.Equals(clientEntryRef));
                 if (connection == null)
                 {
                     connection = autosarRteBswModuleInstance.RteBswRequiredClientServerConnection.AddNew(name);

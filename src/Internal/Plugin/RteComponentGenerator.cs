@@ -99,11 +99,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 if (!neededRtePorts.Contains(port))
                 {
                     IPortInterface portInterface = port.GetInterface();
-                    if (portInterface != null)
+                    if (portInterface != null && !neededRtePorts.Any(p => p.GetInterface() == portInterface))
                     {
-                        // A port's interface is deleted together with the port. An interface
-                        // shared with a port that is still needed would go as well, so interfaces
-                        // are expected to belong to one port each.
+                        // A port's interface is deleted together with the port, unless a port
+                        // that is still needed shares it (the enable ports share one).
                         portInterface.Delete();
                     }
                     rteSwcType.Ports.Remove(port);
@@ -1085,7 +1084,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                                                     InterfaceType interfaceType,
                                                                     ref Dictionary<IApplicationDataType, IImplementationDataType> adt2IdtMappings)
         {
-            if (!dataElements.ContainsKey(ts))
+            if (!dataElements.ContainsKey(ts) || dataElements[ts].Count == 0)
             {
                 // no data elements -> nothing has to be done
                 return null;
@@ -1146,7 +1145,6 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             CreateOrGetAndUpdateSwDataDefProps(de);
 
             // Only the first collected data element decides the type and the data type mapping.
-            // When the list is empty, FirstOrDefault returns null and the next line throws.
             DataElement dataElement = dataElementList.FirstOrDefault();
             if (dataElement.HasStdReturnReturn)
             {
@@ -1288,13 +1286,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         refString = string.IsNullOrEmpty(rteInterventionPoint.DelegationPortDataElementRef) ? refString : rteInterventionPoint.DelegationPortDataElementRef;
 
                         // An intervention point with no access, variable, argument or delegation
-                        // reference returns the dictionary built so far. Services after this one
-                        // then have no entry at all, so CreateOrUpdatePortDataElement returns null
-                        // for them and their ports get no interface data element.
+                        // reference adds no data element; the next point is taken.
                         if (string.IsNullOrEmpty(refString))
                         {
-                            // there are no data elements available, therefore nothing has to be done -> exit method
-                            return testServiceDataElements;
+                            // there are no data elements available, therefore nothing has to be done -> next point
+                            continue;
                         }
 
                         // in this case, there is a reference to a data element that should be read and/or written, therefore get the referenced AUTOSAR entity
@@ -1303,8 +1299,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         // null reference check
                         if (dataElementEntity == null)
                         {
-                            // the element does not exist yet, therefore nothing has to be done -> exit method
-                            return testServiceDataElements;
+                            // the element does not exist yet, therefore nothing has to be done -> next point
+                            continue;
                         }
 
                         // for the given AUTOSAR entity, now the corresponding automation entity is to be retrieved

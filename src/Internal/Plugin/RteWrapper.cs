@@ -826,19 +826,19 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 // entry without one returns false.
                 return tornetecRte.RteSwComponentType.Any(
                     ct => ct.RteComponentTypeRef == componentTypeRef &&
-                          ct.RteComponentTypeCalibration != null);
+                          ct.RteComponentTypeCalibration.Any());
             }
             else if (this.WrappedModule is AutosarRte autosarRte)
             {
                 return autosarRte.RteSwComponentType.Any(
                     ct => ct.RteComponentTypeRef == componentTypeRef &&
-                          ct.RteComponentTypeCalibration != null);
+                          ct.RteComponentTypeCalibration.Any());
             }
             else if (this.WrappedModule is MinimalRte minimalRte)
             {
                 return minimalRte.RteSwComponentType.Any(
                     ct => ct.RteComponentTypeRef == componentTypeRef &&
-                          ct.RteComponentTypeCalibration != null);
+                          ct.RteComponentTypeCalibration.Any());
             }
 
             return false;

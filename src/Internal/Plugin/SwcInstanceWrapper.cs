@@ -248,10 +248,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
                 rteExclusiveAreaImplementation.RteExclusiveAreaRef = exclusiveAreaRef;
             }
+            else if (wrappedContainer is Minimal.IRteSwComponentInstance minimalSwcInstance)
+            {
+                // The Minimal variant has no mechanism parameter; only the reference is set.
+                (minimalSwcInstance.RteExclusiveAreaImplementation.GetContainerByName(name) ?? minimalSwcInstance.RteExclusiveAreaImplementation.AddNew(name)).RteExclusiveAreaRef = exclusiveAreaRef;
+            }
             else
             {
-                // Same cast as in ContainsExclusiveAreaImplementation: a Minimal container throws
-                // here.
                 Internal.Plugin.Autosar.IRteSwComponentInstance autosarComponentInstance = (Internal.Plugin.Autosar.IRteSwComponentInstance)wrappedContainer;
                 Internal.Plugin.Autosar.IRteExclusiveAreaImplementation rteExclusiveAreaImplementation = autosarComponentInstance.RteExclusiveAreaImplementation.GetContainerByName(name);
                 if (rteExclusiveAreaImplementation == null)

@@ -187,6 +187,17 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
               ctsExporter.ExportExclusiveArea(rteConfigurationWrapper, Oswrapper, eaImplementation, pair.Value);
             }
           }
+
+          RteInfoExportInterrunableVariable irvExporter = new RteInfoExportInterrunableVariable();
+          foreach (KeyValuePair<RteIrvPort, DDProtectionMechanismID> pair in irvToProtectionMechanismID)
+          {
+            IIdentifiable swcEntity = (IIdentifiable)((object)pair.Value.SwcRef.SystemDeskEntity ?? pair.Value.SwcRef.BswSystemDeskEntity);
+            string key = swcEntity.AUTOSARPathName + ":" + pair.Key.SystemDeskEntity.AUTOSARPathName;
+            if (interrunableVariables.ContainsKey(key))
+            {
+              irvExporter.ExportInterrunableVariable(rteConfigurationWrapper, Oswrapper, interrunableVariables[key], pair.Value);
+            }
+          }
         }
 
 
@@ -297,6 +308,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         {
           // To support the plugins writing to the DapConfig, the Dap module is exported to the XmlDocument as well.
           EntityExport.Export(dapConfigEcucValues, dapConfigWrapper);
+        }
+        if (nvmConfigWrapper != null)
+        {
+          EntityExport.Export(nvmConfigEcucValues, nvmConfigWrapper);
         }
       }
     }

@@ -164,7 +164,6 @@ namespace torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SWComponentTem
     {
         bool SupportsMultipleInstantiation { get; set; }
         IAutomationList<IRunnableEntity> Runnables { get; }
-        IList<IDataTypeMappingSet> DataTypeMappingRefs { get; }
     }
     public interface IRunnableEntity : IReferrable
     {
@@ -205,7 +204,7 @@ namespace torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.CommonStructur
         string Category { get; set; }
         string TypeEmitter { get; set; }
         ISwBaseType BaseType { get; set; }
-        ICompuMethod CompuMethod { get; set; }
+        ICompuMethod CompuMethod { get; }
     }
 }
 

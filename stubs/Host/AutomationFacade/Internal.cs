@@ -1,4 +1,4 @@
-// Stand-in for the host tool's automation facade (not part of the plug-in): in-memory facade elements, element lists, DM-to-facade registry.
+// Stand-in for the host tool's automation facade (not part of the plug-in): facade elements and lists as a view over the domain model, domain-to-facade registry.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,264 +25,300 @@ using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SWComponentTemplat
 using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SWComponentTemplate.SwcImplementation;
 using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SWComponentTemplate.SwcInternalBehavior;
 using torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SystemTemplate;
+using D = torneTec.SystemDesk.DomainModel.AUTOSAR;
+using DSwc = torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate;
+using DCs = torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure;
+using DBsw = torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate;
+using DmElement = torneTec.SystemDesk.DomainModel.EntityFoundation.Core.BaseElement;
 using DmReferrable = torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IReferrable;
+using DmPackage = torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses.IARPackage;
 
 namespace torneTec.SystemDesk.Components.AutomationFacade.Internal
 {
-    // One facade element per domain entity: Entity registers the pair, GetAutomationEntity finds it.
+    // One facade element per domain element, made on first request: of class "Af" + the domain class name (or of its nearest base class that has one).
     public sealed class AutomationRegistry : IAutomationFacade
     {
         public static AutomationRegistry Instance { get; } = new AutomationRegistry();
-        readonly ConditionalWeakTable<object, object> map = new ConditionalWeakTable<object, object>();
-        public object GetAutomationEntity(object domainEntity) => domainEntity != null && map.TryGetValue(domainEntity, out var element) ? element : null;
-        internal void Map(object domainEntity, object element) { if (domainEntity == null) return; map.Remove(domainEntity); map.Add(domainEntity, element); }
+        readonly ConditionalWeakTable<object, AfElement> map = new ConditionalWeakTable<object, AfElement>();
+        public object GetAutomationEntity(object domainEntity) => domainEntity == null ? null : map.GetValue(domainEntity, Create);
+        static AfElement Create(object entity)
+        {
+            Type type = null;
+            for (var t = entity.GetType(); type == null && t != null; t = t.BaseType) type = typeof(AfElement).Assembly.GetType(typeof(AfElement).Namespace + ".Af" + t.Name);
+            var element = (AfElement)Activator.CreateInstance(type ?? typeof(AfElement));
+            element.Entity = entity;
+            return element;
+        }
     }
 
-    internal interface IAfList { IEnumerable<object> Items { get; } void RemoveItem(object item); }
-
-    // Base of all facade elements; name and path read through the domain entity when one is attached.
-    public class AfElement : IAutomationBaseInternal
+    // Name, path, parent and deletion are those of the domain element.
+    public class AfElement : IAutomationBase, IAutomationBaseInternal
     {
-        readonly Dictionary<string, object> slots = new Dictionary<string, object>();
-        internal readonly List<IAfList> lists = new List<IAfList>();
-        internal IAfList Container;
-        string shortName;
-        object entity;
-        public object Parent { get; internal set; }
-        public object Entity { get => entity; set { entity = value; AutomationRegistry.Instance.Map(value, this); } }
-        public string ShortName { get => entity is DmReferrable r ? r.ShortName.Value : shortName; set { if (entity is DmReferrable r) r.ShortName.Set(value); else shortName = value; } }
-        public string AUTOSARPathName => entity is DmReferrable r ? r.AUTOSARPathName : Ancestor<IReferrable>()?.AUTOSARPathName + "/" + ShortName;
-        public T Ancestor<T>() where T : class { object p = Parent; while (p != null && !(p is T)) p = (p as AfElement)?.Parent; return p as T; }
-        public void Delete() => Container?.RemoveItem(this);
-        public string CreateNewDefaultName(string baseName, string suffix)
+        public object Entity { get; internal set; }
+        public object Parent => Af<object>(((DmElement)Entity).Owner);
+        public string ShortName { get => (Entity as DmReferrable)?.ShortName.Value; set => ((DmReferrable)Entity).ShortName.Value = value; }
+        public string AUTOSARPathName => (Entity as DmReferrable)?.AUTOSARPathName;
+        public void Delete() => ((DmElement)Entity).Delete();
+        public string CreateNewDefaultName(string baseName, string suffix) => UniqueName((DmElement)Entity, baseName, suffix);
+        public override string ToString() => AUTOSARPathName;
+        internal static T Af<T>(object entity) where T : class => AutomationRegistry.Instance.GetAutomationEntity(entity) as T;
+        internal static T Dm<T>(object element) where T : class => (element as IAutomationBaseInternal)?.Entity as T;
+        internal static DmPackage Package(object entity) { var owner = ((DmElement)entity).Owner; while (owner != null && !(owner is DmPackage)) owner = owner.Owner; return owner as DmPackage; }
+        internal static string UniqueName(DmElement owner, string baseName, string suffix = "")
         {
-            var used = new HashSet<string>(lists.SelectMany(l => l.Items).OfType<AfElement>().Select(e => e.ShortName));
+            var used = new HashSet<string>(owner?.Children.OfType<DmReferrable>().Select(c => c.ShortName.Value) ?? Enumerable.Empty<string>());
             string name = baseName + suffix;
             for (int i = 1; used.Contains(name); i++) name = baseName + "_" + i + suffix;
             return name;
         }
-        protected TList Slot<TList>(Func<TList> create, [CallerMemberName] string name = null) => (TList)(slots.TryGetValue(name, out var s) ? s : slots[name] = create());
-        protected AfList<T> L<T>(Func<T> make = null, [CallerMemberName] string name = null) where T : class => Slot(() => new AfList<T>(this, make), name);
-        public override string ToString() => AUTOSARPathName;
+        protected static AfList<T> L<T>(IList list) where T : class => new AfList<T>(list);
     }
 
-    public class AfList<T> : IAutomationList<T>, IAfList where T : class
+    public class AfElement<TDm> : AfElement where TDm : class { protected TDm E => (TDm)Entity; }
+
+    // A live view of a domain list; AddNew creates the domain element through the list.
+    public class AfList<T> : IAutomationList<T> where T : class
     {
-        readonly List<T> items = new List<T>();
-        readonly AfElement owner;
-        readonly Func<T> make;
-        public AfList(AfElement owner, Func<T> make = null) { this.owner = owner; this.make = make; owner?.lists.Add(this); }
-        public T[] Elements => items.ToArray();
-        public int Count => items.Count;
-        public T Item(string shortName) => items.FirstOrDefault(i => (i as AfElement)?.ShortName == shortName);
-        public T AddNew(string shortName = null) => Add(make != null ? make() : throw new NotSupportedException("stand-in: AddNew of " + typeof(T).Name), shortName);
-        public TNew AddNew<TNew>(string shortName = null) where TNew : AfElement, T, new() => Add(new TNew(), shortName);
-        public TNew Add<TNew>(TNew item, string shortName = null) where TNew : T
+        readonly IList list;
+        public AfList(IList list) => this.list = list;
+        public T[] Elements => list.Cast<object>().Select(AfElement.Af<T>).Where(e => e != null).ToArray();
+        public int Count => list.Count;
+        public T Item(string shortName) => Elements.FirstOrDefault(e => (e as AfElement)?.ShortName == shortName);
+        public T AddNew(string shortName = null) => Add(list.GetType().GetMethod("AddNew", Type.EmptyTypes).Invoke(list, null), shortName);
+        // Without a name, a new element is named after its kind, made unique among its siblings.
+        public T Add(object entity, string shortName = null)
         {
-            if (item is AfElement e)
-            {
-                e.Container?.RemoveItem(e);
-                string typeName = e.GetType().Name.StartsWith("Af") ? e.GetType().Name.Substring(2) : e.GetType().Name;
-                if (shortName != null || e.ShortName == null) e.ShortName = shortName ?? owner?.CreateNewDefaultName(typeName, "") ?? typeName;
-                e.Parent = owner;
-                e.Container = this;
-            }
-            items.Add(item);
-            return item;
+            if (!list.Contains(entity)) list.Add(entity);
+            if (entity is DmReferrable r && (shortName != null || r.ShortName.Value == null)) r.ShortName.Value = shortName ?? AfElement.UniqueName((DmElement)r.Owner, entity.GetType().Name);
+            return AfElement.Af<T>(entity);
         }
-        public void Remove(T item) => ((IAfList)this).RemoveItem(item);
-        public void RemoveAt(int index) => Remove(items[index]);
-        public int IndexOf(T item) => items.IndexOf(item);
+        public void Remove(T item) => list.Remove(AfElement.Dm<object>(item));
+        public void RemoveAt(int index) => list.RemoveAt(index);
+        public int IndexOf(T item) => list.IndexOf(AfElement.Dm<object>(item));
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)Elements).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-        IEnumerable<object> IAfList.Items => items;
-        void IAfList.RemoveItem(object item) { if (item is T t && items.Remove(t) && t is AfElement e) { e.Parent = null; e.Container = null; } }
     }
 
-    public class AfAutosar : AfElement, IAutosar { public IAutomationList<IARPackage> ArPackages => L<IARPackage>(() => new AfARPackage()); }
-    public class AfEcuConfiguration : AfAutosar, IEcuConfiguration { public IEcucValueCollection EcucValueCollection { get; set; } }
+    public class AfBoolean : IBoolean { readonly Action<bool> set; public AfBoolean(Action<bool> set) => this.set = set; public void SetValue(bool value) => set(value); }
 
-    public class AfARPackage : AfElement, IARPackage
+    public class AfAutosar : AfElement<D.AutosarTopLevelStructure.IAutosar>, IAutosar { public IAutomationList<IARPackage> ArPackages => L<IARPackage>(E.ArPackages); }
+    public class AfEcuConfiguration : AfAutosar, IEcuConfiguration
     {
-        public IPackageableElements Elements => Slot(() => new AfPackageableElements(this));
-        public IAutomationList<IARPackage> ArPackages => L<IARPackage>(() => new AfARPackage());
+        public IEcucValueCollection EcucValueCollection => Af<IEcucValueCollection>(((DomainModel.EntityFoundation.Core.IEcuConfiguration)Entity).EcucValueCollectionRef.Value);
     }
-
+    public class AfARPackage : AfElement<DmPackage>, IARPackage
+    {
+        public IPackageableElements Elements => new AfPackageableElements(E.Elements);
+        public IAutomationList<IARPackage> ArPackages => L<IARPackage>(E.ArPackages);
+    }
     public class AfPackageableElements : AfList<IPackageableElement>, IPackageableElements
     {
-        public AfPackageableElements(AfElement owner) : base(owner) { }
-        public IEnumerable<ISenderReceiverInterface> SenderReceiverInterfaces => this.OfType<ISenderReceiverInterface>().ToArray();
-        public IEnumerable<IImplementationDataType> ImplementationDataTypes => this.OfType<IImplementationDataType>().ToArray();
-        public IImplementationDataType AddNewImplementationDataType(string shortName) => AddNew<AfImplementationDataType>(shortName);
-        public IBswModuleDescription AddNewBswModuleDescription(string shortName) => AddNew<AfBswModuleDescription>(shortName);
-        public IBswImplementation AddNewBswImplementation(string shortName) => AddNew<AfBswImplementation>(shortName);
-        public ISwcBswMapping AddNewSwcBswMapping(string shortName) => AddNew<AfSwcBswMapping>(shortName);
+        public AfPackageableElements(IList list) : base(list) { }
+        public IEnumerable<ISenderReceiverInterface> SenderReceiverInterfaces => Elements.OfType<ISenderReceiverInterface>().ToArray();
+        public IEnumerable<IImplementationDataType> ImplementationDataTypes => Elements.OfType<IImplementationDataType>().ToArray();
+        public IImplementationDataType AddNewImplementationDataType(string shortName) => (IImplementationDataType)Add(new DCs.ImplementationDataTypes.ImplementationDataType(), shortName);
+        public IBswModuleDescription AddNewBswModuleDescription(string shortName) => (IBswModuleDescription)Add(new DBsw.BswOverview.BswModuleDescription(), shortName);
+        public IBswImplementation AddNewBswImplementation(string shortName) => (IBswImplementation)Add(new DBsw.BswImplementation.BswImplementation(), shortName);
+        public ISwcBswMapping AddNewSwcBswMapping(string shortName) => (ISwcBswMapping)Add(new DCs.SwcBswMapping.SwcBswMapping(), shortName);
     }
 
-    public class AfBoolean : IBoolean { public bool Value { get; set; } public void SetValue(bool value) => Value = value; }
-
-    public class AfEcucValueCollection : AfElement, IEcucValueCollection { public ISystem EcuExtractRef { get; set; } }
-
-    public class AfEcucModuleConfigurationValues : AfElement, IEcucModuleConfigurationValues
+    public class AfEcucValueCollection : AfElement<D.ECUCDescriptionTemplate.IEcucValueCollection>, IEcucValueCollection
     {
-        public IBswImplementation ModuleDescriptionRef { get; set; }
-        public string DefinitionRefPath { get; set; }
-        public IAutosar RootAutosar => Ancestor<IAutosar>();
+        public ISystem EcuExtractRef { get => Af<ISystem>(E.EcuExtractRef.Value); set => E.EcuExtractRef.Value = Dm<D.SystemTemplate.ISystem>(value); }
+    }
+    public class AfEcucModuleConfigurationValues : AfElement<D.ECUCDescriptionTemplate.IEcucModuleConfigurationValues>, IEcucModuleConfigurationValues
+    {
+        public IBswImplementation ModuleDescriptionRef { get => Af<IBswImplementation>(E.ModuleDescriptionRef.Value); set => E.ModuleDescriptionRef.Value = Dm<DBsw.BswImplementation.IBswImplementation>(value); }
+        public string DefinitionRefPath => E.DefinitionRef.Value;
+        public IAutosar RootAutosar => Af<IAutosar>(E.RootAutosar);
         // BSW elements go to a sub-package per element kind ("BswModuleDescriptions", ...) of the package holding this configuration.
         public IARPackage CreatePackageForBswElements(IARPackage package, string typeName, bool create)
         {
             if (package != null) return package;
-            var list = Ancestor<IARPackage>()?.ArPackages ?? RootAutosar?.ArPackages;
+            var list = Package(E)?.ArPackages ?? E.RootAutosar?.ArPackages;
             string name = (typeName.StartsWith("I") ? typeName.Substring(1) : typeName) + "s";
-            return list?.Item(name) ?? (create ? list?.AddNew(name) : null);
+            var found = list?.FirstOrDefault(p => p.ShortName.Value == name);
+            if (found == null && create && list != null) list.Add(found = new D.GenericStructure.GeneralTemplateClasses.ARPackage(name));
+            return Af<IARPackage>(found);
         }
     }
 
-    public class AfSystem : AfElement, ISystem { public IAutomationList<IRootSwCompositionPrototype> RootSoftwareCompositions => L<IRootSwCompositionPrototype>(() => new AfRootSwCompositionPrototype()); }
-    public class AfRootSwCompositionPrototype : AfElement, IRootSwCompositionPrototype { public ICompositionSwComponentType SoftwareCompositionTref { get; set; } }
-    public class AfSwComponentPrototype : AfElement, ISwComponentPrototype { public ISwComponentType TypeTref { get; set; } }
-
-    public abstract class AfSwComponentType : AfElement, ISwComponentType
+    public class AfArSystem : AfElement<D.SystemTemplate.ISystem>, ISystem { public IAutomationList<IRootSwCompositionPrototype> RootSoftwareCompositions => L<IRootSwCompositionPrototype>(E.RootSoftwareCompositions); }
+    public class AfRootSwCompositionPrototype : AfElement<D.SystemTemplate.IRootSwCompositionPrototype>, IRootSwCompositionPrototype
     {
-        public IPortPrototypes Ports => Slot(() => new AfPortPrototypes(this));
+        public ICompositionSwComponentType SoftwareCompositionTref { get => Af<ICompositionSwComponentType>(E.SoftwareCompositionTref.Value); set => E.SoftwareCompositionTref.Value = Dm<DSwc.Composition.ICompositionSwComponentType>(value); }
+    }
+    public class AfSwComponentPrototype : AfElement<DSwc.Composition.ISwComponentPrototype>, ISwComponentPrototype
+    {
+        public ISwComponentType TypeTref { get => Af<ISwComponentType>(E.TypeTref.Value); set => E.TypeTref.Value = Dm<DSwc.Components.ISwComponentType>(value); }
+    }
+
+    public class AfSwComponentType : AfElement<DSwc.Components.ISwComponentType>, ISwComponentType
+    {
+        public IPortPrototypes Ports => new AfPortPrototypes(E.Ports);
         public virtual IImplementationDataType GetImplementationDataTypeForApplicationDataType(IApplicationDataType applicationDataType) => null;
     }
-    public class AfCompositionSwComponentType : AfSwComponentType, ICompositionSwComponentType { public IAutomationList<ISwComponentPrototype> Components => L<ISwComponentPrototype>(() => new AfSwComponentPrototype()); }
+    public class AfCompositionSwComponentType : AfSwComponentType, ICompositionSwComponentType
+    {
+        public IAutomationList<ISwComponentPrototype> Components => L<ISwComponentPrototype>(((DSwc.Composition.ICompositionSwComponentType)Entity).Components);
+    }
     public class AfAtomicSwComponentType : AfSwComponentType, IAtomicSwComponentType
     {
-        public IAutomationList<ISwcInternalBehavior> InternalBehaviors => L<ISwcInternalBehavior>(() => new AfSwcInternalBehavior());
-        // The implementation type mapped to the application type (same path) in a mapping set of one of the behaviours.
+        DSwc.Components.IAtomicSwComponentType Atomic => (DSwc.Components.IAtomicSwComponentType)Entity;
+        public IAutomationList<ISwcInternalBehavior> InternalBehaviors => L<ISwcInternalBehavior>(Atomic.InternalBehaviors);
+        // The implementation type mapped to the application type in a mapping set of one of the behaviours.
         public override IImplementationDataType GetImplementationDataTypeForApplicationDataType(IApplicationDataType applicationDataType) =>
-            InternalBehaviors.SelectMany(ib => ib.DataTypeMappingRefs).Where(set => set != null).SelectMany(set => set.DataTypeMaps)
-                .FirstOrDefault(map => map.ApplicationDataTypeRef != null && map.ApplicationDataTypeRef.AUTOSARPathName == applicationDataType?.AUTOSARPathName)?.ImplementationDataTypeRef;
+            Af<IImplementationDataType>(Atomic.InternalBehaviors.SelectMany(ib => ib.DataTypeMappingRefs).SelectMany(set => set.DataTypeMaps)
+                .FirstOrDefault(map => map.ApplicationDataTypeRef.Value != null && map.ApplicationDataTypeRef.Value == Dm<DSwc.Datatype.IApplicationDataType>(applicationDataType))?.ImplementationDataTypeRef.Value);
     }
 
     public class AfPortPrototypes : AfList<IPortPrototype>, IPortPrototypes
     {
-        public AfPortPrototypes(AfElement owner) : base(owner) { }
-        public IRPortPrototype AddNewRPortPrototype(string shortName) => AddNew<AfRPortPrototype>(shortName);
-        public IPPortPrototype AddNewPPortPrototype(string shortName) => AddNew<AfPPortPrototype>(shortName);
+        public AfPortPrototypes(IList list) : base(list) { }
+        public IRPortPrototype AddNewRPortPrototype(string shortName) => (IRPortPrototype)Add(new DSwc.Components.RPortPrototype(), shortName);
+        public IPPortPrototype AddNewPPortPrototype(string shortName) => (IPPortPrototype)Add(new DSwc.Components.PPortPrototype(), shortName);
     }
-    public abstract class AfPortPrototype : AfElement, IPortPrototype
+    public class AfPortPrototype : AfElement<DSwc.Components.IPortPrototype>, IPortPrototype
     {
-        public IPortInterface Interface { get; set; }
-        public IPortInterface GetInterface() => Interface;
+        DomainModel.EntityFoundation.EntityDescriptors.ValueDescriptor<DSwc.PortInterface.IPortInterface> InterfaceTref =>
+            (E as DSwc.Components.IRPortPrototype)?.RequiredInterfaceTref ?? (E as DSwc.Components.IPPortPrototype)?.ProvidedInterfaceTref;
+        public IPortInterface GetInterface() => Af<IPortInterface>(InterfaceTref?.Value);
         // The new interface is placed in the package that (indirectly) holds the port's component type.
         public ISenderReceiverInterface SetNewSenderReceiverInterface()
         {
-            var elements = Ancestor<IARPackage>()?.Elements as AfPackageableElements ?? throw new InvalidOperationException("stand-in: port " + ShortName + " is not inside a package");
-            var portInterface = elements.AddNew<AfSenderReceiverInterface>();
-            Interface = portInterface;
+            var package = Package(E) ?? throw new InvalidOperationException("stand-in: port " + ShortName + " is not inside a package");
+            var portInterface = (ISenderReceiverInterface)new AfPackageableElements(package.Elements).Add(new DSwc.PortInterface.SenderReceiverInterface());
+            SetSenderReceiverInterface(portInterface);
             return portInterface;
         }
-        public void SetSenderReceiverInterface(ISenderReceiverInterface portInterface) => Interface = portInterface;
+        public void SetSenderReceiverInterface(ISenderReceiverInterface portInterface) => InterfaceTref.Value = Dm<DSwc.PortInterface.IPortInterface>(portInterface);
         public virtual object GetRequiredComSpecs() => null;
     }
     public class AfRPortPrototype : AfPortPrototype, IRPortPrototype
     {
-        public IRPortComSpecs RequiredComSpecs => Slot(() => new AfRPortComSpecs(this));
-        // The domain entity behind the first required com spec.
-        public override object GetRequiredComSpecs() => (RequiredComSpecs.Elements.FirstOrDefault() as IAutomationBaseInternal)?.Entity;
+        public IRPortComSpecs RequiredComSpecs => new AfRPortComSpecs(((DSwc.Components.IRPortPrototype)Entity).RequiredComSpecs);
+        // The domain element of the first required com spec.
+        public override object GetRequiredComSpecs() => ((DSwc.Components.IRPortPrototype)Entity).RequiredComSpecs.FirstOrDefault();
     }
     public class AfPPortPrototype : AfPortPrototype, IPPortPrototype { }
     public class AfRPortComSpecs : AfList<IRPortComSpec>, IRPortComSpecs
     {
-        public AfRPortComSpecs(AfElement owner) : base(owner) { }
-        public INonqueuedReceiverComSpec AddNewNonqueuedReceiverComSpec() => AddNew<AfNonqueuedReceiverComSpec>();
+        public AfRPortComSpecs(IList list) : base(list) { }
+        public INonqueuedReceiverComSpec AddNewNonqueuedReceiverComSpec() => (INonqueuedReceiverComSpec)Add(new DSwc.Communication.NonqueuedReceiverComSpec());
     }
-    public class AfNonqueuedReceiverComSpec : AfElement, INonqueuedReceiverComSpec { public IVariableDataPrototype DataElementRef { get; set; } }
+    public class AfNonqueuedReceiverComSpec : AfElement<DSwc.Communication.INonqueuedReceiverComSpec>, INonqueuedReceiverComSpec
+    {
+        public IVariableDataPrototype DataElementRef { get => Af<IVariableDataPrototype>(E.DataElementRef.Value); set => E.DataElementRef.Value = Dm<DSwc.Datatype.IVariableDataPrototype>(value); }
+    }
 
-    public abstract class AfPortInterface : AfElement, IPortInterface { }
-    public class AfSenderReceiverInterface : AfPortInterface, ISenderReceiverInterface
+    public class AfSenderReceiverInterface : AfElement<DSwc.PortInterface.ISenderReceiverInterface>, ISenderReceiverInterface
     {
-        public IAutomationList<IVariableDataPrototype> DataElements => L<IVariableDataPrototype>(() => new AfVariableDataPrototype());
-        public IAutomationList<IInvalidationPolicy> InvalidationPolicys => L<IInvalidationPolicy>(() => new AfInvalidationPolicy());
-        public AfBoolean IsService { get; private set; }
-        public IBoolean SetNewIsService() => IsService = new AfBoolean();
+        public IAutomationList<IVariableDataPrototype> DataElements => L<IVariableDataPrototype>(E.DataElements);
+        public IAutomationList<IInvalidationPolicy> InvalidationPolicys => L<IInvalidationPolicy>(E.InvalidationPolicys);
+        public IBoolean SetNewIsService() { E.IsService.Value = false; return new AfBoolean(value => E.IsService.Value = value); }
     }
-    public class AfInvalidationPolicy : AfElement, IInvalidationPolicy
+    // The domain model knows no invalidation (None = dontInvalidate), keeping the last value and replacing it.
+    public class AfInvalidationPolicy : AfElement<DSwc.PortInterface.IInvalidationPolicy>, IInvalidationPolicy
     {
-        public IVariableDataPrototype DataElementRef { get; set; }
-        public HandleInvalidEnum HandleInvalid { get; set; }
+        public IVariableDataPrototype DataElementRef { get => Af<IVariableDataPrototype>(E.DataElementRef.Value); set => E.DataElementRef.Value = Dm<DSwc.Datatype.IVariableDataPrototype>(value); }
+        public HandleInvalidEnum HandleInvalid
+        {
+            get => E.HandleInvalid.Value == DSwc.PortInterface.HandleInvalidEnum.None ? HandleInvalidEnum.dontInvalidate : E.HandleInvalid.Value == DSwc.PortInterface.HandleInvalidEnum.KeepLast ? HandleInvalidEnum.keep : HandleInvalidEnum.replace;
+            set => E.HandleInvalid.Value = value == HandleInvalidEnum.dontInvalidate ? DSwc.PortInterface.HandleInvalidEnum.None : value == HandleInvalidEnum.keep ? DSwc.PortInterface.HandleInvalidEnum.KeepLast : DSwc.PortInterface.HandleInvalidEnum.Replace;
+        }
     }
-    public class AfArgumentDataPrototype : AfElement, IArgumentDataPrototype { public IAutosarDataType TypeTref { get; set; } }
 
     public class AfApplicationDataType : AfElement, IApplicationDataType { }
-    public class AfImplementationDataType : AfElement, IImplementationDataType
-    {
-        public string Category { get; set; }
-        public string TypeEmitter { get; set; }
-        public ISwBaseType BaseType { get; set; }
-        public ICompuMethod CompuMethod { get; set; }
-    }
     public class AfSwBaseType : AfElement, ISwBaseType { }
-    public class AfCompuMethod : AfElement, ICompuMethod { }
-    public class AfVariableDataPrototype : AfElement, IVariableDataPrototype
+    public class AfImplementationDataType : AfElement<DCs.ImplementationDataTypes.IImplementationDataType>, IImplementationDataType
     {
-        public IAutosarDataType TypeTref { get; set; }
-        public SwImplPolicyEnum SwImplPolicy { get; set; }
-        public IValueSpecification InitValue { get; set; }
-        public AfSwDataDefProps SwDataDefProps { get; set; }
-        public INumericalValueSpecification SetNewInitValueNumericalValueSpecification() { var value = new AfNumericalValueSpecification(); InitValue = value; return value; }
-        public ISwDataDefProps GetOrCreateSwDataDefProps() => SwDataDefProps ??= new AfSwDataDefProps();
+        public string Category { get => E.Category.Value; set => E.Category.Value = value; }
+        public string TypeEmitter { get => E.TypeEmitter.Value; set => E.TypeEmitter.Value = value; }
+        public ISwBaseType BaseType { get => Af<ISwBaseType>(E.BaseTypeRef.Value); set => E.BaseTypeRef.Value = Dm<D.AsamHdo.BaseTypes.ISwBaseType>(value); }
+        // The domain model has no computation methods.
+        public ICompuMethod CompuMethod => null;
     }
-    public class AfSwDataDefProps : ISwDataDefProps { public SwCalibrationAccessEnum SwCalibrationAccess { get; set; } }
-    public class AfNumericalValueSpecification : INumericalValueSpecification
+    public class AfVariableDataPrototype : AfElement<DSwc.Datatype.IVariableDataPrototype>, IVariableDataPrototype
     {
-        public AfNumericalValueVariationPoint Value { get; private set; }
-        public INumericalValueVariationPoint SetNewValue() => Value = new AfNumericalValueVariationPoint();
+        public IAutosarDataType TypeTref { get => Af<IAutosarDataType>(E.TypeTref.Value); set => E.TypeTref.Value = Dm<DSwc.Datatype.IAutosarDataType>(value); }
+        public SwImplPolicyEnum SwImplPolicy { get => (SwImplPolicyEnum)E.SwImplPolicy.Value; set => E.SwImplPolicy.Value = (D.DataDictionary.SwImplPolicyEnum)value; }
+        public IValueSpecification InitValue => Af<IValueSpecification>(E.InitValue.Value);
+        public INumericalValueSpecification SetNewInitValueNumericalValueSpecification() => Af<INumericalValueSpecification>(E.InitValue.SetNew());
+        public ISwDataDefProps GetOrCreateSwDataDefProps() => new AfSwDataDefProps(E);
     }
-    public class AfNumericalValueVariationPoint : INumericalValueVariationPoint { public double? Value { get; private set; } public void SetValue(double value) => Value = value; }
-    public class AfDataTypeMappingSet : AfElement, IDataTypeMappingSet { public IAutomationList<IDataTypeMap> DataTypeMaps => L<IDataTypeMap>(() => new AfDataTypeMap()); }
-    public class AfDataTypeMap : AfElement, IDataTypeMap
+    public class AfArgumentDataPrototype : AfElement<DSwc.Datatype.IAutosarDataPrototype>, IArgumentDataPrototype
     {
-        public IApplicationDataType ApplicationDataTypeRef { get; set; }
-        public IImplementationDataType ImplementationDataTypeRef { get; set; }
+        public IAutosarDataType TypeTref { get => Af<IAutosarDataType>(E.TypeTref.Value); set => E.TypeTref.Value = Dm<DSwc.Datatype.IAutosarDataType>(value); }
     }
-
-    public class AfSwcInternalBehavior : AfElement, ISwcInternalBehavior
+    // The data element's own properties (the domain model keeps them on the data element).
+    public class AfSwDataDefProps : ISwDataDefProps
     {
-        public bool SupportsMultipleInstantiation { get; set; }
-        public IAutomationList<IRunnableEntity> Runnables => L<IRunnableEntity>(() => new AfRunnableEntity());
-        public IList<IDataTypeMappingSet> DataTypeMappingRefs { get; } = new List<IDataTypeMappingSet>();
+        readonly DSwc.Datatype.IVariableDataPrototype element;
+        public AfSwDataDefProps(DSwc.Datatype.IVariableDataPrototype element) => this.element = element;
+        public SwCalibrationAccessEnum SwCalibrationAccess { get => (SwCalibrationAccessEnum)element.SwCalibrationAccess.Value; set => element.SwCalibrationAccess.Value = (D.DataDictionary.SwCalibrationAccessEnum)value; }
     }
-    public class AfRunnableEntity : AfElement, IRunnableEntity
+    public class AfNumericalValueSpecification : AfElement<DCs.Constants.NumericalValueSpecification>, INumericalValueSpecification, INumericalValueVariationPoint
     {
-        public string Symbol { get; set; }
-        public double MinimumStartInterval { get; set; }
-        public bool CanBeInvokedConcurrently { get; set; }
-        public IAutomationList<IVariableAccess> DataReceivePointByArguments => L<IVariableAccess>(() => new AfVariableAccess());
-        public IAutomationList<IVariableAccess> DataSendPoints => L<IVariableAccess>(() => new AfVariableAccess());
+        public INumericalValueVariationPoint SetNewValue() { E.Value.Value = null; return this; }
+        public void SetValue(double value) => E.Value.Value = new D.GenericStructure.VariantHandling.NumericalValueVariationPoint(value);
     }
-    public class AfVariableAccess : AfElement, IVariableAccess
+    public class AfDataTypeMappingSet : AfElement<DSwc.Datatype.IDataTypeMappingSet>, IDataTypeMappingSet { public IAutomationList<IDataTypeMap> DataTypeMaps => L<IDataTypeMap>(E.DataTypeMaps); }
+    public class AfDataTypeMap : AfElement<DSwc.Datatype.IDataTypeMap>, IDataTypeMap
     {
-        public IAutosarVariableRef AccessedVariable { get; set; }
-        public IAutosarVariableRef SetNewAccessedVariable() => AccessedVariable = new AfAutosarVariableRef();
-    }
-    public class AfAutosarVariableRef : IAutosarVariableRef
-    {
-        public IVariableInAtomicSWCTypeInstanceRef AutosarVariableIref { get; set; }
-        public IVariableDataPrototype LocalVariableRef { get; set; }
-        public IVariableInAtomicSWCTypeInstanceRef SetNewAutosarVariableIref() => AutosarVariableIref = new AfVariableInAtomicSWCTypeInstanceRef();
-    }
-    public class AfVariableInAtomicSWCTypeInstanceRef : IVariableInAtomicSWCTypeInstanceRef
-    {
-        public IPortPrototype PortPrototypeRef { get; set; }
-        public IDataPrototype TargetDataPrototypeRef { get; set; }
+        public IApplicationDataType ApplicationDataTypeRef { get => Af<IApplicationDataType>(E.ApplicationDataTypeRef.Value); set => E.ApplicationDataTypeRef.Value = Dm<DSwc.Datatype.IApplicationDataType>(value); }
+        public IImplementationDataType ImplementationDataTypeRef { get => Af<IImplementationDataType>(E.ImplementationDataTypeRef.Value); set => E.ImplementationDataTypeRef.Value = Dm<DCs.ImplementationDataTypes.IImplementationDataType>(value); }
     }
 
-    public abstract class AfImplementation : AfElement, IImplementation
+    public class AfSwcInternalBehavior : AfElement<DSwc.SwcInternalBehavior.ISwcInternalBehavior>, ISwcInternalBehavior
     {
-        public ProgramminglanguageEnum ProgrammingLanguage { get; set; }
-        public ISwcBswMapping SwcBswMappingRef { get; set; }
+        public bool SupportsMultipleInstantiation { get => E.SupportsMultipleInstantiation.Value; set => E.SupportsMultipleInstantiation.Value = value; }
+        public IAutomationList<IRunnableEntity> Runnables => L<IRunnableEntity>(E.Runnables);
     }
-    public class AfSwcImplementation : AfImplementation, ISwcImplementation { public ISwcInternalBehavior BehaviorRef { get; set; } }
-    public class AfBswImplementation : AfImplementation, IBswImplementation { public IBswInternalBehavior BehaviorRef { get; set; } }
-    public class AfSwcBswMapping : AfElement, ISwcBswMapping
+    public class AfRunnableEntity : AfElement<DSwc.SwcInternalBehavior.IRunnableEntity>, IRunnableEntity
     {
-        public IBswInternalBehavior BswBehaviorRef { get; set; }
-        public ISwcInternalBehavior SwcBehaviorRef { get; set; }
+        public string Symbol { get => E.Symbol.Value; set => E.Symbol.Value = value; }
+        public double MinimumStartInterval { get => E.MinimumStartInterval.Value; set => E.MinimumStartInterval.Value = value; }
+        public bool CanBeInvokedConcurrently { get => E.CanBeInvokedConcurrently.Value; set => E.CanBeInvokedConcurrently.Value = value; }
+        public IAutomationList<IVariableAccess> DataReceivePointByArguments => L<IVariableAccess>(E.DataReceivePointByArguments);
+        public IAutomationList<IVariableAccess> DataSendPoints => L<IVariableAccess>(E.DataSendPoints);
     }
-    public class AfBswModuleDescription : AfElement, IBswModuleDescription { public IAutomationList<IBswInternalBehavior> InternalBehaviors => L<IBswInternalBehavior>(() => new AfBswInternalBehavior()); }
+    public class AfVariableAccess : AfElement<DSwc.SwcInternalBehavior.IVariableAccess>, IVariableAccess
+    {
+        public IAutosarVariableRef AccessedVariable => Af<IAutosarVariableRef>(E.AccessedVariable.Value);
+        public IAutosarVariableRef SetNewAccessedVariable() => Af<IAutosarVariableRef>(E.AccessedVariable.SetNew());
+    }
+    public class AfAutosarVariableRef : AfElement<DSwc.Datatype.IAutosarVariableRef>, IAutosarVariableRef
+    {
+        public IVariableInAtomicSWCTypeInstanceRef AutosarVariableIref => Af<IVariableInAtomicSWCTypeInstanceRef>(E.AutosarVariableIref.Value);
+        public IVariableDataPrototype LocalVariableRef { get => Af<IVariableDataPrototype>(E.LocalVariableRef.Value); set => E.LocalVariableRef.Value = Dm<DSwc.Datatype.IVariableDataPrototype>(value); }
+        public IVariableInAtomicSWCTypeInstanceRef SetNewAutosarVariableIref() => Af<IVariableInAtomicSWCTypeInstanceRef>(E.AutosarVariableIref.Value = new DSwc.Datatype.VariableInstanceRef());
+    }
+    public class AfVariableInstanceRef : AfElement<DSwc.Datatype.IVariableInstanceRef>, IVariableInAtomicSWCTypeInstanceRef
+    {
+        public IPortPrototype PortPrototypeRef { get => Af<IPortPrototype>(E.PortPrototypeRef.Value); set => E.PortPrototypeRef.Value = Dm<DSwc.Components.IPortPrototype>(value); }
+        public IDataPrototype TargetDataPrototypeRef { get => Af<IDataPrototype>(E.TargetDataPrototypeRef.Value); set => E.TargetDataPrototypeRef.Value = Dm<DSwc.Datatype.IVariableDataPrototype>(value); }
+    }
+
+    public class AfImplementation : AfElement<DCs.Implementation.IImplementation>, IImplementation
+    {
+        public ProgramminglanguageEnum ProgrammingLanguage { get => (ProgramminglanguageEnum)E.ProgrammingLanguage.Value; set => E.ProgrammingLanguage.Value = (DCs.Implementation.ProgramminglanguageEnum)value; }
+        public ISwcBswMapping SwcBswMappingRef { get => Af<ISwcBswMapping>(E.SwcBswMappingRef.Value); set => E.SwcBswMappingRef.Value = Dm<DCs.SwcBswMapping.ISwcBswMapping>(value); }
+    }
+    public class AfSwcImplementation : AfImplementation, ISwcImplementation
+    {
+        DSwc.SwcImplementation.ISwcImplementation Swc => (DSwc.SwcImplementation.ISwcImplementation)Entity;
+        public ISwcInternalBehavior BehaviorRef { get => Af<ISwcInternalBehavior>(Swc.BehaviorRef.Value); set => Swc.BehaviorRef.Value = Dm<DSwc.SwcInternalBehavior.ISwcInternalBehavior>(value); }
+    }
+    public class AfBswImplementation : AfImplementation, IBswImplementation
+    {
+        DBsw.BswImplementation.IBswImplementation Bsw => (DBsw.BswImplementation.IBswImplementation)Entity;
+        public IBswInternalBehavior BehaviorRef { get => Af<IBswInternalBehavior>(Bsw.BehaviorRef.Value); set => Bsw.BehaviorRef.Value = Dm<DBsw.BswBehavior.IBswInternalBehavior>(value); }
+    }
+    public class AfSwcBswMapping : AfElement<DCs.SwcBswMapping.ISwcBswMapping>, ISwcBswMapping
+    {
+        public IBswInternalBehavior BswBehaviorRef { get => Af<IBswInternalBehavior>(E.BswBehaviorRef.Value); set => E.BswBehaviorRef.Value = Dm<DBsw.BswBehavior.IBswInternalBehavior>(value); }
+        public ISwcInternalBehavior SwcBehaviorRef { get => Af<ISwcInternalBehavior>(E.SwcBehaviorRef.Value); set => E.SwcBehaviorRef.Value = Dm<DSwc.SwcInternalBehavior.ISwcInternalBehavior>(value); }
+    }
+    public class AfBswModuleDescription : AfElement<DBsw.BswOverview.IBswModuleDescription>, IBswModuleDescription { public IAutomationList<IBswInternalBehavior> InternalBehaviors => L<IBswInternalBehavior>(E.InternalBehaviors); }
     public class AfBswInternalBehavior : AfElement, IBswInternalBehavior { }
 }

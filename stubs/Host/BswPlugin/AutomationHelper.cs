@@ -40,12 +40,12 @@ namespace torneTec.SystemDesk.BSWPluginBase.Automation
 
             var typePackage = module.CreatePackageForBswElements(package, nameof(IAtomicSwComponentType), true);
             var type = typePackage.Elements.OfType<IAtomicSwComponentType>().FirstOrDefault(t => t.ShortName == name)
-                ?? ((AfPackageableElements)typePackage.Elements).Add(new AfAtomicSwComponentType(), name);
+                ?? (IAtomicSwComponentType)((AfPackageableElements)typePackage.Elements).Add(new DomainModel.AUTOSAR.SWComponentTemplate.Components.AtomicSwComponentType(), name);
             var behavior = type.InternalBehaviors.FirstOrDefault() ?? type.InternalBehaviors.AddNew(InternalBehaviorPrefix + name);
             if (implementation == null)
             {
                 var implementationPackage = module.CreatePackageForBswElements(package, nameof(ISwcImplementation), true);
-                implementation = ((AfPackageableElements)implementationPackage.Elements).Add(new AfSwcImplementation(), ImplementationPrefix + name);
+                implementation = (ISwcImplementation)((AfPackageableElements)implementationPackage.Elements).Add(new DomainModel.AUTOSAR.SWComponentTemplate.SwcImplementation.SwcImplementation(), ImplementationPrefix + name);
             }
 
             implementation.BehaviorRef = behavior;
@@ -69,15 +69,16 @@ namespace torneTec.SystemDesk.BSWPluginBase.Automation
         // of the component type's package), else a new one there.
         public static IDataTypeMappingSet CreateOrGetDataTypeMappingSet(ISwcInternalBehavior behavior, IARPackage package, string name)
         {
-            var set = behavior.DataTypeMappingRefs.FirstOrDefault(s => s?.ShortName == name);
+            var references = ((DomainModel.AUTOSAR.SWComponentTemplate.SwcInternalBehavior.ISwcInternalBehavior)((IAutomationBaseInternal)behavior).Entity).DataTypeMappingRefs;
+            var set = AfElement.Af<IDataTypeMappingSet>(references.FirstOrDefault(s => s?.ShortName.Value == name));
             if (set == null)
             {
                 var typePackage = (behavior.Parent as IAutomationBase)?.Parent as IARPackage;
                 var target = package ?? typePackage?.ArPackages.Item(MappingSetPackage) ?? typePackage?.ArPackages.AddNew(MappingSetPackage)
                     ?? throw new InvalidOperationException($"No package to create the data type mapping set '{name}' in.");
                 set = target.Elements.OfType<IDataTypeMappingSet>().FirstOrDefault(s => s.ShortName == name)
-                    ?? ((AfPackageableElements)target.Elements).Add(new AfDataTypeMappingSet(), name);
-                behavior.DataTypeMappingRefs.Add(set);
+                    ?? (IDataTypeMappingSet)((AfPackageableElements)target.Elements).Add(new DomainModel.AUTOSAR.SWComponentTemplate.Datatype.DataTypeMappingSet(), name);
+                references.Add(AfElement.Dm<DomainModel.AUTOSAR.SWComponentTemplate.Datatype.IDataTypeMappingSet>(set));
             }
 
             return set;

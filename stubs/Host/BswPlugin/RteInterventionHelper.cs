@@ -125,23 +125,28 @@ namespace torneTec.SystemDesk.BSWPluginBase.RteInterventionHelper
                 var variableAccess = resolved?.Target as DM.SWComponentTemplate.SwcInternalBehavior.IVariableAccess;
                 var iref = variableAccess?.AccessedVariable.Value?.AutosarVariableIref.Value;
                 SetRunnable(variableAccess?.Owner);
+                object port;
                 if (delegation != null)
                 {
                     bool required = delegation.Context.ContainsKey("R-PORT-PROTOTYPE");
                     DataAccessType = required ? DataAccessEnum.CrossDataReceivePointRead : DataAccessEnum.CrossDataSendPointRead;
-                    PortName = FirstInContext(delegation, required ? "R-PORT-PROTOTYPE" : "P-PORT-PROTOTYPE", "PR-PORT-PROTOTYPE")?.ShortName.Value;
+                    port = FirstInContext(delegation, required ? "R-PORT-PROTOTYPE" : "P-PORT-PROTOTYPE", "PR-PORT-PROTOTYPE");
                     VariableDataType = delegation.Target as DM.SWComponentTemplate.Datatype.IVariableDataPrototype;
                     resolved = resolved ?? delegation;
                 }
                 else
                 {
                     DataAccessType = access;
-                    PortName = iref?.PortPrototypeRef.Value?.ShortName.Value ?? FirstInContext(resolved, "R-PORT-PROTOTYPE", "P-PORT-PROTOTYPE", "PR-PORT-PROTOTYPE")?.ShortName.Value;
+                    port = iref?.PortPrototypeRef.Value ?? FirstInContext(resolved, "R-PORT-PROTOTYPE", "P-PORT-PROTOTYPE", "PR-PORT-PROTOTYPE");
                     VariableDataType = iref?.TargetDataPrototypeRef.Value ?? resolved?.Target as DM.SWComponentTemplate.Datatype.IVariableDataPrototype;
                 }
 
-                // The stand-in model has no queued data elements: every accessed element is a data element, none an event message.
-                IsDataElement = VariableDataType != null;
+                // A queued element is an event message, any other a data element; the com specs are the port's for the element.
+                PortName = (port as DM.GenericStructure.GeneralTemplateClasses.IReferrable)?.ShortName.Value;
+                IsEventMessage = VariableDataType?.SwImplPolicy.Value == DM.DataDictionary.SwImplPolicyEnum.queued;
+                IsDataElement = VariableDataType != null && !IsEventMessage;
+                RequiredComSpec = (port as DM.SWComponentTemplate.Components.IRPortPrototype)?.RequiredComSpecs.OfType<DM.SWComponentTemplate.Communication.INonqueuedReceiverComSpec>().FirstOrDefault(c => c.DataElementRef.Value == VariableDataType);
+                ProvidedComSpec = (port as DM.SWComponentTemplate.Components.IPPortPrototype)?.ProvidedComSpecs.OfType<DM.SWComponentTemplate.Communication.INonqueuedSenderComSpec>().FirstOrDefault(c => c.DataElementRef.Value == VariableDataType);
                 VariableDataTypeName = VariableDataType?.ShortName.Value;
                 SetDataType(VariableDataType?.TypeTref.Value);
             }
@@ -158,10 +163,13 @@ namespace torneTec.SystemDesk.BSWPluginBase.RteInterventionHelper
             RunnableName = Runnable?.ShortName.Value;
         }
 
+        // An application data type is supported when the data type mappings of the runnable's behavior map it to an implementation data type.
         private void SetDataType(DM.SWComponentTemplate.Datatype.IAutosarDataType type)
         {
-            HasSupportedDataType = type == null ? (bool?)null : type is DM.CommonStructure.ImplementationDataTypes.IImplementationDataType;
-            DataTypeHelper = type is DM.CommonStructure.ImplementationDataTypes.IImplementationDataType idt ? new DTH.DataTypeHelper(idt) : null;
+            var implementationType = type as DM.CommonStructure.ImplementationDataTypes.IImplementationDataType ?? (Runnable?.Owner as DM.SWComponentTemplate.SwcInternalBehavior.ISwcInternalBehavior)?.DataTypeMappingRefs
+                .SelectMany(m => m.DataTypeMaps).FirstOrDefault(m => type != null && m.ApplicationDataTypeRef.Value == type)?.ImplementationDataTypeRef.Value;
+            HasSupportedDataType = type == null ? (bool?)null : implementationType != null;
+            DataTypeHelper = implementationType != null ? new DTH.DataTypeHelper(implementationType) : null;
         }
 
         // Without a component prototype in the reference, the instance whose behavior owns the runnable names the component.

@@ -257,8 +257,8 @@ namespace torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces
     public enum EnumRteOptimizationMode { Speed, Size }
     public enum EnumRteSimulationLogging { Disabled, Enabled }
     public enum EnumRteExpectedTaskType { ECC2, RTE_TASK_PERIODIC }
-    public enum EnumRteSwGenerationMode { }
-    public enum EnumRteExclusiveAreaImplMechanism { COOPERATIVE_RUNNABLE_PLACEMENT, OS_INTERRUPT_BLOCKING }
+    public enum EnumRteSwGenerationMode { COMPATIBILITY_MODE, VENDOR_MODE }
+    public enum EnumRteExclusiveAreaImplMechanism { COOPERATIVE_RUNNABLE_PLACEMENT, OS_INTERRUPT_BLOCKING, ALL_INTERRUPT_BLOCKING, OS_RESOURCE, GENERIC_USER_DEFINED, OS_SPINLOCK }
     public enum EnumIrvImplMechanism { COMCOM_IRVIMPLMECH_SINGLEORACCESS }
     public enum EnumRteInterventionPointKind { Observe, Gain, Offset, Os, dataPoint, otherPoint, modePoint }
     public enum EnumRteInterventionServiceBehavior { immediately, queued }

@@ -110,6 +110,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 {
     public enum MemorySectionTypeEnum { CALIBRATION_VARIABLES, CALPRM, CODE, CONFIG_DATA, CONST, EXCLUDE_FROM_FLASH, VAR }
+    public enum SwCalibrationAccessEnum { notAccessible, readOnly, readWrite }
+    public enum SwImplPolicyEnum { standard, @const, @fixed, measurementPoint, queued }
     public interface ISwAddrMethod : IPackageableElement
     {
         ValueDescriptor<MemorySectionTypeEnum> SectionType { get; }

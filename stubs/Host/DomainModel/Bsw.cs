@@ -71,7 +71,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswImplement
     public interface IBswImplementation : IImplementation
     {
         ValueDescriptor<IBswInternalBehavior> BehaviorRef { get; }
-        ValueDescriptor<ISwcBswMapping> SwcBswMappingRef { get; }
         ValueDescriptor<uint?> VendorId { get; }
         ValueDescriptor<string> VendorApiInfix { get; }
         AggregationDescriptor<IMcSupportData> McSupport { get; }
@@ -80,7 +79,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswImplement
     {
         public BswImplementation(string name = null) : base(name) { }
         public ValueDescriptor<IBswInternalBehavior> BehaviorRef => V<IBswInternalBehavior>();
-        public ValueDescriptor<ISwcBswMapping> SwcBswMappingRef => V<ISwcBswMapping>();
         public ValueDescriptor<uint?> VendorId => V<uint?>();
         public ValueDescriptor<string> VendorApiInfix => V<string>();
         public AggregationDescriptor<IMcSupportData> McSupport => A<IMcSupportData>(() => new McSupportData());
@@ -90,7 +88,14 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswImplement
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SystemTemplate
 {
     public interface IRootSwCompositionPrototype : IIdentifiable { ValueDescriptor<ICompositionSwComponentType> SoftwareCompositionTref { get; } }
-    public interface ISystem : IPackageableElement { ListDescriptor<IRootSwCompositionPrototype> RootSoftwareCompositions { get; } }
+    public interface ISystem : IPackageableElement { ListDescriptor<IRootSwCompositionPrototype> RootSoftwareCompositions { get; } ListDescriptor<SenderReceiverToSignalMapping> DataMappings { get; } }
+    // Maps a data element of a port, reached through the component prototypes below the root composition, to a (system) signal.
+    public class SenderReceiverToSignalMapping : EntityFoundation.Core.BaseElement
+    {
+        public System.Collections.Generic.List<ISwComponentPrototype> ContextComponentRefs { get; } = new System.Collections.Generic.List<ISwComponentPrototype>();
+        public ValueDescriptor<SWComponentTemplate.Components.IPortPrototype> ContextPortRef => V<SWComponentTemplate.Components.IPortPrototype>();
+        public ValueDescriptor<IVariableDataPrototype> TargetDataPrototypeRef => V<IVariableDataPrototype>();
+    }
     public class RootSwCompositionPrototype : Identifiable, IRootSwCompositionPrototype
     {
         public RootSwCompositionPrototype(string name = null, ICompositionSwComponentType composition = null) : base(name) => SoftwareCompositionTref.Value = composition;
@@ -100,5 +105,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SystemTemplate
     {
         public ArSystem(string name = null) : base(name) { }
         public ListDescriptor<IRootSwCompositionPrototype> RootSoftwareCompositions => L<IRootSwCompositionPrototype>(() => new RootSwCompositionPrototype());
+        public ListDescriptor<SenderReceiverToSignalMapping> DataMappings => L<SenderReceiverToSignalMapping>(() => new SenderReceiverToSignalMapping());
     }
 }

@@ -21,6 +21,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         ValueDescriptor<ProgramminglanguageEnum> ProgrammingLanguage { get; }
         ValueDescriptor<string> UsedCodeGenerator { get; }
         AggregationDescriptor<IResourceConsumption> ResourceConsumption { get; }
+        ValueDescriptor<SwcBswMapping.ISwcBswMapping> SwcBswMappingRef { get; }
     }
     public class Code : Identifiable, ICode
     {
@@ -34,6 +35,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
         public ValueDescriptor<ProgramminglanguageEnum> ProgrammingLanguage => V<ProgramminglanguageEnum>();
         public ValueDescriptor<string> UsedCodeGenerator => V<string>();
         public AggregationDescriptor<IResourceConsumption> ResourceConsumption => A<IResourceConsumption>(() => new CommonStructure.ResourceConsumption.ResourceConsumption());
+        public ValueDescriptor<SwcBswMapping.ISwcBswMapping> SwcBswMappingRef => V<SwcBswMapping.ISwcBswMapping>();
     }
 }
 
@@ -81,11 +83,16 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.TriggerDeclara
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
 {
     public interface IValueSpecification : IBaseElement { ValueDescriptor<string> ShortLabel { get; } }
+    public class NumericalValueSpecification : BaseElement, IValueSpecification
+    {
+        public ValueDescriptor<string> ShortLabel => V<string>();
+        public ValueDescriptor<GenericStructure.VariantHandling.NumericalValueVariationPoint> Value => V<GenericStructure.VariantHandling.NumericalValueVariationPoint>();
+    }
 }
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Collections
 {
-    public interface IARCollection : IPackageableElement { ListDescriptor<IReferrable> Elements { get; } }
+    internal static class NamespaceMarker { }
 }
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds
@@ -125,12 +132,13 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.SwcBswMapping
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ImplementationDataTypes
 {
     public interface IImplementationDataTypeElement : IIdentifiable { ListDescriptor<IImplementationDataTypeElement> SubElements { get; } }
-    public interface IImplementationDataType : IAutosarDataType, IImplementationDataTypeElement { ValueDescriptor<AsamHdo.BaseTypes.ISwBaseType> BaseTypeRef { get; } }
+    public interface IImplementationDataType : IAutosarDataType, IImplementationDataTypeElement { ValueDescriptor<AsamHdo.BaseTypes.ISwBaseType> BaseTypeRef { get; } ValueDescriptor<string> TypeEmitter { get; } }
     public class ImplementationDataType : Identifiable, IImplementationDataType
     {
         public ImplementationDataType(string name = null, string category = null) : base(name) => Category.Value = category;
         public ListDescriptor<IImplementationDataTypeElement> SubElements => L<IImplementationDataTypeElement>(() => new ImplementationDataType());
         public ValueDescriptor<AsamHdo.BaseTypes.ISwBaseType> BaseTypeRef => V<AsamHdo.BaseTypes.ISwBaseType>();
+        public ValueDescriptor<string> TypeEmitter => V<string>();
     }
 }
 

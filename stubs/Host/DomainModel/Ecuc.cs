@@ -1,4 +1,4 @@
-// Stand-in for the host tool's domain model (not part of the plug-in): ECUC values (value collection, module configurations, containers, parameters, references).
+// Stand-in for the host tool's domain model (not part of the plug-in): ECUC values (value collection, module configurations, containers, parameters, references) and module definitions.
 using System.Collections.Generic;
 using System.Linq;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswImplementation;
@@ -143,8 +143,31 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCDescriptionTemplate
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCValueExtTemplate
 {
-    public static class EcucValueExtensions
+    internal static class NamespaceMarker { }
+}
+
+namespace torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCParameterDefTemplate
+{
+    // A module definition: containers by short definition name, each with its sub-containers, parameters and references.
+    public interface IEcucModuleDef : IPackageableElement { ListDescriptor<IEcucContainerDef> Containers { get; } }
+    public interface IEcucContainerDef : IIdentifiable
     {
-        public static string GetText(this IEcucParameterValue value) => (value as IEcucTextualParamValue)?.Value.Value ?? (value as IEcucNumericalParamValue)?.Value.Value?.ReadableContent();
+        ListDescriptor<IEcucContainerDef> SubContainers { get; }
+        ListDescriptor<IEcucCommonAttributes> Parameters { get; }
+        ListDescriptor<IEcucCommonAttributes> References { get; }
     }
+    public interface IEcucCommonAttributes : IIdentifiable { }
+    public class EcucModuleDef : Identifiable, IEcucModuleDef
+    {
+        public EcucModuleDef(string name = null) : base(name) { }
+        public ListDescriptor<IEcucContainerDef> Containers => L<IEcucContainerDef>(() => new EcucContainerDef());
+    }
+    public class EcucContainerDef : Identifiable, IEcucContainerDef
+    {
+        public EcucContainerDef(string name = null) : base(name) { }
+        public ListDescriptor<IEcucContainerDef> SubContainers => L<IEcucContainerDef>(() => new EcucContainerDef());
+        public ListDescriptor<IEcucCommonAttributes> Parameters => L<IEcucCommonAttributes>(() => new EcucCommonAttributes());
+        public ListDescriptor<IEcucCommonAttributes> References => L<IEcucCommonAttributes>(() => new EcucCommonAttributes());
+    }
+    public class EcucCommonAttributes : Identifiable, IEcucCommonAttributes { public EcucCommonAttributes(string name = null) : base(name) { } }
 }

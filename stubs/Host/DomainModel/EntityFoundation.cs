@@ -101,7 +101,7 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.Core
         void Delete();
     }
 
-    public class BaseElement : IBaseElement
+    public class BaseElement : IBaseElement, torneTec.SystemDesk.Common.Entities.IEntityId
     {
         readonly List<BaseElement> children = new List<BaseElement>();
         readonly Dictionary<string, object> slots = new Dictionary<string, object>();

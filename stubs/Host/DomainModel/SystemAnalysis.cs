@@ -49,10 +49,12 @@ namespace torneTec.SystemDesk.SystemAnalysis.InstanceStructure
         public IEnumerable<ComponentInstance> GetAtomicComponents(bool directChildrenOnly) =>
             (directChildrenOnly ? Children : Components.Values.ToList()).Where(c => c.AtomicType != null);
 
+        // A port instance gets the system's data mappings made through this instance's prototype path and that port.
         void Build(ComponentInstance root)
         {
+            var mappings = (root.RootPrototype?.Owner as ISystem)?.DataMappings.Where(m => m.ContextComponentRefs.SequenceEqual(PrototypePath)).ToList();
             if (Type != null)
-                foreach (var port in Type.Ports) Ports[port] = new PortInstance(port, this);
+                foreach (var port in Type.Ports) (Ports[port] = new PortInstance(port, this)).DataMappings.AddRange(mappings?.Where(m => m.ContextPortRef.Value == port) ?? Enumerable.Empty<object>());
             if (!(Type is ICompositionSwComponentType composition)) return;
             foreach (var prototype in composition.Components)
             {
@@ -61,8 +63,15 @@ namespace torneTec.SystemDesk.SystemAnalysis.InstanceStructure
                 root.Components[child.InstancePath] = child;
                 child.Build(root);
             }
+            foreach (var connector in composition.Connectors)
+            {
+                var inner = Children.FirstOrDefault(c => c.Prototype == connector.InnerComponentRef.Value);
+                if (connector.OuterPortRef.Value != null && Ports.TryGetValue(connector.OuterPortRef.Value, out var outerPort) && connector.InnerPortRef.Value != null && inner != null && inner.Ports.TryGetValue(connector.InnerPortRef.Value, out var innerPort))
+                    outerPort.InsideConnectedPorts.Add(innerPort);
+            }
         }
 
+        IEnumerable<ISwComponentPrototype> PrototypePath => Parent == null ? Enumerable.Empty<ISwComponentPrototype>() : Parent.PrototypePath.Concat(new[] { Prototype });
         string InstancePath => Parent == null ? RootPrototype?.AUTOSARPathName : Parent.InstancePath + "/" + Prototype.ShortName.Value;
         public override string ToString() => Name;
     }
@@ -109,20 +118,17 @@ namespace torneTec.SystemDesk.SystemAnalysis.ConnectionAnalysis.McSupport
 
 namespace torneTec.SystemDesk.DomainModel.EcuConfigurationHelper
 {
-    public static class EcuConfigurationExtensions
-    {
-        public static IEcuConfiguration GetEcuConfiguration(this IBaseElement element) => element?.RootAutosar as IEcuConfiguration;
-    }
+    internal static class NamespaceMarker { }
 }
 
 namespace torneTec.SystemDesk.DomainModel.SoftwareSystemHelper
 {
-    public static class SoftwareSystemExtensions { public static ISystem GetSystem(this IEcucValueCollection values) => values?.EcuExtractRef.Value; }
+    internal static class NamespaceMarker { }
 }
 
 namespace torneTec.SystemDesk.DomainModel.SystemHelper.InstanceStructure
 {
-    public static class InstancePathHelper { public static string GetInstancePath(IEnumerable<IReferrable> context) => string.Join("/", context.Select(c => c.ShortName.Value)); }
+    internal static class NamespaceMarker { }
 }
 
 namespace VariableDescriptionServicesComponentAccess

@@ -1,9 +1,13 @@
 // Stand-in for the host tool's ECU configuration services (not part of the plug-in): wrapper creation, export, message conversion.
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using torneTec.CmnEcuConfigBaseServices;
 using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.Core.MessageHelper;
 using torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCDescriptionTemplate;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCParameterDefTemplate;
+using torneTec.SystemDesk.DomainModel.EntityFoundation.Core;
 
 namespace torneTec.SystemDesk.Libraries.EcuConfigurationServices.Util
 {
@@ -22,11 +26,14 @@ namespace torneTec.SystemDesk.Libraries.EcuConfigurationServices.Util
 
     public static class WrapperCreator
     {
-        // T fits when the module's definition is one of the [DefinitionRef]/[RefinedDefinitionRef] paths of T or its bases.
+        // T fits when the module's definition is one of the [DefinitionRef]/[RefinedDefinitionRef] paths of T or its bases and, when the
+        // model holds that module definition (an EcucModuleDef at the path), the definition declares every container, parameter and
+        // reference of T. A module whose definition is not in the model uses the definition T was generated from.
         public static T CreateWrapper<T>(IEcucModuleConfigurationValues module, CreateWrapperConfig config = null) where T : class, IModule
         {
             var definitions = Module.DefinitionsOf(typeof(T));
-            if (module == null || !definitions.Contains(module.DefinitionReference()))
+            var moduleDef = module == null ? null : BaseElement.FindInModel<IEcucModuleDef>(module).FirstOrDefault(d => d.AUTOSARPathName == module.DefinitionReference());
+            if (module == null || !definitions.Contains(module.DefinitionReference()) || moduleDef != null && !Fits(typeof(T), typeof(Module), moduleDef.Containers, null))
             {
                 if (config != null && module != null) config.FailureReason = CreateWrapperConfigFailureReason.ModuleDefinitionNotFound;
                 return null;
@@ -34,6 +41,18 @@ namespace torneTec.SystemDesk.Libraries.EcuConfigurationServices.Util
             var wrapper = (Module)Wrappers.Create(typeof(T), typeof(Module));
             wrapper.Attach(module, typeof(T), definitions, config?.ModuleManager);
             return (T)(object)wrapper;
+        }
+
+        static bool Fits(Type itf, Type baseType, IEnumerable<IEcucContainerDef> containers, IEcucContainerDef self)
+        {
+            foreach (var p in Wrappers.Properties(itf, baseType))
+            {
+                var itemType = EcucValueSync.ItemType(p.PropertyType);
+                var def = itemType == null ? null : containers.FirstOrDefault(c => c.ShortName.Value == p.Name);
+                if (itemType != null ? def == null || !Fits(itemType, typeof(ContainerBase), def.SubContainers, def)
+                    : self == null || !(p.Name.EndsWith("Ref", StringComparison.Ordinal) ? self.References : self.Parameters).Any(d => d.ShortName.Value == p.Name)) return false;
+            }
+            return true;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace torneTec.CmnEcuConfigBaseServices
     {
         const string AttributeGroup = "CustomStringAttributes";
 
-        static Type ItemType(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IContainers<>) ? type.GetGenericArguments()[0]
+        internal static Type ItemType(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IContainers<>) ? type.GetGenericArguments()[0]
             : typeof(IModuleContainer).IsAssignableFrom(type) ? type : null;
 
         static Type ElementType(Type type) => type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IParameters<>) ? type.GetGenericArguments()[0] : null;
@@ -160,7 +160,7 @@ namespace torneTec.CmnEcuConfigBaseServices
                     foreach (var v in old) dm.ParameterValues.Remove(v);
                     foreach (var v in values)
                         dm.ParameterValues.Add(v is string || v is Enum ? new EcucTextualParamValue(definition, v.ToString())
-                            : (IEcucParameterValue)new EcucNumericalParamValue(definition, v is bool b ? (b ? "1" : "0") : Convert.ToString(v, CultureInfo.InvariantCulture)));
+                            : (IEcucParameterValue)new EcucNumericalParamValue(definition, v is bool b ? (b ? "1" : "0") : v is double d ? d.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture)));
                 }
             }
         }

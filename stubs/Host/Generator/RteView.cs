@@ -58,7 +58,7 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView
     public class RteDataSendCompletedEvent : RteViewEvent { public RteWaitPoint WaitPoint { get; set; } }
 
     public class RteExclusiveArea { public IReferrable SystemDeskEntity { get; set; } }
-    public class RteIrvPort { public object SystemDeskEntity { get; set; } }
+    public class RteIrvPort { public IReferrable SystemDeskEntity { get; set; } }
 
     public class RteSwAddrMethod
     {
