@@ -24,6 +24,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
         private static readonly string[] ExampleNames =
         {
             "Rte_Write_Controller_SpeedOut_Speed", "Rte_Read_Monitor_SpeedIn_Speed", "Rte_IrvIWrite_Controller_Step_Irv_Step", "Rte_Call_Monitor_Diag_GetStatus_status_r",
+            "Rte_IWrite_Controller_Step_SpeedOut_Speed",
         };
 
         private readonly ExampleProject project;
@@ -70,7 +71,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             var points = NamePoints();
 
             Assert.Equal(ExampleNames, points.Select(p => p.GetName()));
-            Assert.Equal("Offset Gain Offset Gain", string.Join(" ", points.Select(p => p.RteInterventionPointKind)));
+            Assert.Equal("Offset Gain Offset Gain Offset", string.Join(" ", points.Select(p => p.RteInterventionPointKind)));
             Assert.Equal(ExampleNames, points.Select(Helper.GetLongName));
             Assert.Empty(MessageLog.Submitted);
         }

@@ -15,7 +15,8 @@ namespace RteExample
     /// <summary>
     /// What the user adds to the example project to intervene in the RTE: a sender-receiver connection from the Controller
     /// to the Monitor, a client-server port on the Monitor, and intervention points in the Rte module on the Controller's
-    /// send point, the Monitor's receive point, the Controller's inter-runnable variable and the Monitor's server call.
+    /// send point, the Monitor's receive point, the Controller's inter-runnable variable, the Monitor's server call and the
+    /// Controller's implicit write.
     /// </summary>
     public class ExampleInterventions
     {
@@ -45,6 +46,7 @@ namespace RteExample
             controllerType.Ports.Add(SpeedOut = new PPortPrototype("SpeedOut"));
             SpeedOut.ProvidedInterfaceTref.Value = speedInterface;
             step.DataSendPoints.Add(SendSpeed = AddAccess("SendSpeed", SpeedOut, Speed));
+            step.DataWriteAccesss.Add(AddAccess("WriteSpeed", SpeedOut, Speed));
             monitorType.Ports.Add(SpeedIn = new RPortPrototype("SpeedIn"));
             SpeedIn.RequiredInterfaceTref.Value = speedInterface;
             check.DataReceivePointByArguments.Add(ReceiveSpeed = AddAccess("ReceiveSpeed", SpeedIn, Speed));
@@ -65,6 +67,7 @@ namespace RteExample
             var call = AddPoint("IvCall", EnumRteInterventionPointKind.Gain);
             call.ServerCallPointRef = Iref(CallGetStatus, Monitor);
             call.OperationArgumentRef = Iref(Status, Monitor, diag);
+            AddPoint("IvWriteSpeed", EnumRteInterventionPointKind.Observe).DataWriteAccessRef = Iref(step.DataWriteAccesss[0], Controller);
         }
 
         public IRte Rte { get; }
