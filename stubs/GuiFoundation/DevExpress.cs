@@ -21,10 +21,7 @@ namespace DevExpress.Xpf.Editors
 
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
-        public EditValueChangedEventArgs(object oldValue, object newValue) : base(BaseEdit.EditValueChangedEvent) { OldValue = oldValue; NewValue = newValue; }
-
-        public object OldValue { get; }
-        public object NewValue { get; }
+        public EditValueChangedEventArgs() : base(BaseEdit.EditValueChangedEvent) { }
         protected override void InvokeEventHandler(Delegate handler, object target) => ((EditValueChangedEventHandler)handler)(target, this);
     }
 
@@ -42,7 +39,7 @@ namespace DevExpress.Xpf.Editors
         public event EditValueChangedEventHandler EditValueChanged { add => AddHandler(EditValueChangedEvent, value); remove => RemoveHandler(EditValueChangedEvent, value); }
         internal virtual IEnumerable<DependencyProperty> ValueProperties => new[] { EditValueProperty };
 
-        protected virtual void OnEditValueChanged(object oldValue, object newValue) => RaiseEvent(new EditValueChangedEventArgs(oldValue, newValue));
+        protected virtual void OnEditValueChanged(object oldValue, object newValue) => RaiseEvent(new EditValueChangedEventArgs());
 
         protected void SetEditValueByUser(object value)
         {
@@ -132,7 +129,6 @@ namespace DevExpress.Xpf.Grid
     {
         public EditGridCellData(object row) => RowData = new RowData(row);
         public RowData RowData { get; }
-        public object Row => RowData.Row;
     }
 
     public class GridControl : DataGrid

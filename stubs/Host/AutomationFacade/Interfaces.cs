@@ -132,7 +132,7 @@ namespace torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SWComponentTem
         IAutomationList<IInvalidationPolicy> InvalidationPolicys { get; }
         IBoolean SetNewIsService();
     }
-    public enum HandleInvalidEnum { keep, replace, dontInvalidate, externalReplacement }
+    public enum HandleInvalidEnum { keep, replace, dontInvalidate }
     public interface IInvalidationPolicy : IAutomationBase { IVariableDataPrototype DataElementRef { get; set; } HandleInvalidEnum HandleInvalid { get; set; } }
     public interface IArgumentDataPrototype : IDataPrototype { IAutosarDataType TypeTref { get; set; } }
 }
@@ -189,7 +189,7 @@ namespace torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.SWComponentTem
 
 namespace torneTec.SystemDesk.Components.AutomationFacade.AUTOSAR.CommonStructure.Implementation
 {
-    public enum ProgramminglanguageEnum { c, cpp, java }
+    public enum ProgramminglanguageEnum { c }
     public interface IImplementation : IPackageableElement
     {
         ProgramminglanguageEnum ProgrammingLanguage { get; set; }

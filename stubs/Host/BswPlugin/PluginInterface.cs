@@ -134,16 +134,10 @@ namespace torneTec.SystemDesk.Components.BswPluginManager
         public bool IsRunning { get; set; }
     }
 
-    // Runs a plug-in command on a module configuration; commands are registered by name (the host registers its plug-ins).
+    // Runs a host plug-in command on a module configuration. The host's plug-ins are not part of the stand-in: no command runs.
     public class BswPluginRunner
     {
-        private readonly Dictionary<string, Func<DomainModel.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues, object>> commands =
-            new Dictionary<string, Func<DomainModel.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues, object>>();
-
-        public void Register(string commandName, Func<DomainModel.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues, object> command) => commands[commandName] = command;
-
-        public object RunBswPlugin(DomainModel.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues module, string commandName) =>
-            commands.TryGetValue(commandName, out var command) ? command(module) : null;
+        public object RunBswPlugin(DomainModel.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues module, string commandName) => null;
     }
 
     public static class BswPluginManagerComponentAccess

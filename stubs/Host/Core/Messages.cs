@@ -34,7 +34,7 @@ namespace torneTec.SystemDesk.Core
         TableColumnNumberedObjectPathConstraint, TableColumnNumberedLongDescriptionConstraint
     }
 
-    public enum DialogResultCode { None, Ok, Cancel, Yes, No }
+    public enum DialogResultCode { None, Ok, Yes, No }
 
     public class RawMessage
     {
@@ -47,12 +47,11 @@ namespace torneTec.SystemDesk.Core
         public int SubModuleNumber { get; set; }
         public int MessageCode { get; set; }
         public DialogFormat DialogFormat { get; set; }
-        public object Tag { get; set; }
         public IList<ParameterLinkItem> Parameters => parameters;
         public IList<RawMessage> Children => children;
 
         public static RawMessage CreateMessage(string moduleName, int mainModuleNumber, int subModuleNumber, int messageCode, Severity severity, DialogFormat dialogFormat, object tag) =>
-            new RawMessage(severity) { ModuleName = moduleName, MainModuleNumber = mainModuleNumber, SubModuleNumber = subModuleNumber, MessageCode = messageCode, DialogFormat = dialogFormat, Tag = tag };
+            new RawMessage(severity) { ModuleName = moduleName, MainModuleNumber = mainModuleNumber, SubModuleNumber = subModuleNumber, MessageCode = messageCode, DialogFormat = dialogFormat };
 
         public void AddParameter(ParameterLinkItem parameter) => parameters.Add(parameter);
         public void AddParameter(LinkType linkType, object element, string direction) => parameters.Add(ParameterLinkItem.Create(linkType, element, direction));
@@ -81,11 +80,10 @@ namespace torneTec.SystemDesk.Core
         public IList<SubmittedMessageAdapter> Children => children;
         public bool AnyError => Message.Severity == Severity.Error || Message.Severity == Severity.InternalError || children.Any(c => c.AnyError);
         public DialogResultCode DefaultButton { get; private set; } = DialogResultCode.Ok;
-        public bool IsTopMost { get; private set; }
         public int DisplayCount { get; private set; }
         public DialogResultCode DialogResult { get; private set; }
         public SubmittedMessageAdapter SetDefaultButton(DialogResultCode button) { DefaultButton = button; return this; }
-        public SubmittedMessageAdapter TopMost() { IsTopMost = true; return this; }
+        public SubmittedMessageAdapter TopMost() => this;
         public SubmittedMessageAdapter Display() { DisplayCount++; DialogResult = DefaultButton; return this; }
         public void SetAsContext() => MessageLog.Contexts.Push(this);
         public void RemoveContext()
@@ -110,23 +108,18 @@ namespace torneTec.SystemDesk.Core
 
     public sealed class FeatureResultLayer : IDisposable
     {
-        static readonly Stack<FeatureResultLayer> open = new Stack<FeatureResultLayer>();
         FeatureResultLayer() { }
-        public static FeatureResultLayer Current => open.Count > 0 ? open.Peek() : null;
         public static List<FeatureResultLayer> Closed { get; } = new List<FeatureResultLayer>();
-        public FeatureResultLayer Outer { get; private set; }
         public FeatureResult Result { get; private set; }
-        public List<RawMessage> Errors { get; } = new List<RawMessage>();
         public bool IsClosed { get; private set; }
 
-        public static FeatureResultLayer Create() { var layer = new FeatureResultLayer { Outer = Current }; open.Push(layer); return layer; }
+        public static FeatureResultLayer Create() => new FeatureResultLayer();
         public bool ReportSuccess() { if (Result == FeatureResult.None) Result = FeatureResult.Success; return Result == FeatureResult.Success; }
         public bool ReportFail() { if (Result != FeatureResult.Error) Result = FeatureResult.Fail; return false; }
 
         public bool ReportError(RawMessage message, bool display)
         {
             Result = FeatureResult.Error;
-            Errors.Add(message);
             var submitted = message.Submit();
             if (display) submitted.Display();
             return false;
@@ -136,9 +129,6 @@ namespace torneTec.SystemDesk.Core
         {
             if (IsClosed) return;
             IsClosed = true;
-            var kept = open.Reverse().Where(l => l != this).ToList();
-            open.Clear();
-            kept.ForEach(open.Push);
             Closed.Add(this);
         }
     }

@@ -1,7 +1,6 @@
 // Stand-in for the host tool's core services (not part of the plug-in): service provider, environment, working-directory macros, file helper, logging, progress, parsing, exceptions, entity ids, component foundation.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using torneTec.SystemDesk.Core.Special;
 using torneTec.SystemDesk.Core.WorkingDirectory;
@@ -16,7 +15,6 @@ namespace torneTec.SystemDesk.Core
             [typeof(IWorkingDirectoryManager)] = new WorkingDirectoryManager(),
         };
         public static T TryGetService<T>() where T : class => services.TryGetValue(typeof(T), out var service) ? (T)service : null;
-        public static void Register<T>(T service) where T : class => services[typeof(T)] = service;
     }
 }
 
@@ -72,15 +70,11 @@ namespace torneTec.SystemDesk.Core.WorkingDirectory
 
 namespace torneTec.SystemDesk.Core.Logging
 {
+    // Brackets a named piece of work for the host's performance log, which nothing here reads.
     public abstract class LoggingMonitor : IDisposable
     {
-        readonly Stopwatch watch = new Stopwatch();
-        public static List<string> Entries { get; } = new List<string>();
-        public string Name { get; private set; }
-        public TimeSpan Elapsed => watch.Elapsed;
-        public static T GetInstance<T>(string name) where T : LoggingMonitor, new() { var monitor = new T(); monitor.Start(name); return monitor; }
-        void Start(string name) { Name = name; watch.Start(); }
-        public virtual void Dispose() { if (!watch.IsRunning) return; watch.Stop(); Entries.Add($"{GetType().Name} {Name}: {watch.ElapsedMilliseconds} ms"); }
+        public static T GetInstance<T>(string name) where T : LoggingMonitor, new() => new T();
+        public void Dispose() { }
     }
 
     public class PerformanceLoggingMonitor : LoggingMonitor { }
@@ -88,18 +82,10 @@ namespace torneTec.SystemDesk.Core.Logging
 
 namespace torneTec.SystemDesk.Core.Progress
 {
+    // Settings of the host's progress bar window; the stand-in shows none (progress goes through IBswPluginInput.ReportProgress).
     public class ProgressBarSettings
     {
-        public static ProgressBarSettings Current { get; private set; }
-        public string Title { get; private set; }
-        public int Minimum { get; private set; }
-        public int Maximum { get; private set; }
-        public int Step { get; private set; }
-        public bool Cancelable { get; private set; }
-        public bool Indeterminate { get; private set; }
-        public object Owner { get; private set; }
-        public static ProgressBarSettings Create(string title, int minimum, int maximum, int step, bool cancelable, bool indeterminate, object owner) =>
-            Current = new ProgressBarSettings { Title = title, Minimum = minimum, Maximum = maximum, Step = step, Cancelable = cancelable, Indeterminate = indeterminate, Owner = owner };
+        public static ProgressBarSettings Create(string title, int minimum, int maximum, int step, bool cancelable, bool indeterminate, object owner) => new ProgressBarSettings();
     }
 }
 
@@ -121,7 +107,6 @@ namespace torneTec.SystemDesk.Core.Exceptions
     {
         public BaseException() { }
         public BaseException(string message) : base(message) { }
-        public BaseException(string message, Exception inner) : base(message, inner) { }
     }
 }
 

@@ -109,19 +109,13 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
 {
-    public enum MemorySectionTypeEnum { CALIBRATION_VARIABLES, CALPRM, CODE, CONFIG_DATA, CONST, EXCLUDE_FROM_FLASH, VAR }
+    public enum MemorySectionTypeEnum { CALIBRATION_VARIABLES, CODE, CONST, VAR }
     public enum SwCalibrationAccessEnum { notAccessible, readOnly, readWrite }
     public enum SwImplPolicyEnum { standard, @const, @fixed, measurementPoint, queued }
     public interface ISwAddrMethod : IPackageableElement
     {
         ValueDescriptor<MemorySectionTypeEnum> SectionType { get; }
         ValueDescriptor<string> SectionInitializationPolicy { get; }
-    }
-    public class SwAddrMethod : Identifiable, ISwAddrMethod
-    {
-        public SwAddrMethod(string name = null) : base(name) { }
-        public ValueDescriptor<MemorySectionTypeEnum> SectionType => V<MemorySectionTypeEnum>();
-        public ValueDescriptor<string> SectionInitializationPolicy => V<string>();
     }
     public interface ISwAxisGrouped : IBaseElement
     {

@@ -43,11 +43,10 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswBehavior
 {
     public interface IBswModuleEntity : IIdentifiable { }
     public interface IBswEvent : IIdentifiable { ValueDescriptor<IBswModuleEntity> StartsOnEventRef { get; } }
-    public interface IBswTimingEvent : IBswEvent { ValueDescriptor<double> Period { get; } }
+    public interface IBswTimingEvent : IBswEvent { }
     public interface IBswInternalBehavior : IIdentifiable
     {
         ListDescriptor<IExclusiveArea> ExclusiveAreas { get; }
-        ListDescriptor<IBswModuleEntity> Entitys { get; }
         ListDescriptor<IBswEvent> Events { get; }
     }
     public class BswModuleEntity : Identifiable, IBswModuleEntity { public BswModuleEntity(string name = null) : base(name) { } }

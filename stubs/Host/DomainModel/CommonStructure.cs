@@ -13,7 +13,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation
 {
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ResourceConsumption;
 
-    public enum ProgramminglanguageEnum { C, Cpp, Java }
+    public enum ProgramminglanguageEnum { C }
     public interface ICode : IIdentifiable { ListDescriptor<IAutosarEngineeringObject> ArtifactDescriptors { get; } }
     public interface IImplementation : IPackageableElement
     {
@@ -82,10 +82,9 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.TriggerDeclara
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Constants
 {
-    public interface IValueSpecification : IBaseElement { ValueDescriptor<string> ShortLabel { get; } }
+    public interface IValueSpecification : IBaseElement { }
     public class NumericalValueSpecification : BaseElement, IValueSpecification
     {
-        public ValueDescriptor<string> ShortLabel => V<string>();
         public ValueDescriptor<GenericStructure.VariantHandling.NumericalValueVariationPoint> Value => V<GenericStructure.VariantHandling.NumericalValueVariationPoint>();
     }
 }
@@ -155,25 +154,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.FlatMap
         List<IReferrable> ContextElementRef { get; }
         ValueDescriptor<IIdentifiable> TargetRef { get; }
     }
-    public interface IAliasNameAssignment : IBaseElement { ValueDescriptor<string> ShortLabel { get; } ValueDescriptor<IFlatInstanceDescriptor> FlatInstanceRef { get; } }
-    public class AnyInstanceRef : BaseElement, IAnyInstanceRef
-    {
-        public List<IReferrable> ContextElementRef { get; } = new List<IReferrable>();
-        public ValueDescriptor<IIdentifiable> TargetRef => V<IIdentifiable>();
-    }
-    public class AliasNameAssignment : BaseElement, IAliasNameAssignment
-    {
-        public ValueDescriptor<string> ShortLabel => V<string>();
-        public ValueDescriptor<IFlatInstanceDescriptor> FlatInstanceRef => V<IFlatInstanceDescriptor>();
-    }
-    public class FlatInstanceDescriptor : Identifiable, IFlatInstanceDescriptor
-    {
-        public FlatInstanceDescriptor(string name = null) : base(name) { }
-        public AggregationDescriptor<IAnyInstanceRef> UpstreamReferenceIref => A<IAnyInstanceRef>(() => new AnyInstanceRef());
-        public AggregationDescriptor<IAnyInstanceRef> EcuExtractReferenceIref => A<IAnyInstanceRef>(() => new AnyInstanceRef());
-        public IEnumerable<IBaseElement> ReferringEntities =>
-            FindInModel<IAliasNameAssignment>(this).Where(a => a.FlatInstanceRef.Value == this).ToList();
-    }
+    public interface IAliasNameAssignment : IBaseElement { ValueDescriptor<string> ShortLabel { get; } }
 }
 
 namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.MeasurementCalibrationSupport
@@ -210,7 +191,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.MeasurementCal
         public ValueDescriptor<string> SymbolNamePattern => V<string>();
         public ValueDescriptor<uint> ArraySize => V<uint>();
         public ValueDescriptor<string> DisplayIdentifier => V<string>();
-        public object ResultingPropertiesCopy { get; private set; }
-        public void SetResultingPropertiesCopy(object properties) => ResultingPropertiesCopy = properties;
+        // Nothing reads the copy: it is not kept.
+        public void SetResultingPropertiesCopy(object properties) { }
     }
 }

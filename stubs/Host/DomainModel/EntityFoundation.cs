@@ -16,8 +16,6 @@ namespace torneTec.SystemDesk.DomainModel.EntityFoundation.EntityDescriptors
     public class ValueDescriptor<T>
     {
         T value;
-        public ValueDescriptor() { }
-        public ValueDescriptor(T value) => this.value = value;
         public virtual T Value { get => value; set => this.value = value; }
         public void Set(T newValue) => Value = newValue;
         public bool CheckGet() => Value != null;

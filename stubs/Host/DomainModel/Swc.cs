@@ -258,7 +258,7 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         ListDescriptor<IVariableAccess> DataSendPoints { get; }
     }
     public interface IRTEEvent : IIdentifiable { ValueDescriptor<IRunnableEntity> StartOnEventRef { get; } }
-    public interface ITimingEvent : IRTEEvent { ValueDescriptor<double> Period { get; } }
+    public interface ITimingEvent : IRTEEvent { }
     public interface IWaitPoint : IIdentifiable { ValueDescriptor<IRTEEvent> TriggerRef { get; } }
     public interface ISwcServiceDependency : IIdentifiable
     {
@@ -302,10 +302,8 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
         public ListDescriptor<IVariableAccess> DataReceivePointByArguments => L<IVariableAccess>(() => new VariableAccess());
         public ListDescriptor<IVariableAccess> DataSendPoints => L<IVariableAccess>(() => new VariableAccess());
         public ListDescriptor<IVariableAccess> DataWriteAccesss => L<IVariableAccess>(() => new VariableAccess());
-        public ListDescriptor<IVariableAccess> ReadLocalVariables => L<IVariableAccess>(() => new VariableAccess());
         public ListDescriptor<IVariableAccess> WrittenLocalVariables => L<IVariableAccess>(() => new VariableAccess());
         public ListDescriptor<IServerCallPoint> ServerCallPoints => L<IServerCallPoint>(() => new ServerCallPoint());
-        public ListDescriptor<IAsynchronousServerCallResultPoint> AsynchronousServerCallResultPoints => L<IAsynchronousServerCallResultPoint>(() => new AsynchronousServerCallResultPoint());
     }
     public class ServerCallPoint : Identifiable, IServerCallPoint
     {
@@ -316,11 +314,6 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcInterna
     {
         public ValueDescriptor<IPortPrototype> ContextRPortRef => V<IPortPrototype>();
         public ValueDescriptor<IClientServerOperation> TargetRequiredOperationRef => V<IClientServerOperation>();
-    }
-    public class AsynchronousServerCallResultPoint : Identifiable, IAsynchronousServerCallResultPoint
-    {
-        public AsynchronousServerCallResultPoint(string name = null, IServerCallPoint callPoint = null) : base(name) => AsynchronousServerCallPointRef.Value = callPoint;
-        public ValueDescriptor<IServerCallPoint> AsynchronousServerCallPointRef => V<IServerCallPoint>();
     }
     public class VariableAccess : Identifiable, IVariableAccess
     {

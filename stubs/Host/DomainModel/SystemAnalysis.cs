@@ -54,7 +54,7 @@ namespace torneTec.SystemDesk.SystemAnalysis.InstanceStructure
         {
             var mappings = (root.RootPrototype?.Owner as ISystem)?.DataMappings.Where(m => m.ContextComponentRefs.SequenceEqual(PrototypePath)).ToList();
             if (Type != null)
-                foreach (var port in Type.Ports) (Ports[port] = new PortInstance(port, this)).DataMappings.AddRange(mappings?.Where(m => m.ContextPortRef.Value == port) ?? Enumerable.Empty<object>());
+                foreach (var port in Type.Ports) (Ports[port] = new PortInstance()).DataMappings.AddRange(mappings?.Where(m => m.ContextPortRef.Value == port) ?? Enumerable.Empty<object>());
             if (!(Type is ICompositionSwComponentType composition)) return;
             foreach (var prototype in composition.Components)
             {
@@ -78,9 +78,6 @@ namespace torneTec.SystemDesk.SystemAnalysis.InstanceStructure
 
     public class PortInstance
     {
-        public PortInstance(IPortPrototype port, ComponentInstance component) { Port = port; Component = component; }
-        public IPortPrototype Port { get; }
-        public ComponentInstance Component { get; }
         public List<object> DataMappings { get; } = new List<object>();
         public List<PortInstance> InsideConnectedPorts { get; } = new List<PortInstance>();
     }

@@ -28,7 +28,7 @@ namespace torneTec.CmnEcuConfigBaseServices
     public interface IModuleContainer { string GetName(); void SetName(string name); string Description { get; set; } }
     public interface IContainerHome { IModuleContainer[] Containers { get; } }
     public interface IContainerSource { object Parent { get; } }
-    public interface IApplyCancel { void Apply(); void Cancel(); }
+    public interface IApplyCancel { }
     public interface IContainers<T> : IList<T> { T AddNew(string name); T GetContainerByName(string name); }
     public interface IParameters<T> : IList<T> { }
 
@@ -139,8 +139,6 @@ namespace torneTec.CmnEcuConfigBaseServices
         public IModuleContainer[] Containers => Values.Lists.SelectMany(l => l.Items).ToArray();
         public string GetName() => name;
         public void SetName(string shortName) => name = shortName;
-        public void Apply() => Root?.Apply();
-        public void Cancel() => Root?.Cancel();
         protected object GetValue(string property, Type type) => Values.Get(property, type);
         protected void SetValue(string property, object value) => Values.Map[property] = value;
         public override string ToString() => (Parent as IContainerList)?.Owner.Owner + "/" + name;

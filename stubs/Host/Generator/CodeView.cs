@@ -35,8 +35,8 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Exceptions
 {
-    public class TlViewException : Exception { public TlViewException(string message) : base(message) { } }
-    public class TlViewInternalException : Exception { public TlViewInternalException(string message) : base(message) { } }
+    public class TlViewException : Exception { }
+    public class TlViewInternalException : Exception { }
 }
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Variables
@@ -46,9 +46,9 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.Variables
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.DataDictionary
 {
-    public enum AlarmAction { TASK_ACTIVATION, EVENT_SETTING, CALLBACK }
+    public enum AlarmAction { TASK_ACTIVATION, EVENT_SETTING }
     public enum ResourceProperty { STANDARD, INTERNAL, LINKED }
-    public enum ProtectionMechanismKindEnum { NoProtection, InterruptBlocking, OsResource, SpinlockProtection }
+    public enum ProtectionMechanismKindEnum { NoProtection, InterruptBlocking, SpinlockProtection }
 
     public class DDTaskID
     {
@@ -126,12 +126,11 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.CodeView.DataDictio
     {
         public string Name { get; set; }
         public RteBaseTypeEnum TargetType { get; set; }
-        // The type this one refines (e.g. a DDArrayTypeID), or null.
+        // The type this one refines (e.g. an array type, IDDArray), or null.
         public object RefinedType { get; set; }
     }
 
     public interface IDDArray { }
-    public class DDArrayTypeID : DDTypeID, IDDArray { }
 
     public class DDTypedefID { public string Name { get; set; } }
 

@@ -49,7 +49,6 @@ namespace torneTec.SystemDesk.Components.RteView.ExportedTypes
 }
 
 // Namespaces the plug-in imports without using a type of them.
-namespace torneTec.Common.RTECodeGeneratorBase { internal static class NamespaceMarker { } }
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.Configuration { internal static class NamespaceMarker { } }
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Extensions { internal static class NamespaceMarker { } }
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Service { internal static class NamespaceMarker { } }

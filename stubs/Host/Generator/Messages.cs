@@ -56,10 +56,6 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.Messages
         public BaseMessage AddParameter(object value, string linkInfo = "") { Parameters.Add(new ParameterListItem(value, linkInfo)); return this; }
     }
 
-    public static class MessageHelper
-    {
-        // A parameter whose link text comes from the caller's encoder ("entity", "bsw", "url" plus the linked object).
-        public static IParameterListItem CreateLinkParameter(object value, string linkType, object linkObject, Func<string, object, string> encodeLink)
-            => new ParameterListItem(value, encodeLink?.Invoke(linkType, linkObject));
-    }
+    // src names this class in a using alias (RteMessageConverter.cs) without using a member of it.
+    public static class MessageHelper { }
 }

@@ -11,7 +11,7 @@ using IReferrable = torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.Gen
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView
 {
-    public enum RteBaseTypeEnum { Boolean, Char, Short, Int, Long, Uchar, Ushort, Uint, Ulong, Float, Double, Structure, Union, Void }
+    public enum RteBaseTypeEnum { Boolean, Char, Short, Int, Long, Uchar, Ushort, Uint, Ulong, Float, Double, Structure, Union }
 
     public class RteViewRoot
     {
@@ -21,11 +21,7 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView
         public List<string> VfbTraceFunctions { get; set; } = new();
     }
 
-    public class RteBaseType
-    {
-        public string Name { get; set; }
-        public RteBaseTypeEnum TargetType { get; set; }
-    }
+    public class RteBaseType { }
 
     // A software component type of the ECU (SystemDeskEntity: the component type) ...
     [XmlInclude(typeof(RteBasicSwc))]
@@ -95,11 +91,7 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Swc
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Runnables
 {
-    public class RteWaitPoint
-    {
-        public string Name { get; set; }
-        public object SystemDeskEntity { get; set; }
-    }
+    public class RteWaitPoint { }
 }
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Data
@@ -117,7 +109,7 @@ namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Data
 
 namespace torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.Exceptions
 {
-    public class RteViewException : Exception { public RteViewException(string message) : base(message) { } }
-    public class RteFeatureNotSupportedException : RteViewException { public RteFeatureNotSupportedException(string message) : base(message) { } }
+    public class RteViewException : Exception { }
+    public class RteFeatureNotSupportedException : RteViewException { }
     public class RteViewInternalException : Exception { public RteViewInternalException(string message) : base(message) { } }
 }
