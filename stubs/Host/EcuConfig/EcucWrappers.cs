@@ -243,8 +243,7 @@ namespace torneTec.CmnEcuConfigBaseServices
         internal IReferrable FindElement(string path, bool insideModules = false)
         {
             if (!insideModules && Modules.Any(m => path.StartsWith(m.Path + "/", StringComparison.Ordinal))) return null;
-            var roots = Modules.SelectMany(m => new object[] { m.Source.RootAutosar, m.Source.GetProject()?.RootAUTOSAR.Value }).OfType<IBaseElement>().Distinct();
-            return roots.SelectMany(r => new[] { r as IReferrable }.Concat(r.GetTypeFromSubtree<IReferrable>(int.MaxValue))).FirstOrDefault(e => e?.AUTOSARPathName == path);
+            return Modules.SelectMany(m => BaseElement.FindInModel<IReferrable>(m.Source)).FirstOrDefault(e => e.AUTOSARPathName == path);
         }
     }
 
