@@ -123,8 +123,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
         {
             FeatureResultLayer.Closed.Clear();
             MessageLog.Clear();
-            var input = new BswPluginInput { EcuConfigurationEntity = project.Ecu, ModuleConfigurationEntity = project.Rte, SystemEntity = project.ValueCollection.EcuExtractRef.Value, CommandLine = string.Empty };
-            new RteGenerationControllerComponent().RteGenerationController.UpdateNvRamAllocations(input);
+            new RteGenerationControllerComponent().RteGenerationController.UpdateNvRamAllocations(project.CreateInput());
             return FeatureResultLayer.Closed.Single().Result;
         }
 

@@ -248,13 +248,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
                 access.AccessedVariable.Value.AutosarVariableIref.Value.TargetDataPrototypeRef.Value = speed;
 
                 var facade = Af.AutomationFacadeComponentAccess.AutomationFacade;
-                Input = new BswPluginInput
-                {
-                    EcuConfigurationEntity = Project.Ecu,
-                    ModuleConfigurationEntity = Project.Rte,
-                    EcuConfiguration = (Af.IEcuConfiguration)facade.GetAutomationEntity(Project.Ecu),
-                    ModuleConfiguration = (Af.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues)facade.GetAutomationEntity(Project.Rte),
-                };
+                Input = Project.CreateInput();
+                Input.EcuConfiguration = (Af.IEcuConfiguration)facade.GetAutomationEntity(Project.Ecu);
+                Input.ModuleConfiguration = (Af.AUTOSAR.ECUCDescriptionTemplate.IEcucModuleConfigurationValues)facade.GetAutomationEntity(Project.Rte);
                 Rte = Input.GetModule<IRte_RteIntervention>();
                 var intervention = Rte.RteIntervention;
                 intervention.RteInterventionEnabled = true;

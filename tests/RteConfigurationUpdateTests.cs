@@ -368,11 +368,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
         {
             MessageLog.Clear();
             FeatureResultLayer.Closed.Clear();
-            Controller.UpdateRteConfiguration(new BswPluginInput
-            {
-                EcuConfigurationEntity = project.Ecu, ModuleConfigurationEntity = project.Rte, SystemEntity = project.ValueCollection.EcuExtractRef.Value,
-                CommandLine = commandLine, Arguments = arguments,
-            });
+            var input = project.CreateInput();
+            input.CommandLine = commandLine;
+            input.Arguments = arguments;
+            Controller.UpdateRteConfiguration(input);
             return FeatureResultLayer.Closed.Last();
         }
 

@@ -319,11 +319,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             return folder;
         }
 
-        private static BswPluginInput Input(ExampleProject project, string folder, bool interactive) => new BswPluginInput
+        private static BswPluginInput Input(ExampleProject project, string folder, bool interactive)
         {
-            EcuConfigurationEntity = project.Ecu, ModuleConfigurationEntity = project.Rte, SystemEntity = project.ValueCollection.EcuExtractRef.Value,
-            WorkingDirectory = folder, InteractiveMode = interactive, CommandLine = string.Empty,
-        };
+            var input = project.CreateInput();
+            input.WorkingDirectory = folder;
+            input.InteractiveMode = interactive;
+            return input;
+        }
 
         // The example project after an Rte update: its Rte configuration (one instance per SWC prototype with an event
         // mapping, exclusive area, inter-runnable variable and NvRAM allocation; the Os interaction), an Rte module

@@ -1,6 +1,7 @@
 namespace RteExample
 {
     using System.IO;
+    using torneTec.SystemDesk.BSWPluginBase.PluginInterface;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.AsamHdo.BaseTypes;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.InternalBehavior;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.ServiceNeeds;
@@ -76,6 +77,15 @@ namespace RteExample
         public EcucModuleConfigurationValues Rte { get; }
 
         public EcucModuleConfigurationValues Os { get; }
+
+        /// <summary>Creates the input the host hands a plug-in command of the Rte module of this project.</summary>
+        public BswPluginInput CreateInput() => new BswPluginInput
+        {
+            EcuConfigurationEntity = Ecu,
+            ModuleConfigurationEntity = Rte,
+            SystemEntity = ValueCollection.EcuExtractRef.Value,
+            CommandLine = string.Empty,
+        };
 
         /// <summary>Gets the path of the platform's TargetConfig.xml shipped beside the program.</summary>
         public static string TargetConfigPath => Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Platform", "VEOS", "GCC", "TargetConfig.xml");

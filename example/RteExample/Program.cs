@@ -34,16 +34,10 @@ namespace RteExample
             var project = new ExampleProject(ExampleProject.TargetConfigPath);
             ((ProjectManager)ProjectManagerComponentAccess.ProjectManager).ActiveProject = project.Project;
             string outputFolder = args.Length > 1 && args[1] != "call" ? Path.GetFullPath(args[1]) : Path.Combine(Path.GetTempPath(), "RteExampleOutput");
-            var input = new BswPluginInput
-            {
-                EcuConfigurationEntity = project.Ecu,
-                ModuleConfigurationEntity = project.Rte,
-                SystemEntity = project.ValueCollection.EcuExtractRef.Value,
-                WorkingDirectory = outputFolder,
-                CommandLine = string.Empty,
-                EcuConfiguration = AutomationFacadeComponentAccess.AutomationFacade.GetAutomationEntity(project.Ecu) as IEcuConfiguration,
-                ModuleConfiguration = AutomationFacadeComponentAccess.AutomationFacade.GetAutomationEntity(project.Rte) as IEcucModuleConfigurationValues,
-            };
+            var input = project.CreateInput();
+            input.WorkingDirectory = outputFolder;
+            input.EcuConfiguration = AutomationFacadeComponentAccess.AutomationFacade.GetAutomationEntity(project.Ecu) as IEcuConfiguration;
+            input.ModuleConfiguration = AutomationFacadeComponentAccess.AutomationFacade.GetAutomationEntity(project.Rte) as IEcucModuleConfigurationValues;
 
             var component = new RteGenerationControllerComponent();
             IRteGenerationController controller = component.RteGenerationController;
