@@ -76,7 +76,13 @@ namespace RteExample
                 case "ShowRteConfigurationDialog": controller.ShowRteConfigurationDialog(input); break;
                 case "Run": controller.Run(input, input.WorkingDirectory, project.Ecu, project.Rte, false); break;
                 case "UpdateTornetecRteConfiguration":
-                    Console.WriteLine("Result: " + controller.UpdateTornetecRteConfiguration(project.ValueCollection, project.Rte, project.RootComposition, null));
+                    var updated = controller.UpdateTornetecRteConfiguration(project.ValueCollection, project.Rte, project.RootComposition, null);
+                    Console.WriteLine("Result: " + updated);
+                    if (updated != null)
+                    {
+                        EntityExport.Export(project.Rte, updated);
+                    }
+
                     break;
                 case "GenerateRteComponent":
                     var rte = AddInterventionServices(new ExampleInterventions(project, input.GetModule<IRte>()));
