@@ -192,6 +192,19 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             Assert.Equal(Generated.Take(4).Concat(new[] { "RteIvsOut_S4 P - " }).Concat(Generated.Skip(4)).Concat(new[] { "S4 Rte_IvsS4 in: out:" }), Describe(s.Project));
         }
 
+        // A delegation port data element is a prototype, not an access: its own type types the port elements.
+        [Fact]
+        public void ADelegationPortDataElementGivesItsType()
+        {
+            var s = new Setup();
+            s.P1.DataReadAccessRef = null;
+            s.P1.DelegationPortDataElementRef = "/Types/IF_Speed/Speed";
+
+            new RteGenerationControllerComponent().RteGenerationController.GenerateRteComponent(s.Input);
+
+            Assert.Equal(Generated.Skip(1).Take(2), Describe(s.Project).Skip(1).Take(2));
+        }
+
         private static string[] Describe(ExampleProject project)
         {
             string Access(IVariableAccess access)

@@ -110,12 +110,19 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
                 Declare(definedBy, typeof(Module), def.Containers, null);
             }
 
+            // Two instances of one prototype: the wrapper keeps one.
+            foreach (var name in codes.Any() ? new string[0] : new[] { "First", "Second" })
+            {
+                AddInstance(project, "RteSwComponentInstance", name, ("RteSoftwareComponentInstanceRef", project.RootComposition.SoftwareCompositionTref.Value.Components[1]));
+            }
+
             Run(project);
 
             var names = Names(project.Rte.Containers).ToList();
             Assert.Equal(codes, Codes);
             Assert.All(present, n => Assert.Contains(n, names));
             Assert.All(absent, n => Assert.DoesNotContain(n, names));
+            Assert.Equal(codes.Any() ? 0 : 2, names.Count(n => n == "RteSwComponentInstance"));
         }
 
         [Fact]
@@ -286,6 +293,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             var project = new ExampleProject(ExampleProject.TargetConfigPath);
             var controller = (IAtomicSwComponentType)project.RootComposition.SoftwareCompositionTref.Value.Components[0].TypeTref.Value;
             var behavior = controller.InternalBehaviors[0];
+            behavior.ImplicitInterRunnableVariables.Clear();
             var monitorEvent = ((IAtomicSwComponentType)project.RootComposition.SoftwareCompositionTref.Value.Components[1].TypeTref.Value).InternalBehaviors[0].Events[0];
             behavior.Runnables[0].WaitPoints.Add(new WaitPoint("WP", behavior.Events[0]));
             var implementation = new SwcImplementation("ControllerImpl");
@@ -310,6 +318,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             var ea = instance.RteExclusiveAreaImplementation.AddNew("EA_ControllerType");
             ea.RteExclusiveAreaImplMechanism = EnumRteExclusiveAreaImplMechanism.OS_RESOURCE;
             instance.RteExclusiveAreaImplementation.AddNew("EA_Old");
+            instance.RteInterrunableVariable.AddNew("Irv_Old");
             preset.RteSwComponentType.AddNew("CtControllerType").RteComponentTypeRef = controller.AUTOSARPathName;
             preset.RteSwComponentType.AddNew("CtNoType").RteComponentTypeRef = "/Components";
             EntityExport.Export(project.Rte, preset);
@@ -324,6 +333,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             Assert.True(updated.RteUsePtr2ArrayBaseType);
             Assert.False(updated.RteGenerateAR32API);
             Assert.Equal(EnumRteExclusiveAreaImplMechanism.OS_RESOURCE, updated.RteExclusiveAreaImplementation.Single().RteExclusiveAreaImplMechanism);
+            Assert.Empty(updated.RteInterrunableVariable);
             Assert.Equal(new[] { "CtControllerType", "CtMonitorType" }, rte.RteSwComponentType.Select(t => t.GetName()));
             Assert.Equal(new[] { "CtcControllerType" }, rte.RteSwComponentType[0].RteComponentTypeCalibration.Select(c => c.GetName()));
         }
@@ -403,7 +413,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
 
         private static void AddInstance(ExampleProject project, string definition, string name, params (string Definition, IReferrable Target)[] references)
         {
-            var container = new EcucContainerValue(name, Rte + "/" + definition);
+            var container = new EcucContainerValue(name, project.Rte.DefinitionRef.Value + "/" + definition);
             foreach (var (definitionName, target) in references)
             {
                 container.ReferenceValues.Add(new EcucReferenceValue(container.DefinitionRef.Value + "/" + definitionName, target));

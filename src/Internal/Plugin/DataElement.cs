@@ -29,8 +29,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
         #region Fields and Properties
         /// <summary>
-        /// Left at the enum default when no constructor branch sets it, as with the prototype
-        /// constructor or a variable access that matches neither rule.
+        /// Left at the enum default when no constructor branch sets it, as with a variable access
+        /// that matches neither rule.
         /// </summary>
         internal RteInterventionHelper.AutosarDataTypeEnum AutosarDataType { get; private set; }
 
@@ -210,6 +210,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
         internal DataElement(IVariableDataPrototype variablePrototype)
         {
             this.VariableDataPrototype = variablePrototype;
+
+            if (VariableDataPrototype != null)
+                this.AutosarDataType = RteInterventionHelper.AutosarDataTypeEnum.AutosarVariableRef;
         }
 
         internal DataElement(IArgumentDataPrototype operationArgument)

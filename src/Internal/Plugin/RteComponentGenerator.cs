@@ -60,9 +60,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             ISwcImplementation rteImplementation = CreateOrGetAtomicAndInternalBehaviorAndImplementation(automationEcuConfig, automationModuleConfig);
 
 
-            // A module description is created only when none is referenced yet. Otherwise the
-            // existing reference is copied into the Rte configuration's implementation reference.
-            if (automationModuleConfig.ModuleDescriptionRef == null)
+            // A module description is created, or repaired, only when none with a behaviour is
+            // referenced yet. Otherwise the existing reference is copied into the Rte
+            // configuration's implementation reference.
+            if (automationModuleConfig.ModuleDescriptionRef == null || automationModuleConfig.ModuleDescriptionRef.BehaviorRef == null)
             {
                 IBswImplementation bswImplementation = CreateOrGetBswDecriptionAndInternalBehaviorAndImplementation(automationModuleConfig);
                 automationModuleConfig.ModuleDescriptionRef = bswImplementation;
@@ -212,9 +213,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     mdname = defref.Substring(defref.LastIndexOf('/') + 1);
                 }
                 
-                // Existing descriptions are searched among ArPackages, but new ones are added to
-                // Elements, so one created on an earlier run might not be found here again.
-                IBswModuleDescription bswMD = bswPackage.ArPackages.Elements.OfType<IBswModuleDescription>().FirstOrDefault(md => md.ShortName.Equals(mdname));
+                // Existing descriptions are searched among the package's elements, where new ones
+                // are added, so one created on an earlier run is found here again.
+                IBswModuleDescription bswMD = bswPackage.Elements.OfType<IBswModuleDescription>().FirstOrDefault(md => md.ShortName.Equals(mdname));
                 if (bswMD == null)
                 {
                     string name = bswPackage.CreateNewDefaultName(mdname, string.Empty);
@@ -248,10 +249,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 {
                     // An implementation that already points at the kept behaviour is preferred.
                     // Next comes one with the default name, and only then is a new one created.
-                    bswImpl = pck.ArPackages.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => bswib.Equals(impl.BehaviorRef)) ;
+                    bswImpl = pck.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => bswib.Equals(impl.BehaviorRef)) ;
                     if(bswImpl == null)
                     {
-                        bswImpl = pck.ArPackages.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => implname.Equals(impl.ShortName));
+                        bswImpl = pck.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => implname.Equals(impl.ShortName));
                     }
                 }
                 if (bswImpl == null)

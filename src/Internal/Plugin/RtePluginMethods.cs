@@ -1947,10 +1947,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                             switch (attribute)
                             {
                                 case "Description":
-                                    // An empty property element has no FirstChild, and this
-                                    // throws.
-                                    baseTypeMapping.Description = propertyNode.FirstChild.Value;
-                                    baseTypeMapping.RteBaseTypeDescription = propertyNode.FirstChild.Value;
+                                    // An empty property element has no FirstChild and gives no
+                                    // description.
+                                    baseTypeMapping.Description = propertyNode.FirstChild?.Value;
+                                    baseTypeMapping.RteBaseTypeDescription = propertyNode.FirstChild?.Value;
                                     break;
 
                                 case "NumberOfBits":
@@ -1976,7 +1976,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                     break;
 
                                 case "CodedType":
-                                    baseTypeMapping.RteBaseTypeCodedType = propertyNode.FirstChild.Value;
+                                    baseTypeMapping.RteBaseTypeCodedType = propertyNode.FirstChild?.Value;
                                     break;
 
                                 case "Min":

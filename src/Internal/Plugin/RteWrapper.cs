@@ -494,12 +494,17 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
         {
             ModuleManager moduleManager = ((Module)this.WrappedModule).GetModuleManager();
 
-            // Every non-IRte wrapper is cast to AutosarRte here, so a minimal wrapper causes an
-            // InvalidCastException in this method.
             if (this.WrappedModule is IRte tornetecRte)
             {
                 RemoveContainer<IRteBswModuleInstance>(
                     tornetecRte.RteBswModuleInstance,
+                    param => GetBswImplTarget(moduleManager, param) is not IBswImplementation targetByImpl ||
+                             !requiredImplGuids.Contains(targetByImpl.SdId));
+            }
+            else if (this.WrappedModule is MinimalRte minimalRte)
+            {
+                RemoveContainer<Minimal.IRteBswModuleInstance>(
+                    minimalRte.RteBswModuleInstance,
                     param => GetBswImplTarget(moduleManager, param) is not IBswImplementation targetByImpl ||
                              !requiredImplGuids.Contains(targetByImpl.SdId));
             }
@@ -655,15 +660,14 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             }
             else if (rteWrapper.wrappedModule is AutosarRte autosarRte)
             {
-                // Unlike the IRte branch, this loop does not skip duplicates. A second instance
-                // resolving to the same prototype makes Dictionary.Add throw.
+                // As in the IRte branch, an instance whose prototype already has one is removed.
                 for (int i = autosarRte.RteSwComponentInstance.Count - 1; i >= 0; i--)
                 {
                     Autosar.IRteSwComponentInstance swComponentInstance = autosarRte.RteSwComponentInstance[i];
 
                     ISwComponentPrototype target = GetSwcTarget(moduleManager, swComponentInstance);
 
-                    if (target != null)
+                    if (target != null && !rteWrapper.swcInstances.ContainsKey(target.SdId))
                     {
                         rteWrapper.swcInstances.Add(target.SdId, new SwcInstanceWrapper(swComponentInstance));
                     }
@@ -675,15 +679,14 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             }
             else if (rteWrapper.wrappedModule is MinimalRte minimalRte)
             {
-                // As in the AUTOSAR branch, there is no duplicate check here, so Dictionary.Add
-                // throws when two instances resolve to the same prototype.
+                // As in the IRte branch, an instance whose prototype already has one is removed.
                 for (int i = minimalRte.RteSwComponentInstance.Count - 1; i >= 0; i--)
                 {
                     Minimal.IRteSwComponentInstance swComponentInstance = minimalRte.RteSwComponentInstance[i];
 
                     ISwComponentPrototype target = GetSwcTarget(moduleManager, swComponentInstance);
 
-                    if (target != null)
+                    if (target != null && !rteWrapper.swcInstances.ContainsKey(target.SdId))
                     {
                         rteWrapper.swcInstances.Add(target.SdId, new SwcInstanceWrapper(swComponentInstance));
                     }

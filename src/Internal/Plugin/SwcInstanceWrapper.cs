@@ -270,9 +270,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
         public void RemoveInterRunnableVariables(IEnumerable<string> requiredNames)
         {
-            // An empty name list skips the removal entirely. The list copy also enumerates
-            // requiredNames once more before RemoveContainerByName reads it.
-            if (wrappedContainer is IRteSwComponentInstance rteSwComponentInstance && new List<string>(requiredNames).Count > 0)
+            // An empty name list removes every inter-runnable variable, as the other removal
+            // methods do.
+            if (wrappedContainer is IRteSwComponentInstance rteSwComponentInstance)
             {
                 RteWrapper.RemoveContainerByName<IRteInterrunableVariable>(rteSwComponentInstance.RteInterrunableVariable, requiredNames);
             }

@@ -25,7 +25,7 @@ namespace torneTec.SystemDesk.BSWPluginBase.RteInterventionHelper
     {
         public const string LongNameAttribute = "LongName";
 
-        public enum AutosarDataTypeEnum { AutosarVariableRef, LocalVariables, ArgumentDataType, StdReturnReturn }
+        public enum AutosarDataTypeEnum { StdReturnReturn, AutosarVariableRef, LocalVariables, ArgumentDataType }
 
         public static string GetLongName(IRteInterventionPoint point)
         {
