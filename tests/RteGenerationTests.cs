@@ -23,6 +23,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
     using torneTec.SystemDesk.DomainDialogs.EcuConfiguration.RteConfiguration;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.BswModuleTemplate.BswImplementation;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.CommonStructure.Implementation;
+    using torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.ECUCDescriptionTemplate;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.GenericStructure.GeneralTemplateClasses;
     using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.SwcImplementation;
@@ -130,6 +131,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             g.CodeView.Alarms["Rte_Alarm"] = new DDAlarmID { Name = "Rte_Alarm", Counter = counter, Action = AlarmAction.TASK_ACTIVATION, Task = task };
             g.Project.Os.Containers.Add(new EcucContainerValue("Rte_Stale", ExampleProject.OsDef + "/OsEvent"));
             g.Rte.RteSwComponentInstance[1].RteEventToTaskMapping[0].RteUsedOsEventRef = Os + "Ev_Wakeup";
+            // A wait point event reaches the instance's wait points, past one without an event; an instance whose
+            // component does not resolve is passed over.
+            osEvent.RelatedRteEvent.Add(new RteDataReceivedEvent { Swc = g.Swc("Controller"), SystemDeskEntity = g.Find("TE_Step"), WaitPoint = new Gen.RteView.Runnables.RteWaitPoint() });
+            g.Rte.RteSwComponentInstance[0].RteWaitPoint.AddNew("NoEvent");
+            g.Rte.RteSwComponentInstance[0].RteWaitPoint.AddNew("WP").RteEventRef = g.Find("TE_Step").AUTOSARPathName;
+            g.Rte.RteSwComponentInstance.AddNew("Gone").RteSoftwareComponentInstanceRef = "/Components/EcuComposition/Gone";
 
             g.Export();
 
@@ -150,6 +157,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             Assert.Equal(0.0001, rte.RteOsInteraction[0].RteOsCounterSecondsPerTicks);
             Assert.Equal(Os + "Rte_Alarm", rte.RteOsInteraction[0].RteUsedOsActivation[0].RteActivationOsAlarmRef);
             Assert.Equal(Os + "Rte_Ev_Step", rte.RteSwComponentInstance[0].RteEventToTaskMapping[0].RteUsedOsEventRef);
+            Assert.Equal(new[] { null, Os + "Rte_Ev_Step" }, rte.RteSwComponentInstance[0].RteWaitPoint.Select(w => w.RteOsEventRef));
             Assert.Null(rte.RteSwComponentInstance[1].RteEventToTaskMapping[0].RteUsedOsEventRef);
         }
 
@@ -186,9 +194,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
         public void ExportRecordsTheGeneratedFilesAndTheNvBlockSymbols()
         {
             var g = new Generation();
-            g.CodeView.Codefiles["Rte"] = new[] { "Rte.c", "Rte.h", "Rte_Type.h", "RteIv.xml", "ControllerType_template.c" }.ToDictionary(f => f, f => new XmlDocument());
+            g.CodeView.Codefiles["Rte"] = new[] { "Rte.c", "Rte.h", "Rte_Type.h", "RteIv.xml", "UnknownType_template.c", "ControllerType_template.c" }.ToDictionary(f => f, f => new XmlDocument());
             g.Rte.RteGeneration.RteGenerateSwcTemplateImplementation = true;
             g.RteView.Ecu.SoftwareComponents.Add(new RteSwc { SwcTypeName = "ControllerType", SystemDeskEntity = g.Find("ControllerType") });
+            g.Rte.RteGeneration.RteMemoryMappingEnabled = true;
+            var init = new SwAddrMethod("VAR_INIT");
+            g.CodeView.VariableClasses["VAR_INIT"] = new DDVariableClassID { SectionName = "VAR", SectionPostfix = "INIT", Module = "Rte", InitAtDefinition = true, SwAddrMethod = new RteSwAddrMethod { SystemDeskEntity = init } };
             g.CodeView.NvBlocks["NvBlock_Controller"] = new NvBlockInfo { RamBlock = new NvBlockVariable { Name = "Rte_NvRam_Controller" }, RomBlock = new NvBlockVariable { Name = "Rte_NvRom_Controller" } };
 
             g.Export();
@@ -200,6 +211,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             Assert.Equal("GeneratedFiles", code.ShortName.Value);
             Assert.Equal(new[] { "Rte.c:SWSRC", "Rte.h:SWHDR", "Rte_Type.h:SWHDR" }, code.ArtifactDescriptors.Select(a => a.ShortLabel.Value + ":" + a.Category.Value));
             Assert.EndsWith("Rte.c", code.ArtifactDescriptors[0].EngineeringObjectFileUris.Single());
+            Assert.Equal("VAR_INIT", implementation.ResourceConsumption.Value.MemorySections.Single().ShortName.Value);
+            Assert.Equal((MemorySectionTypeEnum.VAR, "INIT"), (init.SectionType.Value, init.SectionInitializationPolicy.Value));
 
             IImplementation template = g.Project.Root.GetTypeFromSubtree<IImplementation>(int.MaxValue).Single(i => i.ShortName.Value == "Impl_TemplateControllerType");
             Assert.Equal("Template_Implementations", ((IReferrable)template.Owner).ShortName.Value);
@@ -233,6 +246,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Tests
             service.RteInterventionPointRef.Add(point.ToString());
             service.RteInterventionPointRef.Add(point + "_Missing");
             service.RteInterventionServiceEnableRef = "/EcucValues/Rte/RteIntervention/MissingEnable";
+            service.RteInterventionServiceInput.NullableChoiceRteInterventionServiceInput = EnumRteInterventionServiceInput.DataAccessPoint;
             var projectManager = new ProjectManager { ActiveProject = g.Project.Project };
 
             var config = new RteTlViewConfigWrapper(projectManager, rte, null);

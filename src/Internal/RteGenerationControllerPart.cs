@@ -871,8 +871,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
                 if (!"void".Equals(baseTypeMapping.RteBaseTypeCodedType, StringComparison.InvariantCulture))
                 {
                     sb.AppendLine(@"    <AbstractDataType>");
-                    sb.AppendLine($@"      <NativeType>{baseTypeMapping.RteBaseTypeCodedType}</NativeType>");
-                    sb.AppendLine($@"      <Description>{baseTypeMapping.RteBaseTypeDescription}</Description>");
+                    sb.AppendLine($@"      <NativeType>{System.Security.SecurityElement.Escape(baseTypeMapping.RteBaseTypeCodedType)}</NativeType>");
+                    sb.AppendLine($@"      <Description>{System.Security.SecurityElement.Escape(baseTypeMapping.RteBaseTypeDescription)}</Description>");
                     // A category is written only for target type names listed in CategoryMapping.
                     // For any other name, the element is omitted.
                     if (CategoryMapping.TryGetValue(baseTypeMapping.RteTargetConfigTypeName, out var category))

@@ -38,9 +38,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
 
         public RteTlViewTestDapSignalWrapper(IProjectManager projectManager,IDapSignal dapSignal)
         {
-            // Runs before the null check below, so a null signal or one that is not a
-            // ContainerBase fails here.
-            this.systemDeskEntity = projectManager.ActiveProject.GetObject((dapSignal as ContainerBase).SourceGuid);
+            // A null signal, or one that is not a ContainerBase, looks up Guid.Empty.
+            this.systemDeskEntity = projectManager.ActiveProject.GetObject((dapSignal as ContainerBase)?.SourceGuid ?? Guid.Empty);
 
             if (dapSignal != null)
             {

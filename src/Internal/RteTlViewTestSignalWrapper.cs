@@ -39,7 +39,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
             {
                 return;
             }
-            // Only the first service port or data access point is read; an empty list throws here.
+            // Only the first service port or data access point is read; an empty service port list
+            // throws here, an empty access point list gives no DAP signals.
             if(inputSignal.NullableChoiceRteInterventionServiceInput == EnumRteInterventionServiceInput.RteValueAccessPoint)
             {
                 IRteServicePort rteServicePortInfo = inputSignal.RteServicePort[0];
@@ -62,10 +63,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
             }
             else if(inputSignal.NullableChoiceRteInterventionServiceInput == EnumRteInterventionServiceInput.DataAccessPoint)
             {
-                IDataAccessPoint dataAccessPointInfo = inputSignal.DataAccessPoint[0];
+                IDataAccessPoint dataAccessPointInfo = inputSignal.DataAccessPoint.Count > 0 ? inputSignal.DataAccessPoint[0] : null;
                 // DapSignals is assigned only on the data access point branch; otherwise it stays
                 // null.
-                this.dapSignals = this.GetDapSignals(projectManager, rteConfig, dapConfig, dataAccessPointInfo.DapSignalRef);
+                this.dapSignals = this.GetDapSignals(projectManager, rteConfig, dapConfig, dataAccessPointInfo?.DapSignalRef);
             }
         }
 
@@ -165,9 +166,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         /// <param name="outputSignal">Intervention output signal.</param>
         public RteTlViewTestSignalWrapper(IProjectManager projectManager, IRte rteConfig, IDap dapConfig, IRteInterventionService testService, IRteInterventionServiceOutput outputSignal)
         {
-            // As in the enable constructor, this lookup runs before the null check, so a null
-            // outputSignal throws here.
-            this.entity = projectManager.ActiveProject.GetObject((outputSignal as torneTec.CmnEcuConfigBaseServices.ContainerBase).SourceGuid);            
+            // As in the enable constructor, a null outputSignal looks up Guid.Empty and gives an
+            // empty wrapper.
+            this.entity = projectManager.ActiveProject.GetObject((outputSignal as torneTec.CmnEcuConfigBaseServices.ContainerBase)?.SourceGuid ?? System.Guid.Empty);            
             if(outputSignal == null)
             {
                 return; 

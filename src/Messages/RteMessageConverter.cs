@@ -36,13 +36,18 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Messages
                 // them under it; RemoveContext runs only after every child, and grandchildren nest
                 // the same way through the recursive call.
                 submittedMessageAdapter.SetAsContext();
-                foreach (BaseMessage subMessage in message.SubMessages)
+                try
                 {
-                    this.Submit(subMessage);
+                    foreach (BaseMessage subMessage in message.SubMessages)
+                    {
+                        this.Submit(subMessage);
+                    }
                 }
-                // If a child submission throws, this line is skipped and the parent stays set as
-                // context.
-                submittedMessageAdapter.RemoveContext();
+                finally
+                {
+                    // Also when a child submission throws, so the parent does not stay the context.
+                    submittedMessageAdapter.RemoveContext();
+                }
             }
 
             // The original base message is returned, not the submitted adapter.

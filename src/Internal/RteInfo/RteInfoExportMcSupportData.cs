@@ -185,7 +185,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                                 // The reference is resolved explicitly, because target resolution
                                 // may still be delayed or stale at this point.
                                 para.LocalParameterRef.ForceResolve();
-                                if (para.LocalParameterRef.Value != null)
+                                if (para.LocalParameterRef.Value != null && fid.UpstreamReferenceIref.Value != null)
                                 {
                                     key = InstanceRefHelper.Create(fid.UpstreamReferenceIref.Value.ContextElementRef, para.LocalParameterRef.Value);
                                 }

@@ -101,8 +101,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                         {
                             var initializedString = ddVarClass.InitAtDefinition;
                             section.SectionType.Set(MemorySectionTypeEnum.VAR);
-                            // InitAtDefinition true maps to "NO-INIT", false maps to "INIT".
-                            section.SectionInitializationPolicy.Set(initializedString ? "NO-INIT" : "INIT");
+                            // InitAtDefinition true maps to "INIT", false maps to "NO-INIT".
+                            section.SectionInitializationPolicy.Set(initializedString ? "INIT" : "NO-INIT");
                         }
                         memorySection.SwAddrmethodRef.Set(section);
                     }
@@ -162,6 +162,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         public void Export(CodeView codeView, ISwcImplementation rteImplementation)
         {
             this.rteImplementation = rteImplementation;
+            rteResourceConsumption = null;
             if (rteImplementation != null && rteImplementation.ResourceConsumption.Value != null)
             {
                 rteResourceConsumption = rteImplementation.ResourceConsumption.Value;

@@ -365,7 +365,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                                     // The wait point is matched by comparing its event ref with
                                     // the AUTOSAR path of the view event. An event that is not
                                     // IReferrable never matches.
-                                    if (viewEvent != null && eventRef.Equals(viewEvent.AUTOSARPathName))
+                                    if (viewEvent != null && viewEvent.AUTOSARPathName.Equals(eventRef))
                                     {
                                         if (!string.Equals(rteWaitPoint.RteOsEventRef, osEvent.ToString(), StringComparison.InvariantCulture))
                                         {
@@ -795,12 +795,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     // first remove all references from the tasks, and then remove the resource itself too
                     foreach (var osTask in osConfig.OsTask)
                     {
-                        foreach (string referenceString in osTask.OsTaskResourceRef)
+                        foreach (string referenceString in osTask.OsTaskResourceRef.ToList())
                         {
                             var target = osConfig.GetReferenceTarget(referenceString) as IOsResource;
                             if (target != null && (object)target == (object)rteResource)
                             {
-                                ((IList)osTask.OsTaskResourceRef).Remove(target);
+                                ((IList)osTask.OsTaskResourceRef).Remove(referenceString);
                             }
                         }
                     }
@@ -863,7 +863,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                 foreach (var mapping in rteConfig.RteSwComponentInstance)
                 {
                     object referenceTarget = rteConfig.GetReferenceTarget(mapping.RteSoftwareComponentInstanceRef);
-                    if (!this.componentInstanceByName.ContainsKey(referenceTarget))
+                    if (referenceTarget != null && !this.componentInstanceByName.ContainsKey(referenceTarget))
                     {
                         this.componentInstanceByName.Add(referenceTarget, mapping);
                     }

@@ -31,15 +31,15 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     // here.
                     var swcIdentifier = fileName.Replace(".c", string.Empty).Replace("_template", string.Empty);
 
-                    // Only the part after the last backslash is compared with the type name.
-                    // FirstOrDefault returns null when no component matches.
+                    // Only the part after the last backslash is compared with the type name. A file
+                    // that matches no component gets no implementation and is skipped.
                     var swc = rteView.Ecu.SoftwareComponents.FirstOrDefault(p => this.GetSwcOrBswTypeName(p).Equals(swcIdentifier.Split('\\').Last()));
                     IImplementation correspondingSwcImpl = null;
 
                     // Atomic components get an implementation named "Impl_Template" plus the
                     // component short name, placed in the template package and reused when it
                     // already exists.
-                    if (swc.SystemDeskEntity is IAtomicSwComponentType atomicSwc)
+                    if (swc?.SystemDeskEntity is IAtomicSwComponentType atomicSwc)
                     {
                         var qetImplementationPackage = this.GetImplementationPackage(atomicSwc.RootAutosar);
 
@@ -54,7 +54,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                             correspondingSwcImpl.ShortName.Set("Impl_Template" + atomicSwc.ShortName.Value);
                         }
                     }
-                    else if (swc.BswSystemDeskEntity is IBswModuleDescription)
+                    else if (swc?.BswSystemDeskEntity is IBswModuleDescription)
                     {
                         // Basic software modules reuse their existing implementation entity
                         // instead of creating a template one.

@@ -117,6 +117,12 @@ namespace torneTec.SystemDesk.DomainModel.AUTOSAR.DataDictionary
         ValueDescriptor<MemorySectionTypeEnum> SectionType { get; }
         ValueDescriptor<string> SectionInitializationPolicy { get; }
     }
+    public class SwAddrMethod : Identifiable, ISwAddrMethod
+    {
+        public SwAddrMethod(string name = null) : base(name) { }
+        public ValueDescriptor<MemorySectionTypeEnum> SectionType => V<MemorySectionTypeEnum>();
+        public ValueDescriptor<string> SectionInitializationPolicy => V<string>();
+    }
     public interface ISwAxisGrouped : IBaseElement
     {
         AggregationDescriptor<SWComponentTemplate.SwcInternalBehavior.AutosarParameterRefSubtypes.IAutosarParameterRef> ArParameter { get; }
