@@ -259,25 +259,25 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     if (moduleConfigurationVariants?.ModuleDescriptionRef.Value != null)
                     {
                         IBswImplementation bswImplementation = moduleConfigurationVariants.ModuleDescriptionRef.Value;
-                        BswModuleWrapper bswModule2 =
+                        BswModuleWrapper bswModuleWrapper =
                             rteConfigAccessWrapper.GetBswModuleInstance(bswImplementation) ??
                             rteConfigAccessWrapper.AddBswModuleInstance(bswImplementation, moduleConfigurationVariants.ShortName.Value);
 
                         // An existing implementation reference is kept. Only an empty one is
                         // filled.
-                        if (string.IsNullOrWhiteSpace(bswModule2.ImplementationRef))
+                        if (string.IsNullOrWhiteSpace(bswModuleWrapper.ImplementationRef))
                         {
-                            bswModule2.ImplementationRef = bswImplementation.AUTOSARPathName;
+                            bswModuleWrapper.ImplementationRef = bswImplementation.AUTOSARPathName;
                         }
 
-                        bswModule2.ModuleConfigurationRef = moduleConfigurationVariants.AUTOSARPathName;
+                        bswModuleWrapper.ModuleConfigurationRef = moduleConfigurationVariants.AUTOSARPathName;
 
                         if (allBswImplementations.Contains(bswImplementation))
                         {
                             allBswImplementations.Remove(bswImplementation);
                         }
 
-                        UpdateBswModuleInstance(bswModule2, bswImplementation, runnableTaskMappingOnly);
+                        UpdateBswModuleInstance(bswModuleWrapper, bswImplementation, runnableTaskMappingOnly);
                     }
                 }
 
@@ -287,8 +287,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 {
                     foreach (IBswImplementation bswImplementation in allBswImplementations)
                     {
-                        BswModuleWrapper bswModule2 = rteConfigAccessWrapper.GetBswModuleInstance(bswImplementation) ?? rteConfigAccessWrapper.AddBswModuleInstance(bswImplementation, null);
-                        UpdateBswModuleInstance(bswModule2, bswImplementation, runnableTaskMappingOnly);
+                        BswModuleWrapper bswModuleWrapper = rteConfigAccessWrapper.GetBswModuleInstance(bswImplementation) ?? rteConfigAccessWrapper.AddBswModuleInstance(bswImplementation, null);
+                        UpdateBswModuleInstance(bswModuleWrapper, bswImplementation, runnableTaskMappingOnly);
                     }
                 }
             }
@@ -353,31 +353,31 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             bool isValid = true;
             swcs = new Dictionary<Guid, ComponentInstance>();
             List<RawMessage> errorMessages = new List<RawMessage>();
-            foreach (ComponentInstance swcPrototype in rootCompositionInstance.Components.Values)
+            foreach (ComponentInstance swcInstance in rootCompositionInstance.Components.Values)
             {
                 // && binds tighter than ||. Compositions, which have no AtomicType, are always
                 // taken. An atomic component is taken only if it has an internal behavior and also
                 // has runnables, ports or SWC-BSW mappings.
-                if (swcPrototype.AtomicType == null || swcPrototype.SwcInternalBehavior != null && (swcPrototype.SwcInternalBehavior.Runnables != null && swcPrototype.SwcInternalBehavior.Runnables.Any() || swcPrototype.Ports.Count > 0 || swcPrototype.SwcInternalBehavior.SwcBswMappings != null && swcPrototype.SwcInternalBehavior.SwcBswMappings.Any()))
+                if (swcInstance.AtomicType == null || swcInstance.SwcInternalBehavior != null && (swcInstance.SwcInternalBehavior.Runnables != null && swcInstance.SwcInternalBehavior.Runnables.Any() || swcInstance.Ports.Count > 0 || swcInstance.SwcInternalBehavior.SwcBswMappings != null && swcInstance.SwcInternalBehavior.SwcBswMappings.Any()))
                 {
-                    if (swcPrototype.Type != null)
+                    if (swcInstance.Type != null)
                     {
                         // The component type that owns the behavior referenced by the RTE module's
                         // own SWC-BSW mapping is skipped. It is represented by the RTE module
                         // itself, not by an SWC instance.
-                        if (rteModuleConfiguration.ModuleDescriptionRef.Value?.SwcBswMappingRef.Value?.SwcBehaviorRef.Value?.Owner.SdId != swcPrototype.Type.SdId)
+                        if (rteModuleConfiguration.ModuleDescriptionRef.Value?.SwcBswMappingRef.Value?.SwcBehaviorRef.Value?.Owner.SdId != swcInstance.Type.SdId)
                         {
                             // Two components with the same prototype SdId are a conflict. All
                             // conflicts are collected first and then reported together as children
                             // of a single error.
-                            if (swcs.ContainsKey(swcPrototype.Prototype.SdId))
+                            if (swcs.ContainsKey(swcInstance.Prototype.SdId))
                             {
                                 isValid = false;
-                                errorMessages.Add(RteGenerationControllerMessages.SwcMappingConflictErrorMessage(swcPrototype.Prototype, swcs[swcPrototype.Prototype.SdId].Prototype));
+                                errorMessages.Add(RteGenerationControllerMessages.SwcMappingConflictErrorMessage(swcInstance.Prototype, swcs[swcInstance.Prototype.SdId].Prototype));
                             }
                             else
                             {
-                                swcs.Add(swcPrototype.Prototype.SdId, swcPrototype);
+                                swcs.Add(swcInstance.Prototype.SdId, swcInstance);
                             }
                         }
                     }
@@ -982,8 +982,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 if (!string.IsNullOrEmpty(counterName))
                 {
                     // example counter name = /AUTOSAR/EcuDefs/Os/OsCounter | counter name = "OsCounter", get the last part by cutting the string after last ('/')
-                    string[] charArray = counterName.Split('/');
-                    counterName = charArray[charArray.Length - 1];
+                    string[] pathSegments = counterName.Split('/');
+                    counterName = pathSegments[pathSegments.Length - 1];
                     if (os != null)
                     {
                         var osCounter = os.GetContainerByDefinitionRef("OsCounter").FirstOrDefault(c => c.ShortName.Value.Equals(counterName));
@@ -999,13 +999,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
                             if (parameter != null && parameter.Value.Value != null)
                             {
-                                string ticCount = parameter.Value.Value.ReadableContent();
+                                string secondsPerTickText = parameter.Value.Value.ReadableContent();
 
                                 // The value is parsed with the invariant culture. A value that
                                 // does not parse or overflows leaves the tick duration unchanged.
-                                if (double.TryParse(ticCount, NumberStyles.Any, CultureInfo.InvariantCulture, out var ticCountdouble) && !ticCountdouble.IsOverflow(ticCount, ParseInput.Empty))
+                                if (double.TryParse(secondsPerTickText, NumberStyles.Any, CultureInfo.InvariantCulture, out var secondsPerTick) && !secondsPerTick.IsOverflow(secondsPerTickText, ParseInput.Empty))
                                 {
-                                    rteWrapper.SetOsCounterSecondsPerTicks(ticCountdouble);
+                                    rteWrapper.SetOsCounterSecondsPerTicks(secondsPerTick);
                                 }
                             }
                         }
@@ -1822,10 +1822,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
         /// <para>Updates the mapping of RTE base types to associated AUTOSAR base types in the module configuration.</para>
         /// </summary>
         /// <param name="ecuConfig">The ECU configuration of the ECU.</param>
-        /// <param name="rteWrapper">The RTE module configuration to update.</param>
-        private static void UpdateBaseTypeMappingsInternal(IEcuConfiguration ecuConfig, IRte rteWrapper)
+        /// <param name="rteModule">The RTE module configuration to update.</param>
+        private static void UpdateBaseTypeMappingsInternal(IEcuConfiguration ecuConfig, IRte rteModule)
         {
-            if ((ecuConfig == null) || (rteWrapper == null))
+            if ((ecuConfig == null) || (rteModule == null))
             {
                 return;
             }
@@ -1851,7 +1851,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
             // The mappings are edited through a synchronized list that is disposed right after the
             // import.
-            using (SynchronizedContainerList<IRteBaseTypeMapping> baseTypeMappings = new SynchronizedContainerList<IRteBaseTypeMapping>(rteWrapper.RteBaseTypeMapping))
+            using (SynchronizedContainerList<IRteBaseTypeMapping> baseTypeMappings = new SynchronizedContainerList<IRteBaseTypeMapping>(rteModule.RteBaseTypeMapping))
             {
                 // import RTE data type settings from target config file
                 ImportDataTypeSettings(targetConfigPath, baseTypeMappings, GetSwBaseTypes(ecuConfig));
