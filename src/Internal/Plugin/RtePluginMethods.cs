@@ -1026,7 +1026,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 UpdateRteInterventionEnableSignals(tornetecRte);
                 UpdateRteInterventionService(tornetecRte);
 
-                System.Collections.Generic.IList<IRteInterventionPoint> testPoints = tornetecRte.RteIntervention.RteInterventionPoint;
+                IList<IRteInterventionPoint> testPoints = tornetecRte.RteIntervention.RteInterventionPoint;
                 UpdateTestPointConfiguration(rteConfig, ref testPoints);
             }
         }
@@ -1078,7 +1078,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             }
         }
 
-        internal static void UpdateTestPointConfiguration(IEcucModuleConfigurationValues rteConfig, ref System.Collections.Generic.IList<IRteInterventionPoint> testPoints)
+        internal static void UpdateTestPointConfiguration(IEcucModuleConfigurationValues rteConfig, ref IList<IRteInterventionPoint> testPoints)
         {
             // With no test points there is nothing to name, and the flat-view composition is not
             // built.
@@ -1305,7 +1305,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
             // This second pass assigns the final names. The computed name is kept as the long
             // name, and the short ASCII name comes from the helper.
-            foreach (KeyValuePair<string, torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteInterventionPoint> currentMapping in testPointNameMapping)
+            foreach (KeyValuePair<string, IRteInterventionPoint> currentMapping in testPointNameMapping)
             {
                 // setting ASCI name (uniqueness in case of inter module intervention)
                 string shortName = currentMapping.Value.GetName();
@@ -1345,7 +1345,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             return dataAccess.DataTypeHelper.ImplementationDataType.ResolveReference().GetBaseTypeEnum();
         }
 
-        internal static bool CheckTestPointCompatibility(IEcucModuleConfigurationValues rteConfig, ref System.Collections.Generic.IList<IRteInterventionPoint> testPoints)
+        internal static bool CheckTestPointCompatibility(IEcucModuleConfigurationValues rteConfig, ref IList<IRteInterventionPoint> testPoints)
         {
             try
             {
@@ -1943,8 +1943,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         {
                             // Property nodes are matched on a capitalized "Name" attribute, while
                             // base type nodes use "name".
-                            string attribute = GetAttributeValue(propertyNode, "Name");
-                            switch (attribute)
+                            switch (GetAttributeValue(propertyNode, "Name"))
                             {
                                 case "Description":
                                     // An empty property element has no FirstChild and gives no
@@ -2217,8 +2216,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             // This is reachable through the automation interface and returns the created or
             // updated intervention component.
             RteComponentGenerator generator = new RteComponentGenerator();
-            IRte_RteIntervention tornetecRteComponent = generator.CreateOrUpdateRteComponent(automationEcuConfig.EcucValueCollection, automationModuleConfig, rteConfig);
-            return tornetecRteComponent;
+            return generator.CreateOrUpdateRteComponent(automationEcuConfig.EcucValueCollection, automationModuleConfig, rteConfig);
         }
         #endregion
     }
