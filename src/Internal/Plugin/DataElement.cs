@@ -60,15 +60,15 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 if (VariableDataPrototype != null) return VariableDataPrototype.ShortName;
                 if (HasAutosarVariableRef)
                 {
-                    IVariableInAtomicSWCTypeInstanceRef temp = RteComponentHelper.GetVariableAccessAutosarVariableIref(VariableAccess);
+                    IVariableInAtomicSWCTypeInstanceRef iref = RteComponentHelper.GetVariableAccessAutosarVariableIref(VariableAccess);
 
-                    return (temp != null && temp.TargetDataPrototypeRef != null) ? temp.TargetDataPrototypeRef.ShortName : null;
+                    return (iref != null && iref.TargetDataPrototypeRef != null) ? iref.TargetDataPrototypeRef.ShortName : null;
                 }
                 if (HasLocalVariable)
                 {
-                    IVariableDataPrototype temp = RteComponentHelper.GetVariableAccessLocalVariableRef(VariableAccess);
+                    IVariableDataPrototype localVariable = RteComponentHelper.GetVariableAccessLocalVariableRef(VariableAccess);
 
-                    return (temp != null ? temp.ShortName : null);
+                    return (localVariable != null ? localVariable.ShortName : null);
                 }
                 // Assumes OperationArgument is non-null, which the argument constructor guarantees
                 // whenever it sets this kind.
