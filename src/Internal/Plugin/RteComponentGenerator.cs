@@ -73,10 +73,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 // Update Implementation Reference
                 ((Module)rteConfig).ImplementationRef = automationModuleConfig.ModuleDescriptionRef.AUTOSARPathName;
             }
-            IBswImplementation bswImplementation2 = automationModuleConfig.ModuleDescriptionRef;
             // This runs after ModuleDescriptionRef is set, so both branches reach the mapping with
             // a non-null BSW implementation.
-            CreateBswSwcMappings(automationModuleConfig, bswImplementation2, rteImplementation);
+            CreateBswSwcMappings(automationModuleConfig, automationModuleConfig.ModuleDescriptionRef, rteImplementation);
 
             // Runnables must exist before the port methods look them up by service name with
             // Runnables.Item.
@@ -517,14 +516,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     // is.
                     if (enableData.InitValue == null)
                     {
-                        var initValue = enableData.SetNewInitValueNumericalValueSpecification();
-                        var integerValueVariationPoint = initValue.SetNewValue();
-                        integerValueVariationPoint.SetValue(0d);
+                        enableData.SetNewInitValueNumericalValueSpecification().SetNewValue().SetValue(0d);
                     }
 
 
-                    string enableVariableAccess = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, enableData);
-                    enableService.DataElementRef = enableVariableAccess;
+                    enableService.DataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, enableData);
 
 
                     foreach (string runnableName in activeEnables[enableService])
@@ -599,7 +595,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 portInterface = packageableElements.SenderReceiverInterfaces.FirstOrDefault(pif => pif.ShortName.Equals(defaultInterfaceName, StringComparison.InvariantCulture));
                 if (portInterface == null)
                 {
-                    portInterface = portPrototype.SetNewSenderReceiverInterface() as ISenderReceiverInterface;
+                    portInterface = portPrototype.SetNewSenderReceiverInterface();
                     portInterface.ShortName = defaultInterfaceName;
                     IBoolean isService = portInterface.SetNewIsService();
                     isService.SetValue(true);
@@ -772,8 +768,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                                                ? ts.RteInterventionServiceInput.RteServicePort.AddNew("RteReceiverPort")
                                                                : ts.RteInterventionServiceInput.RteServicePort[0];
 
-                        string dataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, dataPrototype);
-                        rteServicePort.DataElementRef = dataElementRef;
+                        rteServicePort.DataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, dataPrototype);
                     }
                 }
             }
@@ -909,8 +904,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                                                ? ts.RteInterventionServiceOutput.RteServicePort.AddNew("RteSenderPort")
                                                                : ts.RteInterventionServiceOutput.RteServicePort[0];
 
-                        string dataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, pPort }, dataPrototype);
-                        rteServicePort.DataElementRef = dataElementRef;
+                        rteServicePort.DataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, pPort }, dataPrototype);
                     }
                 }
             }
@@ -1101,7 +1095,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             // client-server interface left on the port is dropped.
             if (portInterface == null || !(portInterface is ISenderReceiverInterface))
             {
-                srIf = portValue.SetNewSenderReceiverInterface() as ISenderReceiverInterface;
+                srIf = portValue.SetNewSenderReceiverInterface();
                 if (srIf == null)
                 {
                     return null;
