@@ -242,21 +242,21 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     }
                 }
 
-                var pck = moduleConfiguration.CreatePackageForBswElements(package, typeof(IBswImplementation).Name, true);
+                var implementationPackage = moduleConfiguration.CreatePackageForBswElements(package, typeof(IBswImplementation).Name, true);
                 string implname = DefaultBswImplementationPrefix + moduleConfiguration.ShortName;
                 if (bswImpl == null)
                 {
                     // An implementation that already points at the kept behaviour is preferred.
                     // Next comes one with the default name, and only then is a new one created.
-                    bswImpl = pck.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => bswib.Equals(impl.BehaviorRef)) ;
+                    bswImpl = implementationPackage.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => bswib.Equals(impl.BehaviorRef)) ;
                     if(bswImpl == null)
                     {
-                        bswImpl = pck.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => implname.Equals(impl.ShortName));
+                        bswImpl = implementationPackage.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => implname.Equals(impl.ShortName));
                     }
                 }
                 if (bswImpl == null)
                 {
-                    bswImpl = pck.Elements.AddNewBswImplementation(bswMD.CreateNewDefaultName(implname, string.Empty));
+                    bswImpl = implementationPackage.Elements.AddNewBswImplementation(bswMD.CreateNewDefaultName(implname, string.Empty));
                     bswImpl.ProgrammingLanguage = ProgramminglanguageEnum.c;
                 }
                 // Whether it was found or created, the implementation is pointed at the kept
@@ -337,13 +337,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                             }
                             else if (target.ShortName.Value != ts.GetName())
                             {
-                                string oldShort = target.ShortName.Value;
+                                string oldShortName = target.ShortName.Value;
                                 target.ShortName.Set(ts.GetName());
                                 ts.RteInterventionServiceRunnableRef = target.AUTOSARPathName;
                                 // This expects the referenced target to be one of this behaviour's
                                 // runnables. Otherwise the old name is missing from the dictionary
                                 // and the lookup throws.
-                                runnable = knownRunnables[oldShort];
+                                runnable = knownRunnables[oldShortName];
                             }
                             else
                             {
@@ -546,9 +546,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         if (foundVariableAccess == null)
                         {
                             foundVariableAccess = runnable.DataReceivePointByArguments.AddNew(null);
-                            IVariableInAtomicSWCTypeInstanceRef item = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
-                            item.PortPrototypeRef = rPort;
-                            item.TargetDataPrototypeRef = enableData;
+                            IVariableInAtomicSWCTypeInstanceRef variableIref = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
+                            variableIref.PortPrototypeRef = rPort;
+                            variableIref.TargetDataPrototypeRef = enableData;
                         }
                         if (!usedDataAccesses.ContainsKey(runnable))
                         {
@@ -752,9 +752,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         if (foundVariableAccess == null)
                         {
                             foundVariableAccess = runnable.DataReceivePointByArguments.AddNew(null);
-                            IVariableInAtomicSWCTypeInstanceRef item = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
-                            item.PortPrototypeRef = rPort;
-                            item.TargetDataPrototypeRef = dataPrototype;
+                            IVariableInAtomicSWCTypeInstanceRef variableIref = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
+                            variableIref.PortPrototypeRef = rPort;
+                            variableIref.TargetDataPrototypeRef = dataPrototype;
                         }
                         if (!usedDataAccesses.ContainsKey(runnable))
                         {
@@ -887,9 +887,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         if (foundVariableAccess == null)
                         {
                             foundVariableAccess = runnable.DataSendPoints.AddNew(null);
-                            IVariableInAtomicSWCTypeInstanceRef item = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
-                            item.PortPrototypeRef = pPort;
-                            item.TargetDataPrototypeRef = dataPrototype;
+                            IVariableInAtomicSWCTypeInstanceRef variableIref = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
+                            variableIref.PortPrototypeRef = pPort;
+                            variableIref.TargetDataPrototypeRef = dataPrototype;
                         }
 
                         if (!usedDataAccesses.ContainsKey(runnable))
@@ -1015,20 +1015,20 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             IDataTypeMappingSet dtms = AutomationHelper.CreateOrGetDataTypeMappingSet(swcIb, null, "Rte");
 
             Dictionary<string, IDataTypeMap> existingMaps = new Dictionary<string, IDataTypeMap>();
-            List<IDataTypeMap> neededMap = new List<IDataTypeMap>();
+            List<IDataTypeMap> obsoleteMaps = new List<IDataTypeMap>();
             foreach (IDataTypeMap map in dtms.DataTypeMaps.Elements)
             {
                 if (map.ApplicationDataTypeRef == null)
                 {
-                    neededMap.Add(map);
+                    obsoleteMaps.Add(map);
                 }
                 else if (!MappingByPathExist(neededAdt2IdtMappings, map.ApplicationDataTypeRef.AUTOSARPathName))
                 {
-                    neededMap.Add(map);
+                    obsoleteMaps.Add(map);
                 }
                 else if (existingMaps.ContainsKey(map.ApplicationDataTypeRef.AUTOSARPathName))
                 {
-                    neededMap.Add(map);
+                    obsoleteMaps.Add(map);
                 }
                 else
                 {
@@ -1049,7 +1049,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             }
 
             // cleanup
-            foreach (IDataTypeMap map in neededMap)
+            foreach (IDataTypeMap map in obsoleteMaps)
             {
                 map.Delete();
             }
@@ -1057,9 +1057,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
         private bool MappingByPathExist(Dictionary<IApplicationDataType, IImplementationDataType> adt2IdtMappings,string adtPath)
         {
-            foreach (IApplicationDataType item in adt2IdtMappings.Keys)
+            foreach (IApplicationDataType adt in adt2IdtMappings.Keys)
             {
-                if (string.Equals(item.AUTOSARPathName, adtPath, System.StringComparison.InvariantCulture))
+                if (string.Equals(adt.AUTOSARPathName, adtPath, System.StringComparison.InvariantCulture))
                 {
                     return true;
                 }
@@ -1114,10 +1114,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     return null;
                 }
 
-                string newSName = ElementNameHelper.ShortenBswName(GetInterfaceName(portValue.ShortName),128);
-                if (string.CompareOrdinal(srIf.ShortName, newSName) != 0)
+                string newShortName = ElementNameHelper.ShortenBswName(GetInterfaceName(portValue.ShortName),128);
+                if (string.CompareOrdinal(srIf.ShortName, newShortName) != 0)
                 {
-                    srIf.ShortName = newSName;
+                    srIf.ShortName = newShortName;
                 }
 
                 // IsService is set on every pass, so an interface that was edited by hand goes
