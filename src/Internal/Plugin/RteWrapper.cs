@@ -91,12 +91,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             // are not removed, and a duplicate prototype or implementation makes Dictionary.Add
             // throw.
             RteWrapper rteWrapper = new RteWrapper(module, moduleWrapper);
-            foreach (IRteSwComponentInstance swComponentLevel in moduleWrapper.RteSwComponentInstance)
+            foreach (IRteSwComponentInstance swComponentInstance in moduleWrapper.RteSwComponentInstance)
             {
-                ISwComponentPrototype swCompProto = GetSwcTarget(((CmnEcuConfigBaseServices.Module)moduleWrapper).GetModuleManager(), swComponentLevel);
+                ISwComponentPrototype swCompProto = GetSwcTarget(((CmnEcuConfigBaseServices.Module)moduleWrapper).GetModuleManager(), swComponentInstance);
                 if (swCompProto != null)
                 {
-                    rteWrapper.swcInstances.Add(swCompProto.SdId, new SwcInstanceWrapper(swComponentLevel));
+                    rteWrapper.swcInstances.Add(swCompProto.SdId, new SwcInstanceWrapper(swComponentInstance));
                 }
             }
 
@@ -282,11 +282,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     // the short names of the ECU configuration's modules. The first match wins.
                     if (bswImplementation == null && !string.IsNullOrEmpty(bswModuleInstance.RteBswModuleConfigurationRef))
                     {
-                        string ecucValue = bswModuleInstance.RteBswModuleConfigurationRef.Split('/').Last();
+                        string moduleName = bswModuleInstance.RteBswModuleConfigurationRef.Split('/').Last();
 
                         foreach (IEcucModuleConfigurationValuesRefConditional moduleConfigValuesRef in ecuConfiguration.EcucValues)
                         {
-                            if (moduleConfigValuesRef.EcucModuleConfigurationValuesRef != null && moduleConfigValuesRef.EcucModuleConfigurationValuesRef.Value != null && moduleConfigValuesRef.EcucModuleConfigurationValuesRef.Value.ShortName.Value.Equals(ecucValue, StringComparison.InvariantCulture))
+                            if (moduleConfigValuesRef.EcucModuleConfigurationValuesRef != null && moduleConfigValuesRef.EcucModuleConfigurationValuesRef.Value != null && moduleConfigValuesRef.EcucModuleConfigurationValuesRef.Value.ShortName.Value.Equals(moduleName, StringComparison.InvariantCulture))
                             {
                                 bswModuleInstance.RteBswModuleConfigurationRef = moduleConfigValuesRef.EcucModuleConfigurationValuesRef.Value.AUTOSARPathName;
                                 // Registering the new path makes the retry of GetBswImplTarget
@@ -517,11 +517,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             }
 
             // Remove also in own list
-            foreach (Guid swcId in this.bswModules.Keys.ToList())
+            foreach (Guid implId in this.bswModules.Keys.ToList())
             {
-                if (!requiredImplGuids.Contains(swcId))
+                if (!requiredImplGuids.Contains(implId))
                 {
-                    this.bswModules.Remove(swcId);
+                    this.bswModules.Remove(implId);
                 }
             }
         }
@@ -737,10 +737,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 return null;
             }
 
-            SwcInstanceWrapper swrWrapper = new SwcInstanceWrapper(swInstance);
+            SwcInstanceWrapper swcInstanceWrapper = new SwcInstanceWrapper(swInstance);
             // Dictionary.Add throws if this prototype already has a tracked instance.
-            this.swcInstances.Add(swc.SdId, swrWrapper);
-            return swrWrapper;
+            this.swcInstances.Add(swc.SdId, swcInstanceWrapper);
+            return swcInstanceWrapper;
         }
 
         /// <summary>
@@ -871,8 +871,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
 
                 // Before setting caliration state
-                var calb = swComponentType.RteComponentTypeCalibration.AddNew("Ctc" + name);
-                calb.RteCalibrationSupportEnabled = calibrationEnabled;
+                var calibration = swComponentType.RteComponentTypeCalibration.AddNew("Ctc" + name);
+                calibration.RteCalibrationSupportEnabled = calibrationEnabled;
             }
             else if (this.WrappedModule is AutosarRte autosarRte)
             {
@@ -887,8 +887,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
 
                 // Before setting caliration state
-                var calb = swComponentType.RteComponentTypeCalibration.AddNew("Ctc" + name);
-                calb.RteCalibrationSupportEnabled = calibrationEnabled;
+                var calibration = swComponentType.RteComponentTypeCalibration.AddNew("Ctc" + name);
+                calibration.RteCalibrationSupportEnabled = calibrationEnabled;
             }
             else if (this.WrappedModule is MinimalRte minimalRte)
             {
@@ -903,8 +903,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
 
                 // Before setting caliration state
-                var calb = swComponentType.RteComponentTypeCalibration.AddNew("Ctc" + name);
-                calb.RteCalibrationSupportEnabled = calibrationEnabled;
+                var calibration = swComponentType.RteComponentTypeCalibration.AddNew("Ctc" + name);
+                calibration.RteCalibrationSupportEnabled = calibrationEnabled;
             }
         }
 
@@ -1043,9 +1043,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             // Each alarm is mapped to the task referenced by its action. When the action has an
             // activate-task container, its set-event container is not consulted. Alarms without an
             // action, or without a resolvable task, are skipped.
-            foreach (IEcucContainerValue os in osConfiguration.GetContainerByDefinitionRef("OsAlarm"))
+            foreach (IEcucContainerValue alarm in osConfiguration.GetContainerByDefinitionRef("OsAlarm"))
             {
-                IEcucContainerValue action = os.GetSubContainerByDefinitionRef("OsAlarmAction").FirstOrDefault();
+                IEcucContainerValue action = alarm.GetSubContainerByDefinitionRef("OsAlarmAction").FirstOrDefault();
                 if (action != null)
                 {
                     IEcucReferenceValue taskRef = null;
@@ -1074,7 +1074,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         // Keys are task paths, and alarms are appended in the order they are
                         // enumerated from the configuration. That order decides which alarm
                         // UpdateOsInteractions picks.
-                        alarms.Add(os);
+                        alarms.Add(alarm);
 
                     }
                 }
@@ -1086,9 +1086,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
         private static Dictionary<string, List<IEcucContainerValue>> GetTaskToScheduleTableMapping(IEcucModuleConfigurationValues osConfiguration)
         {
             Dictionary<string, List<IEcucContainerValue>> result = new Dictionary<string, List<IEcucContainerValue>>();
-            foreach (IEcucContainerValue os in osConfiguration.GetContainerByDefinitionRef("OsScheduleTable"))
+            foreach (IEcucContainerValue scheduleTable in osConfiguration.GetContainerByDefinitionRef("OsScheduleTable"))
             {
-                foreach (IEcucContainerValue expiryPoint in os.GetSubContainerByDefinitionRef("OsScheduleTableExpiryPoint"))
+                foreach (IEcucContainerValue expiryPoint in scheduleTable.GetSubContainerByDefinitionRef("OsScheduleTableExpiryPoint"))
                 {
                     foreach (IEcucContainerValue taskActivation in expiryPoint.GetSubContainerByDefinitionRef("OsScheduleTableTaskActivation"))
                     {
@@ -1105,7 +1105,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                             // A schedule table is appended once per matching task activation or
                             // event setting, so the same table can appear several times under one
                             // task.
-                            scheduleTables.Add(os);
+                            scheduleTables.Add(scheduleTable);
                         }
                     }
 
@@ -1121,7 +1121,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                 scheduleTables = new List<IEcucContainerValue>();
                                 result.Add(task.AUTOSARPathName, scheduleTables);
                             }
-                            scheduleTables.Add(os);
+                            scheduleTables.Add(scheduleTable);
                         }
                     }
                 }
@@ -1202,8 +1202,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             int i = 0;
             while (i < wrapperList.Count)
             {
-                TWrapper componentType = wrapperList[i];
-                if (predicate(componentType))
+                if (predicate(wrapperList[i]))
                 {
                     wrapperList.RemoveAt(i);
                 }
