@@ -1009,10 +1009,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
             }
             // AutosarSharedView plugin is not derived so the dependency must be resolved via reflection
-            else if ((this.WrappedModule is MinimalRte || this.WrappedModule is AutosarRte))
+            else if (this.WrappedModule is MinimalRte || this.WrappedModule is AutosarRte)
             {
                 // Plugin interface
-                object plugin = this.WrappedModule is MinimalRte m ? m : this.WrappedModule;
+                object plugin = this.WrappedModule;
                 // The minimal and AUTOSAR wrappers are accessed through reflection. Only the
                 // container count is normalised here; activations are not updated for these
                 // variants.
