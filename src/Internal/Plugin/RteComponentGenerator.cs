@@ -73,10 +73,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 // Update Implementation Reference
                 ((Module)rteConfig).ImplementationRef = automationModuleConfig.ModuleDescriptionRef.AUTOSARPathName;
             }
-            IBswImplementation bswImplementation2 = automationModuleConfig.ModuleDescriptionRef;
             // This runs after ModuleDescriptionRef is set, so both branches reach the mapping with
             // a non-null BSW implementation.
-            CreateBswSwcMappings(automationModuleConfig, bswImplementation2, rteImplementation);
+            CreateBswSwcMappings(automationModuleConfig, automationModuleConfig.ModuleDescriptionRef, rteImplementation);
 
             // Runnables must exist before the port methods look them up by service name with
             // Runnables.Item.
@@ -243,21 +242,21 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     }
                 }
 
-                var pck = moduleConfiguration.CreatePackageForBswElements(package, typeof(IBswImplementation).Name, true);
+                var implementationPackage = moduleConfiguration.CreatePackageForBswElements(package, typeof(IBswImplementation).Name, true);
                 string implname = DefaultBswImplementationPrefix + moduleConfiguration.ShortName;
                 if (bswImpl == null)
                 {
                     // An implementation that already points at the kept behaviour is preferred.
                     // Next comes one with the default name, and only then is a new one created.
-                    bswImpl = pck.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => bswib.Equals(impl.BehaviorRef)) ;
+                    bswImpl = implementationPackage.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => bswib.Equals(impl.BehaviorRef)) ;
                     if(bswImpl == null)
                     {
-                        bswImpl = pck.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => implname.Equals(impl.ShortName));
+                        bswImpl = implementationPackage.Elements.OfType<IBswImplementation>().FirstOrDefault(impl => implname.Equals(impl.ShortName));
                     }
                 }
                 if (bswImpl == null)
                 {
-                    bswImpl = pck.Elements.AddNewBswImplementation(bswMD.CreateNewDefaultName(implname, string.Empty));
+                    bswImpl = implementationPackage.Elements.AddNewBswImplementation(bswMD.CreateNewDefaultName(implname, string.Empty));
                     bswImpl.ProgrammingLanguage = ProgramminglanguageEnum.c;
                 }
                 // Whether it was found or created, the implementation is pointed at the kept
@@ -338,13 +337,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                             }
                             else if (target.ShortName.Value != ts.GetName())
                             {
-                                string oldShort = target.ShortName.Value;
+                                string oldShortName = target.ShortName.Value;
                                 target.ShortName.Set(ts.GetName());
                                 ts.RteInterventionServiceRunnableRef = target.AUTOSARPathName;
                                 // This expects the referenced target to be one of this behaviour's
                                 // runnables. Otherwise the old name is missing from the dictionary
                                 // and the lookup throws.
-                                runnable = knownRunnables[oldShort];
+                                runnable = knownRunnables[oldShortName];
                             }
                             else
                             {
@@ -517,14 +516,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     // is.
                     if (enableData.InitValue == null)
                     {
-                        var initValue = enableData.SetNewInitValueNumericalValueSpecification();
-                        var integerValueVariationPoint = initValue.SetNewValue();
-                        integerValueVariationPoint.SetValue(0d);
+                        enableData.SetNewInitValueNumericalValueSpecification().SetNewValue().SetValue(0d);
                     }
 
 
-                    string enableVariableAccess = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, enableData);
-                    enableService.DataElementRef = enableVariableAccess;
+                    enableService.DataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, enableData);
 
 
                     foreach (string runnableName in activeEnables[enableService])
@@ -550,9 +546,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         if (foundVariableAccess == null)
                         {
                             foundVariableAccess = runnable.DataReceivePointByArguments.AddNew(null);
-                            IVariableInAtomicSWCTypeInstanceRef item = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
-                            item.PortPrototypeRef = rPort;
-                            item.TargetDataPrototypeRef = enableData;
+                            IVariableInAtomicSWCTypeInstanceRef variableIref = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
+                            variableIref.PortPrototypeRef = rPort;
+                            variableIref.TargetDataPrototypeRef = enableData;
                         }
                         if (!usedDataAccesses.ContainsKey(runnable))
                         {
@@ -599,7 +595,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 portInterface = packageableElements.SenderReceiverInterfaces.FirstOrDefault(pif => pif.ShortName.Equals(defaultInterfaceName, StringComparison.InvariantCulture));
                 if (portInterface == null)
                 {
-                    portInterface = portPrototype.SetNewSenderReceiverInterface() as ISenderReceiverInterface;
+                    portInterface = portPrototype.SetNewSenderReceiverInterface();
                     portInterface.ShortName = defaultInterfaceName;
                     IBoolean isService = portInterface.SetNewIsService();
                     isService.SetValue(true);
@@ -756,9 +752,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         if (foundVariableAccess == null)
                         {
                             foundVariableAccess = runnable.DataReceivePointByArguments.AddNew(null);
-                            IVariableInAtomicSWCTypeInstanceRef item = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
-                            item.PortPrototypeRef = rPort;
-                            item.TargetDataPrototypeRef = dataPrototype;
+                            IVariableInAtomicSWCTypeInstanceRef variableIref = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
+                            variableIref.PortPrototypeRef = rPort;
+                            variableIref.TargetDataPrototypeRef = dataPrototype;
                         }
                         if (!usedDataAccesses.ContainsKey(runnable))
                         {
@@ -772,8 +768,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                                                ? ts.RteInterventionServiceInput.RteServicePort.AddNew("RteReceiverPort")
                                                                : ts.RteInterventionServiceInput.RteServicePort[0];
 
-                        string dataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, dataPrototype);
-                        rteServicePort.DataElementRef = dataElementRef;
+                        rteServicePort.DataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, rPort }, dataPrototype);
                     }
                 }
             }
@@ -892,9 +887,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                         if (foundVariableAccess == null)
                         {
                             foundVariableAccess = runnable.DataSendPoints.AddNew(null);
-                            IVariableInAtomicSWCTypeInstanceRef item = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
-                            item.PortPrototypeRef = pPort;
-                            item.TargetDataPrototypeRef = dataPrototype;
+                            IVariableInAtomicSWCTypeInstanceRef variableIref = foundVariableAccess.SetNewAccessedVariable().SetNewAutosarVariableIref();
+                            variableIref.PortPrototypeRef = pPort;
+                            variableIref.TargetDataPrototypeRef = dataPrototype;
                         }
 
                         if (!usedDataAccesses.ContainsKey(runnable))
@@ -909,8 +904,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                                                                ? ts.RteInterventionServiceOutput.RteServicePort.AddNew("RteSenderPort")
                                                                : ts.RteInterventionServiceOutput.RteServicePort[0];
 
-                        string dataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, pPort }, dataPrototype);
-                        rteServicePort.DataElementRef = dataElementRef;
+                        rteServicePort.DataElementRef = InstanceRefHelper.CreateAF(new IReferrable[] { rteSwcPrototype, pPort }, dataPrototype);
                     }
                 }
             }
@@ -1021,20 +1015,20 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             IDataTypeMappingSet dtms = AutomationHelper.CreateOrGetDataTypeMappingSet(swcIb, null, "Rte");
 
             Dictionary<string, IDataTypeMap> existingMaps = new Dictionary<string, IDataTypeMap>();
-            List<IDataTypeMap> neededMap = new List<IDataTypeMap>();
+            List<IDataTypeMap> obsoleteMaps = new List<IDataTypeMap>();
             foreach (IDataTypeMap map in dtms.DataTypeMaps.Elements)
             {
                 if (map.ApplicationDataTypeRef == null)
                 {
-                    neededMap.Add(map);
+                    obsoleteMaps.Add(map);
                 }
                 else if (!MappingByPathExist(neededAdt2IdtMappings, map.ApplicationDataTypeRef.AUTOSARPathName))
                 {
-                    neededMap.Add(map);
+                    obsoleteMaps.Add(map);
                 }
                 else if (existingMaps.ContainsKey(map.ApplicationDataTypeRef.AUTOSARPathName))
                 {
-                    neededMap.Add(map);
+                    obsoleteMaps.Add(map);
                 }
                 else
                 {
@@ -1055,7 +1049,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             }
 
             // cleanup
-            foreach (IDataTypeMap map in neededMap)
+            foreach (IDataTypeMap map in obsoleteMaps)
             {
                 map.Delete();
             }
@@ -1063,9 +1057,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 
         private bool MappingByPathExist(Dictionary<IApplicationDataType, IImplementationDataType> adt2IdtMappings,string adtPath)
         {
-            foreach (IApplicationDataType item in adt2IdtMappings.Keys)
+            foreach (IApplicationDataType adt in adt2IdtMappings.Keys)
             {
-                if (string.Equals(item.AUTOSARPathName, adtPath, System.StringComparison.InvariantCulture))
+                if (string.Equals(adt.AUTOSARPathName, adtPath, System.StringComparison.InvariantCulture))
                 {
                     return true;
                 }
@@ -1101,7 +1095,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
             // client-server interface left on the port is dropped.
             if (portInterface == null || !(portInterface is ISenderReceiverInterface))
             {
-                srIf = portValue.SetNewSenderReceiverInterface() as ISenderReceiverInterface;
+                srIf = portValue.SetNewSenderReceiverInterface();
                 if (srIf == null)
                 {
                     return null;
@@ -1120,10 +1114,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                     return null;
                 }
 
-                string newSName = ElementNameHelper.ShortenBswName(GetInterfaceName(portValue.ShortName),128);
-                if (string.CompareOrdinal(srIf.ShortName, newSName) != 0)
+                string newShortName = ElementNameHelper.ShortenBswName(GetInterfaceName(portValue.ShortName),128);
+                if (string.CompareOrdinal(srIf.ShortName, newShortName) != 0)
                 {
-                    srIf.ShortName = newSName;
+                    srIf.ShortName = newShortName;
                 }
 
                 // IsService is set on every pass, so an interface that was edited by hand goes
