@@ -54,13 +54,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
             // Ensures exactly one container exists to write into, so First() below cannot throw on
             // an empty collection.
-            if (((ISab_SabDataTypeConfiguration)sab).SabDataTypeConfiguration.Count == 0)
+            if (sab.SabDataTypeConfiguration.Count == 0)
             {
-                ((ISab_SabDataTypeConfiguration)sab).SabDataTypeConfiguration.AddNew("SabDataTypeConfiguration");
+                sab.SabDataTypeConfiguration.AddNew("SabDataTypeConfiguration");
             }
 
-            ((ISab_SabDataTypeConfiguration)sab).SabDataTypeConfiguration.First().Sab_RteTypeContains_UIntxx = this.DetermineUseAutosarRteType(dataTypeNames);
-            ((ISab_SabDataTypeConfiguration)sab).SabDataTypeConfiguration.First().Sab_RteTypeContains_Bool_Intxx_Floatxx =
+            sab.SabDataTypeConfiguration.First().Sab_RteTypeContains_UIntxx = this.DetermineUseAutosarRteType(dataTypeNames);
+            sab.SabDataTypeConfiguration.First().Sab_RteTypeContains_Bool_Intxx_Floatxx =
                 this.DetermineTlTypesDefinedInRteType(dataTypeNames);
 
             // Writes the wrapper's values back into the module configuration; without it the two
