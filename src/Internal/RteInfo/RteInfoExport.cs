@@ -63,15 +63,15 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         return;
       }
 
-      IOs Oswrapper = null;
+      IOs osConfigWrapper = null;
       IDap dapConfigWrapper = null;
       INvM nvmConfigWrapper = null;
       // Wrappers are built before the try block, so a failure to create one throws before anything
       // is written and before the finally block exports anything.
       if (osConfigEcucValues != null)
       {
-        Oswrapper = CreateWrapper<IOs>(ecuConfigValueCollection, osConfigEcucValues);
-        if (Oswrapper == null)
+        osConfigWrapper = CreateWrapper<IOs>(ecuConfigValueCollection, osConfigEcucValues);
+        if (osConfigWrapper == null)
         {
           throw new RtePluginException(RteGenerationControllerMessages.OsConfigNotSupportedErrorMessage(osConfigEcucValues));
         }
@@ -100,22 +100,22 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
       try
       {
-        if (Oswrapper != null)
+        if (osConfigWrapper != null)
         {
           RteInfoExportOs rteOsExporter = new RteInfoExportOs();
-          rteOsExporter.ExportsEvents(codeView, rteConfigurationWrapper, Oswrapper);
-          rteOsExporter.ExportCounters(codeView, rteConfigurationWrapper, Oswrapper);
-          rteOsExporter.ExportResources(codeView, rteConfigurationWrapper, Oswrapper);
-          rteOsExporter.ExportTasks(codeView, Oswrapper);
-          rteOsExporter.ExportAlarms(codeView, rteConfigurationWrapper, Oswrapper);
+          rteOsExporter.ExportsEvents(codeView, rteConfigurationWrapper, osConfigWrapper);
+          rteOsExporter.ExportCounters(codeView, rteConfigurationWrapper, osConfigWrapper);
+          rteOsExporter.ExportResources(codeView, rteConfigurationWrapper, osConfigWrapper);
+          rteOsExporter.ExportTasks(codeView, osConfigWrapper);
+          rteOsExporter.ExportAlarms(codeView, rteConfigurationWrapper, osConfigWrapper);
         }
 
         if (codeView.ProtectionMechanisms.Count > 0)
         {
-          RteInfoExportExclusiveAreas ctsExporter = new RteInfoExportExclusiveAreas();
+          RteInfoExportExclusiveAreas eaExporter = new RteInfoExportExclusiveAreas();
           // Keys have the form "componentInstanceRef:exclusiveAreaRef" so they can be matched
           // against the entity paths built below; on a duplicate key the first entry wins.
-          Dictionary<string, IRteExclusiveAreaImplementation> smartNames = new Dictionary<string, IRteExclusiveAreaImplementation>();
+          Dictionary<string, IRteExclusiveAreaImplementation> exclusiveAreas = new Dictionary<string, IRteExclusiveAreaImplementation>();
           Dictionary<string, IRteInterrunableVariable> interrunableVariables = new Dictionary<string, IRteInterrunableVariable>();
           foreach (IRteSwComponentInstance instance in rteConfigurationWrapper.RteSwComponentInstance)
           {
@@ -125,9 +125,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
               foreach (IRteExclusiveAreaImplementation eaImplementation in instance.RteExclusiveAreaImplementation)
               {
                 string key = componentInstanceRef + ":" + eaImplementation.RteExclusiveAreaRef;
-                if (!smartNames.ContainsKey(key))
+                if (!exclusiveAreas.ContainsKey(key))
                 {
-                  smartNames.Add(key, eaImplementation);
+                  exclusiveAreas.Add(key, eaImplementation);
                 }
               }
               foreach (IRteInterrunableVariable irvImplementation in instance.RteInterrunableVariable)
@@ -181,10 +181,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             string key = swcEntity.AUTOSARPathName + ":" + pair.Key.SystemDeskEntity.AUTOSARPathName;
             // Exclusive areas with no implementation entry in the Rte configuration are left
             // untouched.
-            if (smartNames.ContainsKey(key))
+            if (exclusiveAreas.ContainsKey(key))
             {
-              IRteExclusiveAreaImplementation eaImplementation = smartNames[key];
-              ctsExporter.ExportExclusiveArea(rteConfigurationWrapper, Oswrapper, eaImplementation, pair.Value);
+              IRteExclusiveAreaImplementation eaImplementation = exclusiveAreas[key];
+              eaExporter.ExportExclusiveArea(rteConfigurationWrapper, osConfigWrapper, eaImplementation, pair.Value);
             }
           }
 
@@ -195,7 +195,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             string key = swcEntity.AUTOSARPathName + ":" + pair.Key.SystemDeskEntity.AUTOSARPathName;
             if (interrunableVariables.ContainsKey(key))
             {
-              irvExporter.ExportInterrunableVariable(rteConfigurationWrapper, Oswrapper, interrunableVariables[key], pair.Value);
+              irvExporter.ExportInterrunableVariable(rteConfigurationWrapper, osConfigWrapper, interrunableVariables[key], pair.Value);
             }
           }
         }
@@ -207,8 +207,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
         bswc.UsedCodeGenerator.Set(UsedCodeGenerator);
 
-        RteInfoExportMcSupportData resConsumptionExtractor = new RteInfoExportMcSupportData();
-        resConsumptionExtractor.Extract(codeView, rteConfigEcucValues.ModuleDescriptionRef.Value);
+        RteInfoExportMcSupportData mcSupportDataExtractor = new RteInfoExportMcSupportData();
+        mcSupportDataExtractor.Extract(codeView, rteConfigEcucValues.ModuleDescriptionRef.Value);
 
         RteInfoExportFiles extractor = new RteInfoExportFiles();
         // Clearing first makes repeated generation replace the file list instead of appending a
@@ -248,7 +248,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         if (codeView.DapAccessInfo.Count > 0 && dapConfigWrapper != null)
         {
           var dapExporter = new RteInfoExportDapAccess();
-          dapExporter.Export(dapConfigWrapper, Oswrapper, codeView.DapAccessInfo);
+          dapExporter.Export(dapConfigWrapper, osConfigWrapper, codeView.DapAccessInfo);
         }
 
         // Writes the symbols of the generated NV blocks to the Rte and NvM configuration.
@@ -294,10 +294,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
       {
         // These run even when an exporter throws, so changes already made to the wrappers are
         // written back to the module values.
-        if (Oswrapper != null)
+        if (osConfigWrapper != null)
         {
           // To support the plugins writing to the OsConfig, the Os module is exported to the XmlDocument as well.
-          EntityExport.Export(osConfigEcucValues, Oswrapper);
+          EntityExport.Export(osConfigEcucValues, osConfigWrapper);
         }
         if (rteConfigurationWrapper != null && rteConfigEcucValues != null)
         {
