@@ -266,7 +266,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                             var target = osConfig.GetReferenceTarget(referenceString) as IOsEvent;
                             // Compares by object identity, so only references that resolve to this
                             // exact event container are collected.
-                            if (target != null && (object)target == (object)rteEvent)
+                            if (target != null && target == rteEvent)
                             {
                                 refCopy.Add(referenceString);
                             }
@@ -292,8 +292,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                 task.OsTaskEventRef.CopyTo(referenceContainers, 0);
                 foreach (var reference in referenceContainers)
                 {
-                    IOsEvent integInferEvent = osConfig.GetReferenceTarget(reference) as IOsEvent;
-                    if (integInferEvent == null)
+                    IOsEvent referencedEvent = osConfig.GetReferenceTarget(reference) as IOsEvent;
+                    if (referencedEvent == null)
                     {
                         // remove the reference in general, because the reference refers to a non existing EVENT container
                         task.OsTaskEventRef.Remove(reference);
@@ -301,10 +301,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     else
                     {
                         // check if Rte_x event
-                        if (integInferEvent.GetName().StartsWith("Rte_"))
+                        if (referencedEvent.GetName().StartsWith("Rte_"))
                         {
                             // check if the osEvent is exported
-                            if (!tasksToEventRef.ContainsKey(task) || !tasksToEventRef[task].Contains(integInferEvent))
+                            if (!tasksToEventRef.ContainsKey(task) || !tasksToEventRef[task].Contains(referencedEvent))
                             {
                                 // remove the reference because it is not used by this run
                                 task.OsTaskEventRef.Remove(reference);
@@ -312,7 +312,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                             else
                             {
                                 // the used event was found and will be removed from tasksToEventRef
-                                tasksToEventRef[task].Remove(integInferEvent);
+                                tasksToEventRef[task].Remove(referencedEvent);
                             }
                         }
                     }
@@ -593,12 +593,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
                         if (ddAlarm.Event != null)
                         {
-                            IOsEvent event0 = osConfig.OsEvent.GetContainerByName(ddAlarm.Event.Name);
-                            if (event0 != null)
+                            IOsEvent osEvent = osConfig.OsEvent.GetContainerByName(ddAlarm.Event.Name);
+                            if (osEvent != null)
                             {
-                                if (osAlarmSetEvent.OsAlarmSetEventRef != event0.ToString())
+                                if (osAlarmSetEvent.OsAlarmSetEventRef != osEvent.ToString())
                                 {
-                                    osAlarmSetEvent.OsAlarmSetEventRef = event0.ToString();
+                                    osAlarmSetEvent.OsAlarmSetEventRef = osEvent.ToString();
                                 }
                             }
                             else
@@ -798,7 +798,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                         foreach (string referenceString in osTask.OsTaskResourceRef.ToList())
                         {
                             var target = osConfig.GetReferenceTarget(referenceString) as IOsResource;
-                            if (target != null && (object)target == (object)rteResource)
+                            if (target != null && target == rteResource)
                             {
                                 ((IList)osTask.OsTaskResourceRef).Remove(referenceString);
                             }
@@ -821,13 +821,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     //find deleted resources
                     foreach (var reference in referenceContainers)
                     {
-                        IOsResource integInferResource = osConfig.GetReferenceTarget(reference) as IOsResource;
-                        if (integInferResource == null)
+                        IOsResource referencedResource = osConfig.GetReferenceTarget(reference) as IOsResource;
+                        if (referencedResource == null)
                         {
                             // remove the reference in general, because the reference refers to a non existing resource container
                             task.OsTaskResourceRef.Remove(reference);
                         }
-                        else if (!tasksToResourceRef.ContainsKey(task) || !tasksToResourceRef[task].Contains(integInferResource))
+                        else if (!tasksToResourceRef.ContainsKey(task) || !tasksToResourceRef[task].Contains(referencedResource))
                         {
                             // check if the osResource is exported
                             // remove the reference because it is not used by this run
@@ -836,45 +836,45 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                         else
                         {
                             // the used resource was found and will be removed from tasksToResourceRef
-                            tasksToResourceRef[task].Remove(integInferResource);
+                            tasksToResourceRef[task].Remove(referencedResource);
                         }
                     }
                 }
             }
 
             //add new
-            foreach (var task2resource in tasksToResourceRef.Keys)
+            foreach (var task in tasksToResourceRef.Keys)
             {
-                foreach (var resource in tasksToResourceRef[task2resource])
+                foreach (var resource in tasksToResourceRef[task])
                 {
-                    task2resource.OsTaskResourceRef.Add(resource.ToString());
+                    task.OsTaskResourceRef.Add(resource.ToString());
                 }
             }
         }
 
-        private torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteSwComponentInstance GetComponentInstance(IRte rteConfig, torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteSwc rteSwc)
+        private IRteSwComponentInstance GetComponentInstance(IRte rteConfig, torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteSwc rteSwc)
         {
             IRteSwComponentInstance ret;
             // The cache is built once, on first use, and is keyed by the referenced SWC instance
             // object. If two instances refer to the same target, the first one wins.
-            if (this.componentInstanceByName == null)
+            if (this.componentInstanceByTarget == null)
             {
-                this.componentInstanceByName = new Dictionary<object, IRteSwComponentInstance>();
+                this.componentInstanceByTarget = new Dictionary<object, IRteSwComponentInstance>();
                 foreach (var mapping in rteConfig.RteSwComponentInstance)
                 {
                     object referenceTarget = rteConfig.GetReferenceTarget(mapping.RteSoftwareComponentInstanceRef);
-                    if (referenceTarget != null && !this.componentInstanceByName.ContainsKey(referenceTarget))
+                    if (referenceTarget != null && !this.componentInstanceByTarget.ContainsKey(referenceTarget))
                     {
-                        this.componentInstanceByName.Add(referenceTarget, mapping);
+                        this.componentInstanceByTarget.Add(referenceTarget, mapping);
                     }
                 }
             }
 
-            this.componentInstanceByName.TryGetValue(rteSwc.SystemDeskEntity, out ret);
+            this.componentInstanceByTarget.TryGetValue(rteSwc.SystemDeskEntity, out ret);
             return ret;
         }
 
-        private torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces.IRteBswModuleInstance GetBswInstanceMappings(IRte rteConfig, torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteBasicSwc bswSwc)
+        private IRteBswModuleInstance GetBswInstanceMappings(IRte rteConfig, torneTec.Common.RTECodeGeneratorBase.ExportedTypes.RteView.RteBasicSwc bswSwc)
         {
             if (rteConfig == null || bswSwc == null)
             {
@@ -953,7 +953,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             }
         }
 
-        private Dictionary<object, IRteSwComponentInstance> componentInstanceByName;
+        private Dictionary<object, IRteSwComponentInstance> componentInstanceByTarget;
         private Dictionary<IBswModuleDescription, Dictionary<IBswImplementation, IRteBswModuleInstance>> bswInstanceByModuleDescription;
         private Dictionary<IModuleContainer, List<IModuleContainer>> updatedMappings;
     }
