@@ -90,21 +90,20 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                 RteSwAddrMethod addrMethod = ddVarClass.SwAddrMethod;
                 if (addrMethod != null && addrMethod.SystemDeskEntity != null)
                 {
-                    var section = addrMethod.SystemDeskEntity as ISwAddrMethod;
-                    if (section != null)
+                    var swAddrMethod = addrMethod.SystemDeskEntity as ISwAddrMethod;
+                    if (swAddrMethod != null)
                     {
                         if (ddVarClass.IsConst)
                         {
-                            section.SectionType.Set(MemorySectionTypeEnum.CONST);
+                            swAddrMethod.SectionType.Set(MemorySectionTypeEnum.CONST);
                         }
                         else
                         {
-                            var initializedString = ddVarClass.InitAtDefinition;
-                            section.SectionType.Set(MemorySectionTypeEnum.VAR);
+                            swAddrMethod.SectionType.Set(MemorySectionTypeEnum.VAR);
                             // InitAtDefinition true maps to "INIT", false maps to "NO-INIT".
-                            section.SectionInitializationPolicy.Set(initializedString ? "INIT" : "NO-INIT");
+                            swAddrMethod.SectionInitializationPolicy.Set(ddVarClass.InitAtDefinition ? "INIT" : "NO-INIT");
                         }
-                        memorySection.SwAddrmethodRef.Set(section);
+                        memorySection.SwAddrmethodRef.Set(swAddrMethod);
                     }
                 }
             }
@@ -140,14 +139,14 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                 RteSwAddrMethod addrMethod = ddFunClass.SwAddrMethod;
                 if (addrMethod != null && addrMethod.SystemDeskEntity != null)
                 {
-                    var section = addrMethod.SystemDeskEntity as ISwAddrMethod;
-                    if (section != null)
+                    var swAddrMethod = addrMethod.SystemDeskEntity as ISwAddrMethod;
+                    if (swAddrMethod != null)
                     {
                         // Overwrites the addressing method description even when it is null or
                         // empty.
-                        section.SdDescription.Set(addrMethod.Description);
-                        section.SectionType.Set(MemorySectionTypeEnum.CODE);
-                        memorySection.SwAddrmethodRef.Set(section);
+                        swAddrMethod.SdDescription.Set(addrMethod.Description);
+                        swAddrMethod.SectionType.Set(MemorySectionTypeEnum.CODE);
+                        memorySection.SwAddrmethodRef.Set(swAddrMethod);
                     }
                 }
             }
@@ -202,18 +201,18 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             }
 
             // Clear out all MemSections in RTE SwcImplementation but not included while export
-            var seComSectionsToRemove = rteResourceConsumption.MemorySections.ToList();
+            var sectionsToRemove = rteResourceConsumption.MemorySections.ToList();
             foreach (var memorySection in memSections)
             {
                 // Removal is by reference, so only sections found or created during this export
                 // survive.
-                seComSectionsToRemove.Remove(memorySection);
+                sectionsToRemove.Remove(memorySection);
             }
 
-            foreach (var noSectionSection in seComSectionsToRemove)
+            foreach (var sectionToRemove in sectionsToRemove)
             {
                 // Iterates the copied list so the live collection can be modified safely.
-                rteResourceConsumption.MemorySections.Remove(noSectionSection);
+                rteResourceConsumption.MemorySections.Remove(sectionToRemove);
             }
         }
 
