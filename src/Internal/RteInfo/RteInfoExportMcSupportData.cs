@@ -147,13 +147,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             {
                 foreach (var ag in axisReferences[refName])
                 {
-                    List<RteInfoFlatInstanceToMcSupportDataMapping> subinstance;
+                    List<RteInfoFlatInstanceToMcSupportDataMapping> mappings;
                     if (ag.ArParameter.Value.LocalParameterRef.Value != null
-                        && targetRefDict.TryGetValue(refName, out subinstance))
+                        && targetRefDict.TryGetValue(refName, out mappings))
                     {
-                        foreach (var subInf in subinstance)
+                        foreach (var mapping in mappings)
                         {
-                            ag.McDataInstanceRef.Set(subInf.mcSupportData);
+                            ag.McDataInstanceRef.Set(mapping.mcSupportData);
                         }
                     }
                 }
@@ -173,11 +173,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                 var data = resultingProp.GetConditional();
                 if (data != null && data.SwCalprmAxisSet.Value != null)
                 {
-                    foreach (var axe in data.SwCalprmAxisSet.Value.SwCalprmAxis)
+                    foreach (var axis in data.SwCalprmAxisSet.Value.SwCalprmAxis)
                     {
-                        if (axe.SwAxisGrouped.Value != null)
+                        if (axis.SwAxisGrouped.Value != null)
                         {
-                            var gr = axe.SwAxisGrouped.Value as ISwAxisGrouped;
+                            var gr = axis.SwAxisGrouped.Value;
                             var para = gr?.ArParameter.Value;
                             if (para != null)
                             {
@@ -194,11 +194,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                                 {
                                     if (!this.axisReferences.ContainsKey(key))
                                     {
-                                        this.axisReferences.Add(key, new List<ISwAxisGrouped>() { axe.SwAxisGrouped.Value as ISwAxisGrouped });
+                                        this.axisReferences.Add(key, new List<ISwAxisGrouped>() { axis.SwAxisGrouped.Value });
                                     }
                                     else
                                     {
-                                        this.axisReferences[key].Add(axe.SwAxisGrouped.Value as ISwAxisGrouped);
+                                        this.axisReferences[key].Add(axis.SwAxisGrouped.Value);
                                     }
                                 }
                             }
@@ -218,7 +218,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             var firstSubElement = subElements.FirstOrDefault();
             // With an empty list, FirstOrDefault gives a default wrapper whose element is null.
             // That case returns here, which also keeps Last() below from running on an empty list.
-            var codeFlatInstance = (IFlatInstanceDescriptor?)(firstSubElement.SubElement as RteCalParameter)?.FlatInstanceDescriptor;
+            var codeFlatInstance = (IFlatInstanceDescriptor?)firstSubElement.SubElement?.FlatInstanceDescriptor;
             if (codeFlatInstance == null)
             {
                 return;
@@ -350,7 +350,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         /// </summary>
         private IMcDataInstance CreateMcDataInstance<T>(
             ICreateableListDescriptor<IMcDataInstance> entityList,
-            T rteCalParameter,
+            T rteDataElement,
             string symbol,
             IFlatInstanceDescriptor? flatInstanceDescriptor = null) where T : RteDataElementBase
         {
@@ -368,7 +368,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             mcDataInstance.SymbolNamePattern.Set(null);
             mcDataInstance.FlatMapEntryRef.Set(flatInstanceDescriptor);
 
-            this.ConfigureMcDataInstance(mcDataInstance, rteCalParameter);
+            this.ConfigureMcDataInstance(mcDataInstance, rteDataElement);
 
             return mcDataInstance;
         }
@@ -409,8 +409,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
             var hierarchy = GetDDVariableHierarchy(ddA2LVar.SymbolRef).ToArray();
             var markedXml = VariableDescriptionServices.MarkComponent(typeInfo, hierarchy, 0);
-            var rslt = VariableDescriptionServices.GenerateAdressFormula(markedXml);
-            return rslt;
+            return VariableDescriptionServices.GenerateAdressFormula(markedXml);
         }
 
         /// <summary>
@@ -507,7 +506,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
                 foreach (var w in ddVariable.GetInstanceArraySize())
                 {
-                    dimensionInfo += "[" + ((int)w).ToString(CultureInfo.InvariantCulture) + "]";
+                    dimensionInfo += "[" + w.ToString(CultureInfo.InvariantCulture) + "]";
                 }
 
                 typedef.SetAttribute("Dims", dimensionInfo.ToString(CultureInfo.InvariantCulture));
@@ -603,13 +602,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
 
             this.ConfigureMcDataInstance(mcDataInstance, rteDataElementBase);
 
-            var i = mcDataInstance.SubElements.Count;
+            var subElementCount = mcDataInstance.SubElements.Count;
             var index = 0;
             // Only index 0 is built at each level. Existing sub elements are reused by position
             // before new ones are added.
             for (; index < 1; index++)
             {
-                var mcSubDataInstance = index < i ? mcDataInstance.SubElements.ElementAt(index) : mcDataInstance.SubElements.AddNew();
+                var mcSubDataInstance = index < subElementCount ? mcDataInstance.SubElements.ElementAt(index) : mcDataInstance.SubElements.AddNew();
                 mcSubDataInstance.ShortName.Set(baseSubElementName + index);
                 mcSubDataInstance.Symbol.Set($"[{index}]");
                 mcSubDataInstance.SymbolNamePattern.Set(null);
@@ -635,7 +634,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
             // Any sub elements beyond those built in this call are removed. They are collected
             // first so the list is not changed while it is indexed.
             var toBeRemovedMcDataObjects = new List<IMcDataInstance>();
-            for (; index < i; index++)
+            for (; index < subElementCount; index++)
             {
                 toBeRemovedMcDataObjects.Add(mcDataInstance.SubElements.ElementAt(index));
             }
