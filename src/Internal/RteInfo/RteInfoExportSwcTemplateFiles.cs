@@ -41,15 +41,15 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     // already exists.
                     if (swc?.SystemDeskEntity is IAtomicSwComponentType atomicSwc)
                     {
-                        var qetImplementationPackage = this.GetImplementationPackage(atomicSwc.RootAutosar);
+                        var implementationPackage = this.GetImplementationPackage(atomicSwc.RootAutosar);
 
-                        correspondingSwcImpl = qetImplementationPackage.Elements.FirstOrDefault(p => p.ShortName.Value.Equals("Impl_Template" + atomicSwc.ShortName.Value)) as IImplementation;
+                        correspondingSwcImpl = implementationPackage.Elements.FirstOrDefault(p => p.ShortName.Value.Equals("Impl_Template" + atomicSwc.ShortName.Value)) as IImplementation;
 
                         if (correspondingSwcImpl == null)
                         {
                             // A new implementation is bound to the first internal behavior, or to
                             // null when the component has none.
-                            correspondingSwcImpl = qetImplementationPackage.Elements.AddNewSwcImplementation();
+                            correspondingSwcImpl = implementationPackage.Elements.AddNewSwcImplementation();
                             (correspondingSwcImpl as ISwcImplementation).BehaviorRef.Set(atomicSwc.InternalBehaviors.FirstOrDefault());
                             correspondingSwcImpl.ShortName.Set("Impl_Template" + atomicSwc.ShortName.Value);
                         }
@@ -72,16 +72,16 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                         artifactDescriptor.ShortLabel.Set(Path.GetFileName(fileName));
                         artifactDescriptor.Domain.Set("SWCTemplate");
 
-                        var bswImplectrDirectory = Path.GetDirectoryName(correspondingSwcImpl.GetProject().File.Value);
-                        var bswProjectName = correspondingSwcImpl.GetProject().Name.Value;
+                        var projectDirectory = Path.GetDirectoryName(correspondingSwcImpl.GetProject().File.Value);
+                        var projectName = correspondingSwcImpl.GetProject().Name.Value;
 
                         // The path is built from the process working directory plus the relative
                         // file name, then rewritten relative to the implementation's project
                         // directory.
                         var filePath = ServiceProvider.TryGetService<IWorkingDirectoryManager>().ReplaceProjectDirWorkingDirectoryValueByProjectDirWorkingDirectory(
                             Directory.GetCurrentDirectory() + "\\" + fileName,
-                            bswImplectrDirectory,
-                            bswProjectName);
+                            projectDirectory,
+                            projectName);
 
                         artifactDescriptor.EngineeringObjectFileUris.Add(filePath);
                     }
