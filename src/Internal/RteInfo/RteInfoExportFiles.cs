@@ -54,13 +54,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
           string category = null;
           // Only ".h" and ".c" files, compared case-sensitively, become artifacts; others such as
           // ".H" are skipped.
-          if (file.EndsWith(".h"))
+          if (file.EndsWith(RteInfoConstants.C_HEADER_FILE_ENDING))
           {
-            category = "SWHDR";
+            category = RteInfoConstants.CATEGORY_HEADER;
           }
-          else if (file.EndsWith(".c"))
+          else if (file.EndsWith(RteInfoConstants.C_CODE_FILE_ENDING))
           {
-            category = "SWSRC";
+            category = RteInfoConstants.CATEGORY_SOURCE;
           }
           else
           {

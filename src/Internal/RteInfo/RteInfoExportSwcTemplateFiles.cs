@@ -29,7 +29,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     // Derives the component name from the file name, for example
                     // "Dir\\Foo_template.c" becomes "Dir\\Foo"; a header keeps its ".h" suffix
                     // here.
-                    var swcIdentifier = fileName.Replace(".c", string.Empty).Replace("_template", string.Empty);
+                    var swcIdentifier = fileName.Replace(RteInfoConstants.C_CODE_FILE_ENDING, string.Empty).Replace(RteInfoConstants.SWC_TEMPLATE_IDENTIFIER, string.Empty);
 
                     // Only the part after the last backslash is compared with the type name. A file
                     // that matches no component gets no implementation and is skipped.
@@ -43,7 +43,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     {
                         var implementationPackage = this.GetImplementationPackage(atomicSwc.RootAutosar);
 
-                        correspondingSwcImpl = implementationPackage.Elements.FirstOrDefault(p => p.ShortName.Value.Equals("Impl_Template" + atomicSwc.ShortName.Value)) as IImplementation;
+                        correspondingSwcImpl = implementationPackage.Elements.FirstOrDefault(p => p.ShortName.Value.Equals(RteInfoConstants.SWC_TEMPLATE_IMPL_PREFIX + atomicSwc.ShortName.Value)) as IImplementation;
 
                         if (correspondingSwcImpl == null)
                         {
@@ -51,7 +51,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                             // null when the component has none.
                             correspondingSwcImpl = implementationPackage.Elements.AddNewSwcImplementation();
                             (correspondingSwcImpl as ISwcImplementation).BehaviorRef.Set(atomicSwc.InternalBehaviors.FirstOrDefault());
-                            correspondingSwcImpl.ShortName.Set("Impl_Template" + atomicSwc.ShortName.Value);
+                            correspondingSwcImpl.ShortName.Set(RteInfoConstants.SWC_TEMPLATE_IMPL_PREFIX + atomicSwc.ShortName.Value);
                         }
                     }
                     else if (swc?.BswSystemDeskEntity is IBswModuleDescription)
@@ -66,11 +66,11 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
                     if (correspondingSwcImpl != null && correspondingSwcImpl.CodeDescriptors.Count == 0)
                     {
                         correspondingSwcImpl.ProgrammingLanguage.Set(ProgramminglanguageEnum.C);
-                        correspondingSwcImpl.UsedCodeGenerator.Set("SystemDesk");
+                        correspondingSwcImpl.UsedCodeGenerator.Set(RteInfoConstants.SWC_TEMPLATE_IMPL_CODEGENERATOR);
                         var artifactDescriptor = correspondingSwcImpl.CodeDescriptors.AddNew().ArtifactDescriptors.AddNew();
                         artifactDescriptor.Category.Set(RteInfoUtil.DetermineCategory(fileName));
                         artifactDescriptor.ShortLabel.Set(Path.GetFileName(fileName));
-                        artifactDescriptor.Domain.Set("SWCTemplate");
+                        artifactDescriptor.Domain.Set(RteInfoConstants.SWC_TEMPLATE_CODE_DOMAIN);
 
                         var projectDirectory = Path.GetDirectoryName(correspondingSwcImpl.GetProject().File.Value);
                         var projectName = correspondingSwcImpl.GetProject().Name.Value;
@@ -133,13 +133,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         /// </summary>
         private IARPackage GetImplementationPackage(IAutosar root)
         {
-            var rootPackage = root.ArPackages.FirstOrDefault(p => p.ShortName.Value.Equals("Template_Implementations"));
+            var rootPackage = root.ArPackages.FirstOrDefault(p => p.ShortName.Value.Equals(RteInfoConstants.SWC_TEMPLATE_PACKAGE_NAME));
 
             if (rootPackage == null)
             {
                 rootPackage = root.ArPackages.AddNew();
-                rootPackage.ShortName.Set("Template_Implementations");
-                rootPackage.SdDescription.Set("This package contains implementations for swc template code");
+                rootPackage.ShortName.Set(RteInfoConstants.SWC_TEMPLATE_PACKAGE_NAME);
+                rootPackage.SdDescription.Set(RteInfoConstants.SWC_TEMPLATE_PACKAGE_DESC);
             }
 
             return rootPackage;

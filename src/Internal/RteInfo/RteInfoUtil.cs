@@ -11,20 +11,20 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.RteInf
         {
             // The comparison is culture-sensitive and case-sensitive, so ".C" is not treated as a
             // code file.
-            return fileName.EndsWith(".c");
+            return fileName.EndsWith(RteInfoConstants.C_CODE_FILE_ENDING);
         }
 
         internal static string DetermineCategory(string fileName)
         {
             // Every name that does not end in ".c" is classed as a header.
-            return IsCodeFile(fileName) ? "SWSRC" : "SWHDR";
+            return IsCodeFile(fileName) ? RteInfoConstants.CATEGORY_SOURCE : RteInfoConstants.CATEGORY_HEADER;
         }
 
         internal static bool IsSwcTemplateFile(string fileName)
         {
             // Removes ".c" and ".h" anywhere in the name before checking the suffix, so
             // "x_template.c" and "x_template.h" both match.
-            return fileName.Replace(".c", string.Empty).Replace(".h", string.Empty).EndsWith("_template");
+            return fileName.Replace(RteInfoConstants.C_CODE_FILE_ENDING, string.Empty).Replace(RteInfoConstants.C_HEADER_FILE_ENDING, string.Empty).EndsWith(RteInfoConstants.SWC_TEMPLATE_IDENTIFIER);
         }
     }
 }
