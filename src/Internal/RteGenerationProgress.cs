@@ -46,7 +46,6 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         {
             RteGenerationControllerMessages.OutputDirectoryInfoMessage(System.IO.Directory.GetCurrentDirectory()).Submit();
 
-            this.pluginSupport = null;
             this.pluginSupport = pluginSupport;
 
             ProgressBarSettings.Create(
@@ -83,27 +82,27 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         /// Maps the module percentage onto the 45 to 90 band: 0 gives 45, 50 gives 67 and 100 gives
         /// 90, using integer division.
         /// </summary>
-        public void StartTLForModule(String module, ushort precent)
+        public void StartTLForModule(String module, ushort percent)
         {
             tlViewSuccess = true;
-            String Templates = Resources.ProgressBarCCodeForModule + module + " ...";
-            RteGenerationControllerMessages.RteGenerationInfoMessage(Templates).Submit();
+            String message = Resources.ProgressBarCCodeForModule + module + " ...";
+            RteGenerationControllerMessages.RteGenerationInfoMessage(message).Submit();
             if (pluginSupport != null)
             {
-                pluginSupport.ReportProgress(Templates, 45+(precent*45/100));
+                pluginSupport.ReportProgress(message, 45+(percent*45/100));
             }
         }
 
         /// <summary>
         /// Unlike the per-module variant, the percentage is passed to the host unscaled.
         /// </summary>
-        public void StartTL(ushort precent)
+        public void StartTL(ushort percent)
         {
             tlViewSuccess = true;
             RteGenerationControllerMessages.RteGenerationInfoMessage(Resources.ProgressBarCCode).Submit();
             if (pluginSupport != null)
             {
-                pluginSupport.ReportProgress(Resources.ProgressBarCCode, (int)(precent));
+                pluginSupport.ReportProgress(Resources.ProgressBarCCode, percent);
             }
         }
 
