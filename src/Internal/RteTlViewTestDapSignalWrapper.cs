@@ -45,13 +45,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
             {
                 signalName = GetLongOrDefaultName(dapSignal as ContainerBase, "LongSignalName");
                 // The block is the grandparent of the signal in the container tree.
-                blockName = GetLongOrDefaultName((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as ContainerBase), "LongBlockName");
+                blockName = GetLongOrDefaultName(((dapSignal as ContainerBase).Parent as IContainerSource).Parent as ContainerBase, "LongBlockName");
                 // The group is four levels above the signal; the entry and exit functions below
                 // are read from that same ancestor as an IDapGroup.
-                groupName = GetLongOrDefaultName(((((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as IContainerSource).Parent as IContainerSource).Parent) as ContainerBase), "LongGroupName");
+                groupName = GetLongOrDefaultName(((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as IContainerSource).Parent as IContainerSource).Parent as ContainerBase, "LongGroupName");
 
-                entryFunctionName = ((((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as IContainerSource).Parent as IContainerSource).Parent) as IDapGroup).DapEntryFunctionName;
-                exitFunctionName = ((((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as IContainerSource).Parent as IContainerSource).Parent) as IDapGroup).DapExitFunctionName;
+                entryFunctionName = (((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as IContainerSource).Parent as IContainerSource).Parent as IDapGroup).DapEntryFunctionName;
+                exitFunctionName = (((((dapSignal as ContainerBase).Parent as IContainerSource).Parent as IContainerSource).Parent as IContainerSource).Parent as IDapGroup).DapExitFunctionName;
 
                 functionName = dapSignal.DapAccessFunctionName;
 
