@@ -35,9 +35,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
             this.servicePort = string.Empty;
             this.elementRef = string.Empty;
 
-            this.entity = 0;
             // When the test point is not a container, Guid.Empty is looked up.
-            this.entity = projectManager.ActiveProject.GetObject(((testPoint as torneTec.CmnEcuConfigBaseServices.ContainerBase)?.SourceGuid) ?? Guid.Empty);
+            this.entity = projectManager.ActiveProject.GetObject((testPoint as torneTec.CmnEcuConfigBaseServices.ContainerBase)?.SourceGuid ?? Guid.Empty);
 
             this.name = torneTec.SystemDesk.BSWPluginBase.RteInterventionHelper.RteInterventionHelper.GetLongName(testPoint);
             // Any kind other than these three leaves the kind at the enum's default value.
@@ -282,7 +281,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
             else if (iref.Context.ContainsKey("PR-PORT-PROTOTYPE"))
                 portContext = "PR-PORT-PROTOTYPE";
             if (portContext != null)
-                port = (iref.Context[portContext].FirstOrDefault()) as DMA.SWComponentTemplate.Components.IPortPrototype;
+                port = iref.Context[portContext].FirstOrDefault() as DMA.SWComponentTemplate.Components.IPortPrototype;
 
             return port;
         }
@@ -379,7 +378,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
     /// </summary>
     public class RteTlViewTestServicesWrapper : System.Collections.Generic.IEnumerable<IRteTestService>
     {
-        System.Collections.Generic.List<IRteTestService> rteTestService;
+        System.Collections.Generic.List<IRteTestService> rteTestServices;
 
         /// <summary>
         /// Initializes test service data container.
@@ -392,10 +391,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         {
             // One service wrapper is built for each intervention service, keeping the input order.
             // All wrappers are created up front in the constructor, not lazily.
-            this.rteTestService = new System.Collections.Generic.List<IRteTestService>();
-            foreach (var interactionService in rteInterventionServices)
+            this.rteTestServices = new System.Collections.Generic.List<IRteTestService>();
+            foreach (var interventionService in rteInterventionServices)
             {
-                this.rteTestService.Add(new RteTlViewTestServiceWrapper(projectManager, rteConfig, dapConfig, interactionService));
+                this.rteTestServices.Add(new RteTlViewTestServiceWrapper(projectManager, rteConfig, dapConfig, interventionService));
             }
         }
 
@@ -405,12 +404,12 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         /// </summary>
         public System.Collections.Generic.IEnumerator<IRteTestService> GetEnumerator()
         {
-            return this.rteTestService.GetEnumerator();
+            return this.rteTestServices.GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return this.rteTestService.GetEnumerator();
+            return this.rteTestServices.GetEnumerator();
         }
     }
 
