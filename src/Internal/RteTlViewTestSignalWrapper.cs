@@ -84,28 +84,28 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         /// </summary>
         private List<IRteDapSignal> GetDapSignals(IProjectManager projectManager, IRte rteConfig, IDap dapConfig, string dapSignalRef)
         {
-            object dapSignalTemp = null;
+            object referenceTarget = null;
             List<IRteDapSignal> dapWrapperSignals = new List<IRteDapSignal>();
             if(!string.IsNullOrEmpty(dapSignalRef))
             {
                 // The cast assumes dapConfig is a Module; a different implementation makes this
                 // throw.
-                dapSignalTemp = (dapConfig as torneTec.CmnEcuConfigBaseServices.Module).GetModuleManager().GetReferenceTarget(dapSignalRef);
+                referenceTarget = (dapConfig as torneTec.CmnEcuConfigBaseServices.Module).GetModuleManager().GetReferenceTarget(dapSignalRef);
             }
-            if(dapSignalTemp != null)
+            if(referenceTarget != null)
             {
-                List<IDapSignal> dapSignalsRef = new List<IDapSignal>();
-                IDapBlock dapIDapBlock = dapSignalTemp as IDapBlock;
-                IDapSignal dapIDapSignal = dapSignalTemp as IDapSignal;
-                if(dapIDapBlock != null)
+                List<IDapSignal> referencedSignals = new List<IDapSignal>();
+                IDapBlock dapBlock = referenceTarget as IDapBlock;
+                IDapSignal dapSignal = referenceTarget as IDapSignal;
+                if(dapBlock != null)
                 {
-                    dapSignalsRef.AddRange(dapIDapBlock.DapSignal);
+                    referencedSignals.AddRange(dapBlock.DapSignal);
                 }
-                else if(dapIDapSignal != null)
+                else if(dapSignal != null)
                 {
-                    dapSignalsRef.Add(dapIDapSignal);
+                    referencedSignals.Add(dapSignal);
                 }
-                foreach(IDapSignal ele in dapSignalsRef)
+                foreach(IDapSignal ele in referencedSignals)
                 {
                     dapWrapperSignals.Add(new RteTlViewTestDapSignalWrapper(projectManager, ele));
                 }
