@@ -24,10 +24,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
         {
             // The cast assumes rteConfig also implements IRte_RteIntervention; any other
             // implementation throws.
-            bool rteInterventionSupport = ((IRte_RteIntervention)rteConfig).RteIntervention.RteInterventionEnabled;
             // The support flag is copied as is, and test points and services are wrapped whether
             // or not it is set.
-            this.rteTestSupportEnabled = rteInterventionSupport;
+            this.rteTestSupportEnabled = ((IRte_RteIntervention)rteConfig).RteIntervention.RteInterventionEnabled;
             this.rteTestPoints = new List<IRteTestPoint>();
             // Points and services are wrapped in configuration order, one wrapper each, so the
             // lists' indices match the source lists.
