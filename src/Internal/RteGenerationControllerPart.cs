@@ -205,12 +205,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal
 
             // Only the platform description is reported as an artifact. The contract header
             // description is written to the same folder but is not listed.
-            var generatedFiles = new PluginResults
+            return new PluginResults
             {
                 GeneratedArtifactFiles = new string[] { Path.Combine(bswPluginInput.WorkingDirectory, PlatformDescriptionFilename) }
             };
-
-            return generatedFiles;
         }
 
         /// <summary>
