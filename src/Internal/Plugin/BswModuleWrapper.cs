@@ -292,7 +292,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 // The required entry reference is written on both paths, so a connection that was
@@ -312,7 +312,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredClientServerEntryRef = clientEntryRef;
@@ -380,7 +380,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredModeGroupRef = modeRcvEntryRef;
@@ -398,7 +398,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredModeGroupRef = modeRcvEntryRef;
@@ -424,7 +424,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredTriggerRef = triggerRcvEntryRef;
@@ -442,7 +442,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredTriggerRef = triggerRcvEntryRef;
@@ -489,7 +489,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredVariableDataPrototypeRef = receiverEntryRef;
@@ -507,7 +507,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 }
                 else
                 {
-                    ((IModuleContainer)connection).SetName(name);
+                    connection.SetName(name);
                 }
 
                 connection.RteBswRequiredVariableDataPrototypeRef = receiverEntryRef;
