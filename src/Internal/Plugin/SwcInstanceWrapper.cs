@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using torneTec.CmnEcuConfigBaseServices;
 using torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces;
+using torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components;
 using torneTec.SystemDesk.SystemAnalysis.InstanceStructure;
-using AutosarSwNvBlockNeeds = torneTec.SystemDesk.DomainModel.AUTOSAR.SWComponentTemplate.Components.INvBlockSwComponentType;
 
 namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
 {
@@ -313,13 +313,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
                 // Model entries are removed when their owner reference, mapping first then block
                 // descriptor, is not in requiredRefs. Entries with neither reference are compared
                 // by a null or empty key.
-                RteWrapper.RemoveContainer(rteSwComponentInstance.RteNvRamAllocation, param => !requiredRefs.Contains(GetServiceNeedOwnerRef(param)));
+                RteWrapper.RemoveContainer(rteSwComponentInstance.RteNvRamAllocation, allocation => !requiredRefs.Contains(GetServiceNeedOwnerRef(allocation)));
             }
             else
             {
                 // A Minimal container throws InvalidCastException here.
                 Internal.Plugin.Autosar.IRteSwComponentInstance autosarComponentInstance = (Internal.Plugin.Autosar.IRteSwComponentInstance)wrappedContainer;
-                RteWrapper.RemoveContainer(autosarComponentInstance.RteNvRamAllocation, param => !requiredRefs.Contains(GetServiceNeedOwnerRef(param)));
+                RteWrapper.RemoveContainer(autosarComponentInstance.RteNvRamAllocation, allocation => !requiredRefs.Contains(GetServiceNeedOwnerRef(allocation)));
             }
 
             // Copies the keys first because removing from the dictionary while enumerating Keys
@@ -356,7 +356,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Internal.Plugin
         /// </summary>
         public NvRamAllocationWrapper AddNvRamAllocation(string name, string serviceNeedOwner, ComponentInstance componentInstance)
         {
-            bool isNvBlockComponent = componentInstance.Type is AutosarSwNvBlockNeeds;
+            bool isNvBlockComponent = componentInstance.Type is INvBlockSwComponentType;
 
             if (wrappedContainer is IRteSwComponentInstance rteSwComponentInstance)
             {
