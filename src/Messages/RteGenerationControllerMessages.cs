@@ -642,13 +642,13 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Messages
 		}
 
 		/// <summary>
-		/// The counter name comes first and param2 second. Both are passed as plain text.
+		/// The counter name comes first and the alarm name second. Both are passed as plain text.
 		/// </summary>
-		internal static RawMessage RteCounterOwnershipReferenceWarningMessage(string osCounter, string param2)
+		internal static RawMessage RteCounterOwnershipReferenceWarningMessage(string osCounter, string osAlarm)
 		{
 			RawMessage message = CreateRteCounterOwnershipReferenceWarningMessage();
 			message.AddParameter(ParameterLinkItem.Create(LinkType.None, osCounter, null));
-			message.AddParameter(ParameterLinkItem.Create(LinkType.None, param2, null));
+			message.AddParameter(ParameterLinkItem.Create(LinkType.None, osAlarm, null));
 			return message;
 		}
 		#endregion // RteCounterOwnershipReferenceWarning
