@@ -62,17 +62,17 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Messages
         /// <returns>a RawParameter list.</returns>
         private static IList<ParameterLinkItem> ToRawParamters(IProjectManager projectManager, IEnumerable<IParameterListItem> baseParameters)
         {
-            List<ParameterLinkItem> parameter = new List<ParameterLinkItem>();
+            List<ParameterLinkItem> rawParameters = new List<ParameterLinkItem>();
             // A null parameter list gives an empty list rather than an error.
             if (baseParameters != null)
             {
-                foreach (IParameterListItem unit in baseParameters)
+                foreach (IParameterListItem baseParameter in baseParameters)
                 {
-                    var linkInfo = unit.LinkInfo;
+                    var linkInfo = baseParameter.LinkInfo;
                     // LinkInfo is cleared on the source parameter before it is read further, so
                     // converting the same message twice turns every link into plain text on the
                     // second pass.
-                    unit.LinkInfo = string.Empty;
+                    baseParameter.LinkInfo = string.Empty;
 
                     if (!string.IsNullOrEmpty(linkInfo))
                     {
@@ -81,45 +81,45 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Messages
                             // The GUID is taken from the first <guid>...</guid> pair. With no such
                             // pair the group is empty and the Guid constructor throws a
                             // FormatException.
-                            var guid = Regex.Match(linkInfo, $"<guid>(.*?)</guid>");
+                            var guidMatch = Regex.Match(linkInfo, $"<guid>(.*?)</guid>");
                             // Objects are looked up in the active project only, so a link is
                             // resolved against whatever project is active at submit time.
-                            var linkObject = projectManager.ActiveProject.GetObject(new System.Guid(guid.Groups[1].ToString()));
+                            var linkObject = projectManager.ActiveProject.GetObject(new System.Guid(guidMatch.Groups[1].ToString()));
 
-                            parameter.Add(ParameterLinkItem.Create(LinkType.BSW, linkObject));
+                            rawParameters.Add(ParameterLinkItem.Create(LinkType.BSW, linkObject));
                         }
                         else if (linkInfo.StartsWith("<entity>", System.StringComparison.InvariantCulture))
                         {
-                            var guid = Regex.Match(linkInfo, $"<guid>(.*?)</guid>");
-                            var linkObject = projectManager.ActiveProject.GetObject(new System.Guid(guid.Groups[1].ToString()));
+                            var guidMatch = Regex.Match(linkInfo, $"<guid>(.*?)</guid>");
+                            var linkObject = projectManager.ActiveProject.GetObject(new System.Guid(guidMatch.Groups[1].ToString()));
 
-                            parameter.Add(ParameterLinkItem.Create(LinkType.Entity, linkObject));
+                            rawParameters.Add(ParameterLinkItem.Create(LinkType.Entity, linkObject));
                         }
                         else if (linkInfo.StartsWith("<url>", System.StringComparison.InvariantCulture))
                         {
                             // Only the text between the first <url> and </url> is kept; with no
                             // closing tag the group is empty.
-                            var url = Regex.Match(linkInfo, $"<url>(.*?)</url>");
+                            var urlMatch = Regex.Match(linkInfo, $"<url>(.*?)</url>");
                             // The regex Group itself is passed, not its string value.
-                            var linkObject = url.Groups[1];
+                            var linkObject = urlMatch.Groups[1];
 
-                            parameter.Add(ParameterLinkItem.Create(LinkType.URL, linkObject));
+                            rawParameters.Add(ParameterLinkItem.Create(LinkType.URL, linkObject));
                         }
                         else
                         {
                             // A link tag that is not bsw, entity or url falls back to a plain-text
                             // parameter built from Value, as if no link were present.
-                            parameter.Add(ParameterLinkItem.Create(unit.Value.ToString()));
+                            rawParameters.Add(ParameterLinkItem.Create(baseParameter.Value.ToString()));
                         }
                     }
                     else
                     { 
                         // Value is used with ToString, so a null Value throws here.
-                        parameter.Add(ParameterLinkItem.Create(unit.Value.ToString()));
+                        rawParameters.Add(ParameterLinkItem.Create(baseParameter.Value.ToString()));
                     }
                 }
             }
-            return parameter;
+            return rawParameters;
         }
         /// <summary>
         /// Convert base Severity to a RawSeverity.
