@@ -68,18 +68,18 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
             {
                 this.RteEventPath = rteWaitPoint.RteEventRef;
                 this.RteWaitPoint = rteWaitPoint;
-                var runnableRefPath = rteWaitPoint.RteWaitPointRef;
+                var waitPointRefPath = rteWaitPoint.RteWaitPointRef;
                 // The wait-point reference is resolved through the module manager of the model
                 // root, which requires the wait point to be a ContainerBase.
                 var rootElement = ((ContainerBase)rteWaitPoint).Root;
                 var moduleManager = rootElement.GetModuleManager();
-                var referencedWaitPointType = moduleManager.GetRefTargetObject(runnableRefPath) as IWaitPoint;
+                var referencedWaitPoint = moduleManager.GetRefTargetObject(waitPointRefPath) as IWaitPoint;
                 // An unresolved reference leaves RunnablePath null rather than failing.
-                if (referencedWaitPointType != null)
+                if (referencedWaitPoint != null)
                 {
                     // Stores the runnable's short name, not a path; the Runnable property then
                     // derives its display text from that name.
-                    this.RunnablePath = ((IRunnableEntity)referencedWaitPointType.Owner).ShortName.Value;
+                    this.RunnablePath = ((IRunnableEntity)referencedWaitPoint.Owner).ShortName.Value;
                 }
             }
         }
