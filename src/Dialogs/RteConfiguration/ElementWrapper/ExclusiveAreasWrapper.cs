@@ -47,9 +47,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
         {
             get
             {
-                var enumType = typeof(EnumRteExclusiveAreaImplMechanism);
                 // Offers every enum value as a protection choice, in declaration order.
-                return Enum.GetValues(enumType).Cast<EnumRteExclusiveAreaImplMechanism>().ToList();
+                return Enum.GetValues(typeof(EnumRteExclusiveAreaImplMechanism)).Cast<EnumRteExclusiveAreaImplMechanism>().ToList();
             }
         }
 

@@ -47,9 +47,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
         {
             get
             {
-                var enumType = typeof(EnumIrvImplMechanism);
                 // Offers every enum value as a protection choice, in declaration order.
-                return Enum.GetValues(enumType).Cast<EnumIrvImplMechanism>().ToList();
+                return Enum.GetValues(typeof(EnumIrvImplMechanism)).Cast<EnumIrvImplMechanism>().ToList();
             }
         }
 
