@@ -1,7 +1,6 @@
 namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConfiguration.ElementWrapper
 {
     using torneTec.SystemDesk.BSWPluginBase.ModuleInterfaces;
-    using torneTec.SystemDesk.DomainDialogs.EcuConfiguration.RteConfiguration;
     using torneTec.SystemDesk.DomainDialogs.EntityFoundation.Controls;
     using System.Collections.Generic;
     using System.Linq;
@@ -91,7 +90,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
                     // The descriptor is looked up by the short name the getter derives from the
                     // stored path, so the ROM and RAM symbols follow the block actually stored,
                     // not the raw value passed in.
-                    var blockDescriptor = ((INvM_NvMBlockDescriptor)RteConfigurationViewModel.NvmWrapper).NvMBlockDescriptor.GetContainerByName(this.NvmBlock);
+                    var blockDescriptor = RteConfigurationViewModel.NvmWrapper.NvMBlockDescriptor.GetContainerByName(this.NvmBlock);
                     if (blockDescriptor != null)
                     {
                         this.RomBlock = blockDescriptor.NvMRomBlockDataAddress;
