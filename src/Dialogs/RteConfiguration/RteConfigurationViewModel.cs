@@ -74,7 +74,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
 
         public string ShortName
         {
-            get => ((IModule)Element).GetName();
+            get => Element.GetName();
             set
             {
                 // The name is written to the module only when it is a valid AUTOSAR identifier.
@@ -86,7 +86,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
 
                 if (checkResult)
                 {
-                    ((IModule)Element).SetName(value);
+                    Element.SetName(value);
                 }
                 else
                 {
@@ -100,10 +100,10 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
 
         public string SdDescription
         {
-            get => ((IModule)Element).Description;
+            get => Element.Description;
             set
             {
-                ((IModule)Element).Description = value;
+                Element.Description = value;
                 OnPropertyChanged(nameof(SdDescription));
             }
         }
@@ -446,7 +446,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
             string softwareComponentPath = swComponentInstance.RteSoftwareComponentInstanceRef;
             if (swComponentInstance.RteSoftwareComponentInstanceRef != null)
             {
-                softwareComponentPath = InstanceRefHelper.Resolve((IModule)Element, swComponentInstance.RteSoftwareComponentInstanceRef).Target.AUTOSARPathName;
+                softwareComponentPath = InstanceRefHelper.Resolve(Element, swComponentInstance.RteSoftwareComponentInstanceRef).Target.AUTOSARPathName;
             }
 
             return softwareComponentPath;
@@ -472,7 +472,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
 
                 foreach (var row in result.GetSelectedElements().OfType<IARPackage>())
                 {
-                    Element.RteGeneration.RteDataTypePackage.Add(((IReferrable)row).AUTOSARPathName);
+                    Element.RteGeneration.RteDataTypePackage.Add(row.AUTOSARPathName);
                 }
             }
 
