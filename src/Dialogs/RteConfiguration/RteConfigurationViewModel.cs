@@ -162,14 +162,14 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
             {
                 if (exclusiveAreas == null)
                 {
-                    List<ExclusiveAreasWrapper> wrapper = new List<IRteExclusiveAreaImplementation>(
+                    List<ExclusiveAreasWrapper> exclusiveAreaWrappers = new List<IRteExclusiveAreaImplementation>(
                             Element.RteSwComponentInstance.SelectMany(swComponentInstance => swComponentInstance.RteExclusiveAreaImplementation))
                         .Select(exclusiveAreaImplementation => new ExclusiveAreasWrapper
                         {
                             Element = exclusiveAreaImplementation,
                         })
                         .ToList();
-                    exclusiveAreas = new ObservableCollection<ExclusiveAreasWrapper>(wrapper);
+                    exclusiveAreas = new ObservableCollection<ExclusiveAreasWrapper>(exclusiveAreaWrappers);
                 }
 
                 return exclusiveAreas;
@@ -182,7 +182,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
             {
                 if (interrunnableVariables == null)
                 {
-                    List<InterrunnableVariableWrapper> wrapper = new List<IRteInterrunableVariable>(
+                    List<InterrunnableVariableWrapper> interrunnableVariableWrappers = new List<IRteInterrunableVariable>(
                             Element.RteSwComponentInstance.SelectMany(swComponentInstance => swComponentInstance.RteInterrunableVariable))
                         .Select(interrunnableVariable => new InterrunnableVariableWrapper
                         {
@@ -190,7 +190,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
                         })
                         .ToList();
 
-                    interrunnableVariables = new ObservableCollection<InterrunnableVariableWrapper>(wrapper);
+                    interrunnableVariables = new ObservableCollection<InterrunnableVariableWrapper>(interrunnableVariableWrappers);
                 }
 
                 return interrunnableVariables;
@@ -228,9 +228,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
 
                     foreach (IRteSwComponentInstance swComponentInstance in Element.RteSwComponentInstance)
                     {
-                        foreach (IRteWaitPoint runnableEntityMapping in swComponentInstance.RteWaitPoint)
+                        foreach (IRteWaitPoint waitPoint in swComponentInstance.RteWaitPoint)
                         {
-                            eventMappingWrappers.Add(new EventMappingWrapper(runnableEntityMapping)
+                            eventMappingWrappers.Add(new EventMappingWrapper(waitPoint)
                             {
                                 SoftwareComponentPath = GetSoftwareComponentPath(swComponentInstance),
                             });
@@ -249,7 +249,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
                                 // comparison is exact and case sensitive; unmatched or
                                 // non-periodic tasks are skipped.
                                 IRteUsedOsActivation usedActivation = osInteraction.RteUsedOsActivation.FirstOrDefault(
-                                    rteUsedOs => rteUsedOs.RteActivationOsTaskRef.Equals(runnableEntityMapping.RteMappedToTaskRef, StringComparison.InvariantCulture));
+                                    usedOsActivation => usedOsActivation.RteActivationOsTaskRef.Equals(runnableEntityMapping.RteMappedToTaskRef, StringComparison.InvariantCulture));
                                 if (usedActivation != null && usedActivation.RteExpectedTaskType == EnumRteExpectedTaskType.RTE_TASK_PERIODIC)
                                 {
                                     eventMappingWrappers.Add(new EventMappingWrapper(runnableEntityMapping)
@@ -269,9 +269,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
         }
 
         public ObservableCollection<GenerationModeWrapper> GenerationModes =>
-            generationModes ?? (generationModes = new ObservableCollection<GenerationModeWrapper>(Element.RteSwComponentInstance.Select(swComponentinstance => new GenerationModeWrapper
+            generationModes ?? (generationModes = new ObservableCollection<GenerationModeWrapper>(Element.RteSwComponentInstance.Select(swComponentInstance => new GenerationModeWrapper
             {
-                Element = swComponentinstance
+                Element = swComponentInstance
             })));
 
         //for some reason calling this dependent property in propertyChanged for selectedTabItem does not work. So we need the SelectedTabItem to help gui to 
@@ -424,7 +424,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
             return base.CanHitHelpButton();
         }
 
-        private void ShowDescription(object obj)
+        private void ShowDescription(object parameter)
         {
             // The description is edited in a copy and written back only when the dialog returns
             // OK.
@@ -452,7 +452,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
             return softwareComponentPath;
         }
 
-        private void NewRteDataTypePackage(object o)
+        private void NewRteDataTypePackage(object parameter)
         {
             RteDataTypePackageSelectionViewModel viewModel = new RteDataTypePackageSelectionViewModel(Element.RteGeneration.RteDataTypePackage.OfType<string>().ToList());
             var customSelectionDialogConfig = new SelectionDialogConfiguration<IARPackage>();
@@ -470,9 +470,9 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
                     Element.RteGeneration.RteDataTypePackage.RemoveAt(i);
                 }
 
-                foreach (var row in result.GetSelectedElements().OfType<IARPackage>())
+                foreach (var package in result.GetSelectedElements().OfType<IARPackage>())
                 {
-                    Element.RteGeneration.RteDataTypePackage.Add(row.AUTOSARPathName);
+                    Element.RteGeneration.RteDataTypePackage.Add(package.AUTOSARPathName);
                 }
             }
 
