@@ -42,8 +42,8 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
         {
             // Collects packages from the whole model under the active project's root, passing 200
             // as the subtree limit, and builds the tree from them.
-            var subTrees = RteConfigurationViewModel.ProjectManager.ActiveProject.RootAUTOSAR.Value.GetTypeFromSubtree<IARPackage>(200);
-            FilteredTreeViewModel.CreateTreeByOwner(subTrees.OfType<IBaseElement>().ToList());
+            var packages = RteConfigurationViewModel.ProjectManager.ActiveProject.RootAUTOSAR.Value.GetTypeFromSubtree<IARPackage>(200);
+            FilteredTreeViewModel.CreateTreeByOwner(packages.OfType<IBaseElement>().ToList());
         }
 
         /// <inheritdoc />
@@ -51,7 +51,7 @@ namespace torneTec.SystemDesk.Components.RteGenerationController.Dialogs.RteConf
         {
             // Preselection has to run after the tree is built, so it happens here rather than in
             // the constructor.
-            if ((preselectedElementList != null) && preselectedElementList.Any())
+            if (preselectedElementList != null && preselectedElementList.Any())
             {
                 PreselectPackages(this.FilteredTreeViewModel.Elements, preselectedElementList);
             }
